@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// The first value, characterMoveMode, is the default.
+/// </summary>
+public enum BaseRoomState
+{
+    characterMoveMode,
+    upgradeMode
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+using DG.Tweening;
+
+/// <summary>
+/// Runs a DOTween animation while idle or walking and pauses it while attacking or under crowd
+/// control.
+/// </summary>
+public  class BattleUnitWithTween : BattleUnit {
+
+    public DOTweenAnimation dOTweenAnimation;
+
+
+    public Vector3 originHeroPivot;
+
+    public override void SetCC()
+    {
+        base.SetCC();
+        dOTweenAnimation.DOPause();
+    }
+
+    public override void SetIdle(bool obstalceOn=true)
+    {
+        // The obstalceOn argument is not passed on, so the base always gets its default.
+        base.SetIdle();
+        dOTweenAnimation.DOPlay();
+    }
+
+    public override void SetWalk()
+    {
+        base.SetWalk();
+        dOTweenAnimation.DOPlay();
+    }
+
+    public override void SetAttack()
+    {
+        base.SetAttack();
+        dOTweenAnimation.DOPause();
+    }
+
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Serialized by index. Append new values only.
+/// </summary>
+public enum BuyMoneyCategory
+{
+    Cash,
+    Diamond,
+    Gold
+}

@@ -1,0 +1,118 @@
+using UnityEngine;
+
+public class RevivalPanel : MonoBehaviour
+{
+    public Sprite adSprite;
+    public GameObject FireParticle;
+
+    public void DoHeallAll()
+    {
+        // Heroes still in the dictionary only get their data restored; heroes placed in a room
+        // also get particles, the gauge and scene state.
+        for (int i = 0, max = Singleton<DataManager>.GetInstance.myHaveHeroes.Count; i < max; i++)
+        {
+            if (Singleton<DataManager>.GetInstance.myHaveHeroes[i].myState == HeroRoomState.InDictionary)
+            {
+                if (Singleton<DataManager>.GetInstance.myHaveHeroes[i].isDead)
+                {
+                    Singleton<DataManager>.GetInstance.myHaveHeroes[i].SetNotDead();
+                }
+                Singleton<DataManager>.GetInstance.myHaveHeroes[i].SetHpFull();
+            }
+            else
+            {
+                Singleton<PoolingManager>.GetInstance.reviveParticlePoolManager.PopObject().ActiveObject(Singleton<DataManager>.GetInstance.myHaveHeroes[i].myRoomHero.HeroTrf);
+                // HP is read before the refill, so a hero at 0 HP restarts its area action
+                // afterwards.
+                float value = Singleton<DataManager>.GetInstance.myHaveHeroes[i].nowHP;
+                Singleton<DataManager>.GetInstance.myHaveHeroes[i].SetHpFull();
+                Singleton<DataManager>.GetInstance.myHaveHeroes[i].myRoomHero.SetHPGage();
+                if (Singleton<DataManager>.GetInstance.myHaveHeroes[i].isDead)
+                {
+                    Singleton<DataManager>.GetInstance.myHaveHeroes[i].myRoomHero.SetDeadOff();
+                }
+                if (value == 0)
+                {
+                    Singleton<DataManager>.GetInstance.myHaveHeroes[i].myRoomHero.StartAreaAction2();
+                }
+            }
+        }
+    }
+    public void DoReviveAll()
+    {
+
+        MySingleton<MopubCommunicator>.Instance.loadVideo();
+        // Only sound and a 60-second room burn happen on reward; no hero is healed here.
+        MySingleton<MopubCommunicator>.Instance.showVideo(new MopubCallback(()=>
+        {
+            
+            int max = Singleton<DataManager>.GetInstance.myHaveHeroes.Count;
+            Singleton<SoundManager>.GetInstance.healSound.Play();
+            GlobalUIManager.GetInstance.boss.RoomBurningOn(60);
+        }));
+
+
+        // The game is paused right after the ad request; the callback shown here never sets
+        // timeScale back.
+        Time.timeScale = 0;
+    }
+
+    public void HealAllByYoutube()
+    {
+        // The fire particle shows while the question is open and is hidden by either answer.
+        GlobalUIManager.GetInstance.SetPopUpPanel(Singleton<LocaleManager>.GetInstance.GetValue("UI.PopUpButton.HealAllHeroQuestion"), () =>
+          {
+              DoReviveAll();
+              FireParticle.SetActive(false);
+          }, adSprite, () =>
+          {
+              FireParticle.SetActive(false);
+          });
+        FireParticle.SetActive(true);
+    }
+
+    public float AddBurningTime = 60;
+
+    public void HealAllByAd()
+    {
+        GlobalUIManager.GetInstance.SetPopUpPanel(Singleton<LocaleManager>.GetInstance.GetValue("UI.PopUpButton.HealAllHeroQuestion2"), HealAllHero, adSprite, null);
+    }
+    public void HealAllHero()
+    {
+        
+        MySingleton<MopubCommunicator>.Instance.loadVideo();
+        MySingleton<MopubCommunicator>.Instance.showVideo(new MopubCallback(()=>
+        {
+        var max = Singleton<DataManager>.GetInstance.myHaveHeroes.Count;
+        Singleton<SoundManager>.GetInstance.healSound.Play();
+        // Every owned hero is refilled, and each needs a room hero, since HeroTrf and SetHPGage
+        // are used without checks.
+        for (int i = 0; i < max; i++)
+        {
+            Singleton<PoolingManager>.GetInstance.reviveParticlePoolManager.PopObject().ActiveObject(Singleton<DataManager>.GetInstance.myHaveHeroes[i].myRoomHero.HeroTrf);
+            Singleton<DataManager>.GetInstance.myHaveHeroes[i].SetHpFull();
+            Singleton<DataManager>.GetInstance.myHaveHeroes[i].myRoomHero.SetHPGage();
+        }
+        }));
+
+
+    }
+    public void HealAllflightHero()
+    {
+        // The count comes from the flight area but the heroes come from the front of myHaveHeroes,
+        // so the two lists must line up.
+        for (int i = AreaManager.GetInstance.flightArea.HaveHeroes.Count, k = 0; k < i; k++)
+        {
+            Singleton<DataManager>.GetInstance.myHaveHeroes[k].SetHpFull();
+            if (Singleton<DataManager>.GetInstance.myHaveHeroes[k].myState != HeroRoomState.InDictionary)
+            {
+                Singleton<PoolingManager>.GetInstance.reviveParticlePoolManager.PopObject().ActiveObject(Singleton<DataManager>.GetInstance.myHaveHeroes[k].myRoomHero.HeroTrf);
+                Singleton<DataManager>.GetInstance.myHaveHeroes[k].myRoomHero.SetHPGage();
+            }
+        }
+    }
+    public void ChangeStatByAD(System.Action tmp)
+    {
+        GlobalUIManager.GetInstance.SetPopUpPanel(Singleton<LocaleManager>.GetInstance.GetValue("UI.PopUpButton.BattleStatChange"), tmp, adSprite, null);
+    }
+}
