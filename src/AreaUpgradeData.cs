@@ -120,6 +120,22 @@ public class AreaUpgradeData : ScriptableObject
         }
         return -1;
     }
+    /// <summary>
+    /// Power of the first entry whose name ends in "_Gold" or "_Diamond", the stats a Gold-type
+    /// upgrade raises along with its own; -1 when the asset has no such entry.
+    /// </summary>
+    public float GetStat(UpgradeTypeEnum upgradeType, int Level)
+    {
+        string suffix = "_" + upgradeType;
+        for (int i = 0, loop = PowerBalance.Count; i < loop; i++)
+        {
+            if (PowerBalance[i].Name.EndsWith(suffix))
+            {
+                return PowerBalance[i].GetStat(Level);
+            }
+        }
+        return -1;
+    }
     public float GetStat(int upgradeIndex, int Level)
     {
         return PowerBalance[upgradeIndex].GetStat(Level);

@@ -295,7 +295,7 @@ public class Boss : MonoBehaviour
         // Waits until the commander is idle, the player is in a room and no popup is open.
         yield return new WaitBoolTrue(() =>
         {
-            return !CheckCantTalk() && Singleton<GameManager>.GetInstance.nowRoomState == RoomState.Room && !Singleton<GlobalUIManager>.GetInstance.popUpPanel.myGameObject.activeSelf;
+            return !CheckCantTalk() && Singleton<GameManager>.GetInstance.nowRoomState == RoomState.BaseRoom && !Singleton<GlobalUIManager>.GetInstance.popUpPanel.myGameObject.activeSelf;
         });
 
         isAdTalkOn = true;

@@ -4,12 +4,6 @@ using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
 
-[System.Serializable]
-public struct StarPercent
-{
-    public int StarStartN;
-    public float percentage;
-}
 public class CapsulePanel : MonoBehaviour
 {
     public Image FadeCutton;

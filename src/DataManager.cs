@@ -160,7 +160,7 @@ public class DataManager : Singleton<DataManager> {
     public void AddRoomItem(int itemNumber) {
         myRoomHaveItemNumberList.Add(itemNumber);
         ItemData currentItem = Singleton<DataDictionary>.GetInstance.RoomItemDataDictionary[itemNumber];
-        if (currentItem.myItemEnum == ItemEnum.StatBuff) {
+        if (currentItem.myItemEnum == ItemEnum.BattleBuff) {
             Singleton<BattleManager>.GetInstance.heroBuffInformations.AddBuffInformation(currentItem);
         }
         else if (currentItem.myItemEnum == ItemEnum.AreaBuff) {
@@ -200,7 +200,7 @@ public class DataManager : Singleton<DataManager> {
     public void AddFieldItem(int itemNumber) {
         myFieldHaveItemNumberList.Add(itemNumber);
         ItemData currentItem = Singleton<DataDictionary>.GetInstance.FieldItemDataDictionary[itemNumber];
-        if (currentItem.myItemEnum == ItemEnum.StatBuff) {
+        if (currentItem.myItemEnum == ItemEnum.BattleBuff) {
             Singleton<BattleManager>.GetInstance.heroBuffInformations.AddBuffInformation(currentItem);
         }
         else if (currentItem.myItemEnum == ItemEnum.AreaBuff) {

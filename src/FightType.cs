@@ -239,10 +239,15 @@ public enum ViewSystem
     Normal,
     Percent
 }
+/// <summary>
+/// Saved by integer value. Nothing, a hero's state before its first bubble, comes last so the saved
+/// values of the others keep their meaning.
+/// </summary>
 public enum mineMalpoongState
 {
     Bronze,
     Silver,
     Gold,
-    Diamond
+    Diamond,
+    Nothing
 }

@@ -5,10 +5,6 @@ using UnityEngine.UI;
 using Percent;
 using Percent.Event;
 using Sirenix.OdinInspector;
-public enum BuyMoneyCategory
-{
-    Cash,Diamond,Gold
-}
 
 /// <summary>
 /// One shop purchase button. Cash goes through IAP; Diamond and Gold deduct NeedDiaValue from the

@@ -816,7 +816,7 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
         {
             // addMinePercent returns true when the gauge is full. Outside the mine the gauge can
             // fill without a bubble appearing; SetInMine shows it later.
-            if (myHeroData.addMinePercent())
+            if (myHeroData.addMinePercent(0.2f))
             {
                 if (myHeroData.myState == HeroRoomState.Mining)
                 {
@@ -895,7 +895,7 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
                 {
                     bonousMoneyValue = 1;
                 }
-                Heal_DotObject anObject = Singleton<PoolingManager>.GetInstance.healDotPoolManager.PopObject();
+                HealDot anObject = Singleton<PoolingManager>.GetInstance.healDotPoolManager.PopObject();
                 anObject.MissileShoot(AreaManager.GetInstance.mineArea.myPet.myTrf, this, DotType.Gold, () =>
                 {
                     AreaManager.GetInstance.GetMoneyAnimation(mineMalpoong.transform.position, bonousMoneyValue);
@@ -907,7 +907,7 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
         float num2 = Random.Range(0f, 1f);
         if (num2 <= AreaManager.GetInstance.mineArea.GetDiaLuckValue(myHeroData))
         {
-            if (Singleton<GameManager>.GetInstance.nowRoomState == RoomState.LobbyRoom)
+            if (Singleton<GameManager>.GetInstance.nowRoomState == RoomState.BaseRoom)
             {
                 Singleton<PoolingManager>.GetInstance.diaomndParticlePoolManager.DiaMondsJump(HeroTrf.position, 1, true);
             }
@@ -932,7 +932,7 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
     {
         if (!trainingMalpoong.isMalpoongOn)
         {
-            if (myHeroData.AddTrainingPercent())
+            if (myHeroData.AddTrainingPercent(0.2f))
             {
                 if (myHeroData.myState == HeroRoomState.Training)
                 {
@@ -974,7 +974,7 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
         {
             if(AreaManager.GetInstance.GYMArea.GetExpBonusByPet() > 0)
             {
-                Heal_DotObject anObject = Singleton<PoolingManager>.GetInstance.healDotPoolManager.PopObject();
+                HealDot anObject = Singleton<PoolingManager>.GetInstance.healDotPoolManager.PopObject();
                 anObject.MissileShoot(AreaManager.GetInstance.GYMArea.myPet.myTrf, this, DotType.Exp, () =>
                 {
                     // The delayed pet EXP is the hospital pet's HP bonus applied to the EXP value,
@@ -1048,7 +1048,7 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
     public void AddHealingGagePoint()
     {
         // The gauge keeps filling outside the hospital, but a bubble only appears while healing.
-        if (myHeroData.AddHealingPercent() && myHeroData.myState == HeroRoomState.Healing)
+        if (myHeroData.AddHealingPercent(0.2f) && myHeroData.myState == HeroRoomState.Healing)
         {
             healingMalpoong.OnMalpoong();
             OnMalpoongTimer(healingMalpoong);
@@ -1085,7 +1085,7 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
         {
             if (AreaManager.GetInstance.hospitalArea.GetHPBonusByPet() > 0)
             {
-                Heal_DotObject anObject = Singleton<PoolingManager>.GetInstance.healDotPoolManager.PopObject();
+                HealDot anObject = Singleton<PoolingManager>.GetInstance.healDotPoolManager.PopObject();
                 anObject.MissileShoot(AreaManager.GetInstance.hospitalArea.myPet.myTrf, this, DotType.Heal, () =>
                 {
                     // The pet heal is floored and can be 0, unlike the gold and EXP pet bonuses,

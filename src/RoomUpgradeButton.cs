@@ -138,13 +138,13 @@ public class RoomUpgradeButton : MonoBehaviour
         }
     }
     /// <summary>
-    /// BasicET prints the raw value and Percent multiplies by 100; e.g. 0.125 with 1 decimal gives
+    /// Normal prints the raw value and Percent multiplies by 100; e.g. 0.125 with 1 decimal gives
     /// "12.5 %", with 0 gives "12 %".
     /// </summary>
     public string GetStatToString(float value)
     {
         string stringValue = string.Empty;
-        if (myViewSystem == ViewSystem.BasicET)
+        if (myViewSystem == ViewSystem.Normal)
         {
             if(DecimalPointLength<=0)
             {

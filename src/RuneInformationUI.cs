@@ -47,7 +47,7 @@ public class RuneInformationUI : MonoBehaviour
 
     public void SellPopUpOn()
     {
-        GlobalUIManager.GetInstance.SetPopUpPanel(LocaleManager.GetInstance.GetValue("UI.PopUpButton.SellThis"), DoSell, null);
+        GlobalUIManager.GetInstance.SetPopUpPanel(LocaleManager.GetInstance.GetValue("UI.PopUpButton.SellThis"), DoSell);
     }
     
     public void DoSell()

@@ -34,7 +34,7 @@ public class SheilderPet : MonoBehaviour
 
   public void MakeShield()
   {
-    BattleUnitList battleUnitList = Singleton<BattleManager>.GetInstance.HeroBattleUnits;
+    BattleUnitsInfo battleUnitList = Singleton<BattleManager>.GetInstance.HeroBattleUnits;
     int c = battleUnitList.BattleUnitList.Count;
 
     if (c > 0)

@@ -107,7 +107,7 @@ public class ShopPanel : SerializedMonoBehaviour
         specialPackageState.SetValue((int)state);
     }
     /// <summary>
-    /// Shows or covers the special offer for the saved state. States move first, then higherHero6,
+    /// Shows or covers the special offer for the saved state. Order: lowerHero5, then higherHero6,
     /// then random. In random mode, an index of -1 (never started) or one past the last pack
     /// reshuffles and restarts the series at 0.
     /// </summary>
@@ -138,7 +138,7 @@ public class ShopPanel : SerializedMonoBehaviour
         }
         else
         {
-            if(GetSpecialPackageState() == SpecialPackageState.first)
+            if(GetSpecialPackageState() == SpecialPackageState.lowerHero5)
             {
                 SetTargetFirst();
                 if (firstPackage.GetPass() || firstPackage.GetBuy())
@@ -319,7 +319,7 @@ public class ShopPanel : SerializedMonoBehaviour
         {
             return;
         }
-        if(GetSpecialPackageState() == SpecialPackageState.first)
+        if(GetSpecialPackageState() == SpecialPackageState.lowerHero5)
         {
             if(DataManager.GetInstance.myHaveHeroes.Count > 5)
             {

@@ -123,7 +123,7 @@ public class WinPanel : MonoBehaviour
         {
             winPanelActive = false;
             Singleton<BattleManager>.GetInstance.SetOffFrontFollow();
-            Singleton<GameManager>.GetInstance.GoBaseRoomAnimation();
+            Singleton<GameManager>.GetInstance.GoBaseRoomAnimation(true);
         }
     }
 
