@@ -1,6 +1,7 @@
 // The start: loads the loading scene, which loads the main scene, runs the frame loop for the
 // simulated seconds given (5 by default), saves the prefs and prints what a player would see.
-// Usage: dotnet run --project host -- [seconds] [--prefs DIR]   (DIR defaults to ./prefs, or $GAME_PREFS)
+// Usage: dotnet run --project host -- [seconds] [--prefs DIR] [--log]   (DIR defaults to ./prefs, or
+// $GAME_PREFS; --log prints the game's log as it runs)
 using System;
 using System.IO;
 using System.Linq;
@@ -14,6 +15,7 @@ public static class Program {
         string prefs = Environment.GetEnvironmentVariable("GAME_PREFS") ?? "prefs";
         for (int i = 0; i < args.Length; i++) {
             if (args[i] == "--prefs") prefs = args[++i];
+            else if (args[i] == "--log") Debug.Echo = true;
             else seconds = float.Parse(args[i], System.Globalization.CultureInfo.InvariantCulture);
         }
         Scenes.Start(Path.GetFullPath(prefs));

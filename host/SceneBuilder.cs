@@ -38,9 +38,10 @@ public static class Scenes {
         b.WireAll();
     }
 
-    /// <summary>The root objects of the main scene; what they refer to is made as Wire finds it.</summary>
+    /// <summary>The root objects of the main scene, in the order of their Awake (BattleManager makes its buff
+    /// tables before DataDictionary gives the owned battle pets' buffs); what they refer to is made as Wire finds it.</summary>
     static readonly string[] MainRoots = {
-        "Tutorial1", "GameManager", "DataManager", "DataDictionary", "BattleManager", "GlobalUIManager", "SoundManager",
+        "Tutorial1", "GameManager", "DataManager", "BattleManager", "DataDictionary", "GlobalUIManager", "SoundManager",
         "LocaleManager", "PoolingManager", "ValueManager", "AreaManager",
     };
 
@@ -68,16 +69,31 @@ public class SceneBuilder {
     public T Create<T>(Transform parent, string name) where T : Component => (T)Create(typeof(T), parent, name);
 
     public Component Create(Type type, Transform parent, string name) {
-        var go = typeof(RectTransform).IsAssignableFrom(type) ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
+        // an object that the data gives a RectTransform has it as its transform, as in Unity
+        var rect = IsUI(type) || new[] { type.Name, parent?.name + "/" + name, name }.Any(k => scene.TryGetValue(k, out var l)
+            && l.Any(o => o.ValueKind == JsonValueKind.Object && o.TryGetProperty("+components", out var cs) && cs.EnumerateArray().Any(x => x.GetString() == "RectTransform")));
+        var go = rect ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
         go.transform.SetParent(parent, false);
         var c = type == typeof(Transform) || type == typeof(RectTransform) ? go.transform : go.AddComponent(type);
         foreach (var extra in Overrides(go).SelectMany(o => o.TryGetProperty("+components", out var list) ? list.EnumerateArray() : Enumerable.Empty<JsonElement>()))
-            go.AddComponent(FindType(extra.GetString()));
+            if (!(extra.GetString() == "RectTransform" && go.transform is RectTransform)) go.AddComponent(FindType(extra.GetString()));
         if (Overrides(go).Any(o => o.TryGetProperty("+inactive", out _))) go.SetActive(false);
+        // "+position": [x, y] (local), "+tag", "+layer": where the object stands, its tag and layer
+        foreach (var o in Overrides(go)) {
+            if (o.TryGetProperty("+position", out var pos)) go.transform.localPosition = (Vector3)DataAssets.Convert(pos, typeof(Vector3));
+            if (o.TryGetProperty("+tag", out var tag)) go.tag = tag.GetString();
+            if (o.TryGetProperty("+layer", out var layer)) go.layer = layer.GetInt32();
+        }
+        // "+children": {"Name": "Type"} adds child objects that no field refers to (a panel that a button opens)
+        foreach (var kid in Overrides(go).SelectMany(o => o.TryGetProperty("+children", out var kids) ? kids.EnumerateObject() : Enumerable.Empty<JsonProperty>()).ToList())
+            Create(FindType(kid.Value.GetString()), go.transform, kid.Name);
         foreach (var comp in go.GetComponents<Component>()) { made.Add(comp); toWire.Enqueue(comp); }
         if (made.Count > 20000) throw new InvalidOperationException("scene too large: " + string.Join(" ", made.Skip(made.Count - 30).Select(m => m.transform.parent?.name + "/" + m.name + ":" + m.GetType().Name)));
         return c;
     }
+
+    /// <summary>A UI component (Image, Text, Button...) sits on a RectTransform, as in Unity.</summary>
+    static bool IsUI(Type type) => typeof(RectTransform).IsAssignableFrom(type) || typeof(UnityEngine.EventSystems.UIBehaviour).IsAssignableFrom(type);
 
     static Type FindType(string name) =>
         game.GetType(name) ?? typeof(Object).Assembly.GetType("UnityEngine." + name) ?? typeof(Object).Assembly.GetType("UnityEngine.UI." + name)
@@ -85,11 +101,14 @@ public class SceneBuilder {
         ?? throw new ArgumentException("Unknown type " + name);
 
     public void WireAll() {
-        while (toWire.Count > 0) {
+        while (toWire.Count > 0 || later.Count > 0) {
+            // "#name" references to objects made later in the scene are set once the rest is made
+            if (toWire.Count == 0) { foreach (var set in later.ToList()) { later.Remove(set); set(); } continue; }
             var c = toWire.Dequeue();
             if (c is Component comp) Wire(comp, comp, comp.gameObject);
         }
     }
+    readonly List<Action> later = new List<Action>();
 
     /// <summary>The scene data that applies to go: by its name, its parent's name and its own, and its components' types.</summary>
     IEnumerable<JsonElement> Overrides(GameObject go) {
@@ -97,7 +116,7 @@ public class SceneBuilder {
         foreach (var c in go.GetComponents<Component>()) keys.Add(c.GetType().Name);
         if (go.transform.parent != null) keys.Add(go.transform.parent.name + "/" + go.name);
         keys.Add(go.name);
-        foreach (var k in keys)
+        foreach (var k in keys.Distinct()) // an object named after its own type reads its data once
             if (scene.TryGetValue(k, out var list)) foreach (var o in list) yield return o;
     }
 
@@ -121,7 +140,11 @@ public class SceneBuilder {
         var data = target is Component ? Overrides(go).Where(o => o.ValueKind == JsonValueKind.Object).ToList() : new List<JsonElement>();
         foreach (var f in Fields(target.GetType())) {
             var given = data.Where(d => d.TryGetProperty(f.Name, out _)).Select(d => d.GetProperty(f.Name)).ToList();
-            if (given.Count > 0) { f.SetValue(target, FromJson(given.Last(), f.FieldType, f.Name, owner)); continue; }
+            if (given.Count > 0) {
+                try { f.SetValue(target, FromJson(given.Last(), f.FieldType, f.Name, owner)); }
+                catch (ArgumentException e) when (e.Message.StartsWith("No scene object")) { later.Add(() => f.SetValue(target, FromJson(given.Last(), f.FieldType, f.Name, owner))); }
+                continue;
+            }
             if (target.GetType().Assembly != game) continue;
             var v = f.GetValue(target);
             if (v is Object u && u) continue;
@@ -200,8 +223,12 @@ public class SceneBuilder {
             var s = j.GetString();
             if (s.StartsWith("@")) return DataAssets.Get(t, s.Substring(1)) ?? throw new ArgumentException("No asset " + s);
             if (s.StartsWith("#")) return FindMade(t, s.Substring(1)) ?? (t == typeof(GameObject) ? FindMade(typeof(Transform), s.Substring(1)) is Component c ? c.gameObject : null : null) ?? throw new ArgumentException("No scene object " + s);
-            if (s == "new") return t == typeof(GameObject) ? Child(typeof(Transform), field, owner).gameObject : typeof(Component).IsAssignableFrom(t) ? Child(t, field, owner) : DataAssets.Blank(t, field);
-            if (s == "prefab") return Create(t, prefabs.transform, field);
+            if (s == "new" || s.StartsWith("new:")) {
+                // a child of the owner named after the field, or "new:Name" so named
+                var n = s.Length > 4 ? s.Substring(4) : field;
+                return t == typeof(GameObject) ? Child(typeof(Transform), n, owner).gameObject : typeof(Component).IsAssignableFrom(t) ? Child(t, n, owner) : DataAssets.Blank(t, n);
+            }
+            if (s == "prefab" || s.StartsWith("prefab:")) return Create(t, prefabs.transform, s.Length > 7 ? s.Substring(7) : field);
             return DataAssets.Blank(t, s);
         }
         if (j.ValueKind == JsonValueKind.Object && !typeof(Object).IsAssignableFrom(t)) {
@@ -217,7 +244,9 @@ public class SceneBuilder {
     }
 
     object FindMade(Type t, string name) {
-        if (t == typeof(GameObject)) return made.FirstOrDefault(c => c.name == name)?.gameObject;
-        return made.FirstOrDefault(c => c.name == name && t.IsInstanceOfType(c)) ?? made.FirstOrDefault(c => c.name == name)?.GetComponent(t);
+        // "Parent/Child" names a child of that parent, as the scene data's keys do
+        bool Named(Component c) => c.name == name || name.Contains('/') && c.transform.parent != null && c.transform.parent.name + "/" + c.name == name;
+        if (t == typeof(GameObject)) return made.FirstOrDefault(Named)?.gameObject;
+        return made.FirstOrDefault(c => Named(c) && t.IsInstanceOfType(c)) ?? made.FirstOrDefault(Named)?.GetComponent(t);
     }
 }

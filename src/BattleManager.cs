@@ -428,8 +428,8 @@ public class BattleManager : Singleton<BattleManager> {
                 // Restores nowPhase to the last valid stage index, because the increment in the
                 // comparison moved it one past the end.
                 nowPhase--;
-                TargetEarth.SetStageTargetIndex(TargetEarth.GetStageTargetIndex() + 1);
                 Singleton<GlobalUIManager>.GetInstance.winPanel.WinPanelOn();
+                TargetEarth.SetStageTargetIndex(TargetEarth.GetStageTargetIndex() + 1);
                 skillController.SkillControllerDown();
             } else {
                 nowBattleState = BattleState.Wait;

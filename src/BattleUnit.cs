@@ -1144,6 +1144,7 @@ public class BattleUnit : MonoBehaviour, System.IComparable<BattleUnit>
 
             if (!myHeroData.isMonster)
             {
+                myHeroData.SetDead();
                 BattleManager.GetInstance.skillController.RemoveSkillBtn(this);
             }
         }

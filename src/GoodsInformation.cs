@@ -50,7 +50,7 @@ public class GoodsInformation : ScriptableObject
             case GoodsEnum.RuneRandomBox:
                 // Random.Range with int arguments excludes the maximum, so the picked index ranges
                 // from 1 to Length - 1.
-                GetRune(Random.Range(1, Singleton<DataDictionary>.GetInstance.HeroDataDictionary.Length));
+                GetRune(Random.Range(1, Singleton<DataDictionary>.GetInstance.RuneDataDictionary.Length));
                 break;
             case GoodsEnum.Potion:
                 // value2 is the area index and value is the amount passed to RoomBurningOn.

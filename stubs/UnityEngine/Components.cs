@@ -36,7 +36,8 @@ namespace UnityEngine {
     /// <summary>An animation event: the method that a state's clip calls at a time in each loop.</summary>
     [Serializable]
     public class AnimationEventInfo {
-        /// <summary>The state: a name given to Play, or "Parameter=value" for an int parameter.</summary>
+        /// <summary>The state: a name given to Play, "Parameter=value" for an int parameter, or a trigger's name
+        /// (the state it leads to, which plays its clip once and goes back).</summary>
         public string state;
         public string function;
         public float time;
@@ -51,16 +52,23 @@ namespace UnityEngine {
         readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         [NonCopied] readonly HashSet<string> triggers = new HashSet<string>();
-        [NonCopied] string state;
+        [NonCopied] string state, beforeTrigger;
+        [NonCopied] bool triggered;
         [NonCopied] float stateTime;
 
         public string CurrentState => state;
-        public void Play(string stateName) { state = stateName; stateTime = 0f; }
+        public void Play(string stateName) { state = stateName; stateTime = 0f; triggered = false; }
         public void SetInteger(string n, int v) { if (!ints.TryGetValue(n, out var old) || old != v) stateTime = 0f; ints[n] = v; }
         public int GetInteger(string n) => ints.TryGetValue(n, out var v) ? v : 0;
         public void SetBool(string n, bool v) { bools[n] = v; }
         public bool GetBool(string n) => bools.TryGetValue(n, out var v) && v;
-        public void SetTrigger(string n) { triggers.Add(n); }
+        public void SetTrigger(string n) {
+            triggers.Add(n);
+            if (!events.Any(e => e.state == n)) return;
+            if (!triggered) beforeTrigger = state;
+            Play(n);
+            triggered = true;
+        }
 
         bool Playing(string s) {
             if (s == state) return true;
@@ -77,6 +85,7 @@ namespace UnityEngine {
                 int k = before < e.time ? 0 : (int)Math.Floor((before - e.time) / len) + 1;
                 for (; e.time + k * len <= stateTime; k++) gameObject.SendMessage(e.function, null, SendMessageOptions.DontRequireReceiver);
             }
+            if (triggered && events.Where(e => e.state == state).All(e => stateTime >= e.length)) Play(beforeTrigger);
         }
     }
 

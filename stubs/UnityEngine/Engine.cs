@@ -230,6 +230,8 @@ namespace UnityEngine {
                 bool more;
                 try { more = co.stack.Peek().MoveNext(); }
                 catch (Exception e) { Log(e); co.Stop(); return; }
+                // a coroutine that stopped itself (StopCoroutine from inside) ends at that step
+                if (co.done) return;
                 if (!more) { co.stack.Pop(); co.waitFor = null; continue; }
                 var y = co.stack.Peek().Current;
                 if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { co.stack.Push(nested); continue; }

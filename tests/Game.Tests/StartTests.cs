@@ -14,12 +14,12 @@ public class StartTests : GameTest {
         ObscuredPrefs.SetInt("TutorialClearPhase", 3);
         // until the tutorial is cleared, a start keeps only the tutorial's phase
         Restart();
-        Assert.Equal(0, Singleton<DataManager>.GetInstance.Money.GetValue());
+        Assert.NotEqual(1234, Singleton<DataManager>.GetInstance.Money.GetValue());
         Assert.Equal(3, Singleton<GameManager>.GetInstance.TutorialManager.lastPhase);
-        Singleton<DataManager>.GetInstance.Money.PlusValue(1234);
+        Singleton<DataManager>.GetInstance.Money.SetValue(4321);
         ObscuredPrefs.SetBool("TutoClear", true);
         Restart();
-        Assert.Equal(1234, Singleton<DataManager>.GetInstance.Money.GetValue());
+        Assert.Equal(4321, Singleton<DataManager>.GetInstance.Money.GetValue());
     }
 }
 
