@@ -33,6 +33,7 @@ namespace UnityEngine {
             foreach (var g in gameObjects) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
             gameObjects.Clear(); behaviours.Clear(); toStart.Clear(); coroutines.Clear();
             invokes.Clear(); toDestroy.Clear(); endOfFrame.Clear(); Exceptions.Clear(); loading = 0;
+            Debug.Lines.Clear(); Application.OpenedURLs.Clear();
             Time.Reset();
             Resetting?.Invoke();
         }

@@ -3,13 +3,9 @@ using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 /// <summary>The world map and the battle: start, waves and combat, bosses, skills, stage buffs, the end of a battle.</summary>
 public class BattleTests : GameTest {
-    readonly ITestOutputHelper o;
-    public BattleTests(ITestOutputHelper o) { this.o = o; }
-
     static DataManager Data => Singleton<DataManager>.GetInstance;
     static BattleManager Battle => BattleManager.GetInstance;
     static WorldMap2 Map => Singleton<GlobalUIManager>.GetInstance.stageSelectMap;
@@ -20,7 +16,7 @@ public class BattleTests : GameTest {
         ObscuredPrefs.SetBool("TutoClear", true);
         ObscuredPrefs.SetBool("StageTutorial.IsClear", true);
         foreach (var k in kinds) Data.AddHero(k);
-        foreach (var h in Data.myHaveHeroes) { h.myState = HeroRoomState.Waiting; h.SaveMyState(); }
+        foreach (var h in Data.myHaveHeroes) { h.myState = kinds.Contains(h.myUniqueHeroNumber) ? HeroRoomState.Waiting : HeroRoomState.InDictionary; h.SaveMyState(); }
         Data.SaveAllHeroData();
         Restart();
         Engine.Exceptions.Clear();
@@ -43,10 +39,6 @@ public class BattleTests : GameTest {
         }
     }
 
-    void Dump() {
-        foreach (var e in Engine.Exceptions.Take(8)) o.WriteLine(e.ToString().Split('\n').Take(6).Aggregate((a, b) => a + "\n" + b));
-    }
-
     [Fact]
     public void WorldMapShowsTheFirstUnclearedStageAndGoStartsTheBattle() {
         StartWithFlight(1, 2);
@@ -57,11 +49,11 @@ public class BattleTests : GameTest {
         Assert.Equal("Stage 1", Map.stageText.text);
         Assert.Equal(2, Map.EnemySetter.battleUnitList.Count);   // the first wave's first monster and the boss
         Assert.Equal(2, Map.HeroSetter.battleUnitList.Count);
+        Assert.Single(Map.skillIconPoolManager.popList);   // both heroes share skill 1: one icon
         Assert.Equal("+20%", Map.statPmPanel.goodStatPmUnit.statValueText.text);
         Assert.Equal("-10%", Map.statPmPanel.badStatPmUnit.statValueText.text);
         Map.GoBattleRoom();
         Run(3);
-        Dump();
         Assert.Equal(RoomState.BattleRoom, Singleton<GameManager>.GetInstance.nowRoomState);
         Assert.False(Map.isOn);
         Assert.Equal(BattleState.Gaming, Battle.nowBattleState);
@@ -123,7 +115,6 @@ public class BattleTests : GameTest {
         Assert.True(Battle.BossExplainFrame.gameObject.activeSelf || Battle.warningImage.gameObject.activeSelf);   // the boss's intro
         FightToTheEnd();
         Run(3);
-        Dump();
         Assert.True(Singleton<GlobalUIManager>.GetInstance.winPanel.gameObject.activeSelf);
         Assert.Equal(300, Data.Money.GetValue());
         Assert.Equal(38, Data.Diamond.GetValue());
@@ -135,13 +126,26 @@ public class BattleTests : GameTest {
     }
 
     [Fact]
+    public void AHitFollowsTheDamageFormulaAndAShieldTakesFourFifthsOff() {
+        StartWithFlight(1);
+        GoToBattle();
+        var hero = Battle.HeroBattleUnits.BattleUnitList.Single();
+        var monster = Battle.MonsterBattleUnits.BattleUnitList.First(m => m.myHeroData.myUniqueHeroNumber == 1);
+        // the monster's attack at level 1, against the hero's HP buff of the stage (+20% for warriors)
+        float plain = hero.GetDamage(monster);
+        Assert.Equal(3f / 1.2f, plain, 3);
+        hero.SuperShieldOn(5);
+        Assert.Equal(plain * 0.2f, hero.GetDamage(monster), 3);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void AStrongStageEndsInALoss() {
         StartWithFlight(1);
         ObscuredPrefs.SetBool("Stage01.IsClear", true);
         GoToBattle();
         Assert.Same(Map.stageEarths[2], Battle.TargetEarth);
         FightToTheEnd();
-        Dump();
         Assert.Equal(BattleState.GameOver, Battle.nowBattleState);
         Assert.True(Singleton<GlobalUIManager>.GetInstance.losePanel.gameObject.activeSelf);
         Assert.False(Singleton<GlobalUIManager>.GetInstance.winPanel.gameObject.activeSelf);
@@ -253,6 +257,27 @@ public class BattleTests : GameTest {
     }
 
     [Fact]
+    public void BackAtTheBaseTheBirdPanelShowsWhatTheRoomsEarnedDuringTheBattle() {
+        StartGame();
+        ObscuredPrefs.SetBool("TutoClear", true);
+        ObscuredPrefs.SetBool("StageTutorial.IsClear", true);
+        Data.AddHero(2); Data.AddHero(3);
+        var rooms = new[] { HeroRoomState.Waiting, HeroRoomState.Waiting, HeroRoomState.Training };
+        for (int i = 0; i < 3; i++) { Data.myHaveHeroes[i].myState = rooms[i]; Data.myHaveHeroes[i].SaveMyState(); }
+        Data.SaveAllHeroData();
+        Restart();
+        Engine.Exceptions.Clear();
+        GoToBattle();
+        Run(20);
+        Battle.DoEscape();
+        Run(4);
+        var bird = UI.birdPanel;
+        Assert.True(bird.ExpTexts.Value > 0);
+        Assert.True(bird.gameObject.activeSelf);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void TheFirstWonPhaseAsksForARatingOnce() {
         WinFirstPhase();
         UI.winPanel.GoBaseRoom();
@@ -261,6 +286,21 @@ public class BattleTests : GameTest {
         UI.popUpPanel.LCB();
         Assert.Contains(Startup.Instance.rateLinkAOS, Application.OpenedURLs);
         Assert.True(Singleton<GameManager>.GetInstance.CheckRateUs.GetValue());
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void LosingTwoFlightHeroesMayOfferToHealAllBackAtTheBase() {
+        StartWithFlight(1, 2);
+        ObscuredPrefs.SetBool("Stage01.IsClear", true);
+        GoToBattle();
+        FightToTheEnd();
+        UI.losePanel.OutOfGame();
+        Run(3);
+        Assert.Equal(RoomState.BaseRoom, Singleton<GameManager>.GetInstance.nowRoomState);
+        Assert.True(AreaManager.GetInstance.flightArea.CheckTwoHeroDie());
+        Assert.Equal("Heal all heroes?", UI.popUpPanel.TitleText.text);   // a half chance, taken with this seed
+        Assert.True(UI.revivalPanel.FireParticle.activeSelf);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -340,13 +380,17 @@ public class BattleTests : GameTest {
     }
 
     [Fact]
-    public void ReviveWithNoneDeadFailsAndRefundsItsSp() {
+    public void ReviveWithNoneDeadRefundsItsSpAndTooLittleSpChangesNothing() {
         var icon = BattleWithSkill(9);
         int sp = Sp;
         icon.OnPointerClick(Tap);
         Run(0.1f);
         Assert.Equal(sp, Sp);
         Assert.False(icon.isCool);
+        Battle.skillController.UseStat(sp - 2);   // 2 SP left, Revive costs 6
+        icon.OnPointerClick(Tap);
+        Assert.Equal(2, Sp);
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<PopUpText>(), p => p.myText.text == "Not enough SP");
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -367,7 +411,6 @@ public class BattleTests : GameTest {
             case 8: Assert.Equal(10 + hero.myHeroData.GetFullHp() * 0.6f, hero.myHeroData.nowHP, 2); break;                                    // SuperHealing
             default: Assert.True(monsters.Select(m => m.myHeroData.nowHP).Sum() < before.Sum()); break;                                        // SuperHit, Meteo, BloodRain, SharkMake
         }
-        Dump();
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -439,7 +482,21 @@ public class BattleTests : GameTest {
         Engine.RunUntil(() => boss.FadeCutton.gameObject.activeSelf, 12);   // the blast: a white flash
         Assert.True(boss.FadeCutton.gameObject.activeSelf);
         Assert.All(heroes, h => Assert.True(h.myHeroData.nowHP < h.myHeroData.GetFullHp()));
-        Dump();
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void Hero28TurnsItsFirstKillIntoAnAlly() {
+        StartWithFlight(28);
+        GoToBattle();
+        var hero = Battle.HeroBattleUnits.BattleUnitList.Single(u => u.myHeroData.myUniqueHeroNumber == 28);
+        Assert.IsType<BattleUnit28>(hero);
+        Assert.Single(Battle.HeroBattleUnits.BattleUnitList);
+        Engine.RunUntil(() => Battle.HeroBattleUnits.BattleUnitList.Count == 2 || Battle.nowBattleState != BattleState.Gaming, 30);
+        var ally = Battle.HeroBattleUnits.BattleUnitList.Single(u => u != hero);
+        Assert.True(ally.isPlayer);
+        Assert.True(ally.myHeroData.isMonster);
+        Assert.Contains(ally.myHeroData.myUniqueHeroNumber, new[] { 1, 2 });
         Assert.Empty(Engine.Exceptions);
     }
 }
