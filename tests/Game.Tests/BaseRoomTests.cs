@@ -13,22 +13,6 @@ public class BaseRoomTests : GameTest {
     static AreaManager Rooms => AreaManager.GetInstance;
     static Boss Commander => Singleton<GlobalUIManager>.GetInstance.boss;
 
-    /// <summary>A player past the tutorial with the first hero (slot 0, in the top room) and the given kinds in the shelter.</summary>
-    void StartPastTutorial(params int[] kinds) {
-        StartGame();
-        ObscuredPrefs.SetBool("TutoClear", true);
-        Restart();
-        foreach (var k in kinds) Data.AddHero(k);
-        Engine.Exceptions.Clear();
-    }
-
-    static PointerEventData Pointer(Vector3 world, GameObject over = null) {
-        var cam = Camera.main;
-        var v = cam.WorldToViewportPoint(world);
-        return new PointerEventData(null) { position = new Vector2(v.x * cam.pixelWidth, v.y * cam.pixelHeight),
-            pointerCurrentRaycast = new RaycastResult { worldPosition = world, gameObject = over } };
-    }
-
     /// <summary>Presses a room hero, drags it to a point (over an object, as the raycast finds it) and lets go.</summary>
     static void Drag(RoomHeroes hero, Vector3 to, GameObject over = null, bool land = true) {
         var press = Pointer(hero.transform.position);
@@ -39,7 +23,6 @@ public class BaseRoomTests : GameTest {
         hero.OnEndDrag(e);
         if (land) Run(3);
     }
-    static void DragTo(RoomHeroes hero, Area room, bool land = true) => Drag(hero, new Vector3(-2, room.groundNeedYValue + 1), null, land);
     static void Tap(RoomHeroes hero) { var e = Pointer(hero.transform.position, hero.gameObject); hero.OnPointerDown(e); hero.OnPointerClick(e); }
 
     /// <summary>Opens a hero's information and presses its send button: the hero goes to the first room with space.</summary>

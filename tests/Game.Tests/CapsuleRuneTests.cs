@@ -12,14 +12,6 @@ public class CapsuleRuneTests : GameTest {
     static RuneSlotsPanel RuneSlots => Singleton<GameManager>.GetInstance.runeSlotsPanel;
     static RuneInformationUI RuneInfo => Singleton<GlobalUIManager>.GetInstance.runeInformationUI;
 
-    /// <summary>A player past the tutorial, owning the first hero (kind 1, a one-star warrior) and the given kinds.</summary>
-    void StartPastTutorial(params int[] kinds) {
-        StartGame();
-        ObscuredPrefs.SetBool("TutoClear", true);
-        Restart();
-        foreach (var k in kinds) Data.AddHero(k);
-    }
-
     /// <summary>The floating messages on screen.</summary>
     static string[] PopUps() => Object.FindObjectsOfType<PopUpText>().Select(p => p.myText.text).ToArray();
 

@@ -10,32 +10,6 @@ public class PetAchievementTests : GameTest {
     static AchievementsPanel Panel => Singleton<GameManager>.GetInstance.achievementsPanel;
     static BuffListInformation TankDef => Singleton<BattleManager>.GetInstance.heroBuffInformations.GetBuffListInformation(FightType.Tank, StatType.Def);
 
-    /// <summary>A player past the tutorial, owning the first hero and the given kinds.</summary>
-    void StartPastTutorial(params int[] kinds) {
-        StartGame();
-        ObscuredPrefs.SetBool("TutoClear", true);
-        Restart();
-        foreach (var k in kinds) Data.AddHero(k);
-    }
-
-    static PointerEventData At(Vector3 world) {
-        var cam = Camera.main;
-        var v = cam.WorldToViewportPoint(world);
-        return new PointerEventData(null) { position = new Vector2(v.x * cam.pixelWidth, v.y * cam.pixelHeight),
-            pointerCurrentRaycast = new RaycastResult { worldPosition = world } };
-    }
-
-    /// <summary>A finger drags the room hero into the room and lets go.</summary>
-    static void DragTo(RoomHeroes hero, Area room) {
-        var press = At(hero.transform.position);
-        hero.OnPointerDown(press);
-        hero.OnBeginDrag(press);
-        var drop = At(new Vector3(room.transform.position.x - 2, room.groundNeedYValue + 1));
-        hero.OnDrag(drop);
-        hero.OnEndDrag(drop);
-        Run(3);
-    }
-
     [Fact]
     public void GetPetSavesItShowsItsObjectsAndBuffAndTheNextStartRestoresIt() {
         StartGame();
@@ -154,7 +128,7 @@ public class PetAchievementTests : GameTest {
         // a tap on a miner's bubble
         DragTo(first.myRoomHero, AreaManager.GetInstance.mineArea);
         Assert.True(Engine.RunUntil(() => first.myRoomHero.mineMalpoong.isMalpoongOn, 120));
-        first.myRoomHero.OnPointerDown(At(first.myRoomHero.transform.position));
+        first.myRoomHero.OnPointerDown(Pointer(first.myRoomHero.transform.position));
         Assert.Equal(1, ObscuredPrefs.GetInt("Achievement.MineBubble.NowCount"));
         Assert.False(ui.newAchieveIcon.activeSelf);
         // the world map's go with a 3-star and a 1-star hero: the 3-star count takes one of them

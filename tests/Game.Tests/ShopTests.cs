@@ -15,13 +15,6 @@ public class ShopTests : GameTest {
     static string[] PopUps => UI.myPopUpTextPoolManager.GetComponentsInChildren<PopUpText>().Select(p => p.myText.text).ToArray();
     static ShopItemAnim[] Cards => UI.shopItemGetPanel.myTrf.GetComponentsInChildren<ShopItemAnim>();
 
-    /// <summary>A player past the tutorial, so that a restart keeps the save.</summary>
-    void StartPastTutorial(int seed = 1) {
-        StartGame(seed);
-        ObscuredPrefs.SetBool("TutoClear", true);
-        Restart();
-    }
-
     /// <summary>Taps the card on screen and lets it fade out.</summary>
     static void TapCard() {
         Cards.Single().Click();

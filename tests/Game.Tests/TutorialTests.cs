@@ -70,21 +70,6 @@ public class TutorialTests : GameTest {
         Run(0.5f);
     }
 
-    static PointerEventData Pointer(Vector3 world) {
-        var cam = Camera.main;
-        var v = cam.WorldToViewportPoint(world);
-        return new PointerEventData(null) { position = new Vector2(v.x * cam.pixelWidth, v.y * cam.pixelHeight),
-            pointerCurrentRaycast = new RaycastResult { worldPosition = world } };
-    }
-    static void DragTo(RoomHeroes hero, Area room) {
-        var press = Pointer(hero.transform.position);
-        hero.OnPointerDown(press);
-        hero.OnBeginDrag(press);
-        var drop = Pointer(new Vector3(room.transform.position.x - 2, room.groundNeedYValue + 1));
-        hero.OnDrag(drop);
-        hero.OnEndDrag(drop);
-        Run(3);
-    }
     static void Tap(RoomHeroes hero) {
         var e = Pointer(hero.transform.position);
         hero.OnPointerDown(e);

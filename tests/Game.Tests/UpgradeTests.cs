@@ -17,20 +17,6 @@ public class UpgradeTests : GameTest {
         Restart();
     }
 
-    /// <summary>Drags a room hero into a room, as a finger would.</summary>
-    static void DragTo(RoomHeroes hero, Area room) {
-        PointerEventData At(Vector3 w) {
-            var v = Camera.main.WorldToViewportPoint(w);
-            return new PointerEventData(null) { position = new Vector2(v.x * Camera.main.pixelWidth, v.y * Camera.main.pixelHeight), pointerCurrentRaycast = new RaycastResult { worldPosition = w } };
-        }
-        var press = At(hero.transform.position);
-        hero.OnPointerDown(press);
-        hero.OnBeginDrag(press);
-        var drop = At(new Vector3(room.transform.position.x - 2, room.groundNeedYValue + 1));
-        hero.OnDrag(drop);
-        hero.OnEndDrag(drop);
-        Run(3);
-    }
 
     [Fact]
     public void UpgradeButtonPaysGoldRaisesTheLevelAndARoomLevelPaysDiamonds() {
