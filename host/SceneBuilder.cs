@@ -42,7 +42,7 @@ public static class Scenes {
     /// tables before DataDictionary gives the owned battle pets' buffs); what they refer to is made as Wire finds it.</summary>
     static readonly string[] MainRoots = {
         "Tutorial1", "GameManager", "DataManager", "BattleManager", "DataDictionary", "GlobalUIManager", "SoundManager",
-        "LocaleManager", "PoolingManager", "ValueManager", "AreaManager",
+        "LocaleManager", "PoolingManager", "ValueManager", "AreaManager", "CanvasCameraSetter",
     };
 
     static void BuildMain() {

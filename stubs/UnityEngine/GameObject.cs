@@ -39,6 +39,8 @@ namespace UnityEngine {
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type) {
+            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+                if (GetComponent(r.m_Type0) == null && !typeof(Transform).IsAssignableFrom(r.m_Type0)) AddComponent(r.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             c.Attach(this);
             components.Add(c);
