@@ -187,7 +187,13 @@ public class SceneBuilder {
     Component FillComponent(Type t, string field, Component owner) {
         if (t.Assembly != game) {
             if (field.StartsWith("my") && (t == typeof(Transform) || t == typeof(RectTransform)) && t.IsInstanceOfType(owner.transform)) return owner.transform;
-            if (field.StartsWith("my")) return owner.GetComponent(t) ?? owner.gameObject.AddComponent(t);
+            if (field.StartsWith("my")) {
+                var own = owner.GetComponent(t);
+                if (own != null) return own;
+                own = owner.gameObject.AddComponent(t);
+                made.Add(own); toWire.Enqueue(own);
+                return own;
+            }
             return Child(t, field, owner);
         }
         // a reference to another object of the owner's own kind is set at run time

@@ -429,6 +429,7 @@ public class BattleManager : Singleton<BattleManager> {
                 // comparison moved it one past the end.
                 nowPhase--;
                 Singleton<GlobalUIManager>.GetInstance.winPanel.WinPanelOn();
+                TargetEarth.GetBattleFieldInformation().RemoveBuff();
                 TargetEarth.SetStageTargetIndex(TargetEarth.GetStageTargetIndex() + 1);
                 skillController.SkillControllerDown();
             } else {

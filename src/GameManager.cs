@@ -55,7 +55,7 @@ public class GameManager : Singleton<GameManager> {
     }
 
     public void GoBaseRoomAnimation(bool isWin) {
-        if (!battleManager.isInfiMode) {
+        if (!battleManager.isInfiMode && !isWin) {
             battleManager.TargetEarth.GetBattleFieldInformation().RemoveBuff();
         }
         StartCoroutine(GoBaseRoomAnimationCor(isWin));

@@ -197,6 +197,7 @@ public class BattleTests : GameTest {
         Assert.Equal(RoomState.BattleRoom, Singleton<GameManager>.GetInstance.nowRoomState);
         Assert.Equal(0, Battle.nowPhase);
         Assert.Equal(new[] { 2, 2 }, Battle.MonsterBattleUnits.BattleUnitList.Select(u => u.myHeroData.Level));   // Stage01_2's first wave
+        Assert.Equal(-0.2f, Battle.heroBuffInformations.GetBuffListInformation(FightType.Warrior, StatType.HP).GetBuffValue(), 3);   // Stage01_2's buff alone
         Assert.False(UI.winPanel.gameObject.activeSelf);
         Assert.Empty(Engine.Exceptions);
     }
@@ -253,6 +254,14 @@ public class BattleTests : GameTest {
         Assert.True(UI.DownPanel.gameObject.activeSelf);
         Assert.False(Battle.skillController.gameObject.activeSelf);
         Assert.False(Battle.BattleRoom.activeSelf);
+        // after a win too: the won phase's buff goes, not the next phase's
+        GoToBattle();
+        FightToTheEnd();
+        Run(3);
+        UI.winPanel.GoBaseRoom();
+        Run(4);
+        Assert.Equal(RoomState.BaseRoom, Singleton<GameManager>.GetInstance.nowRoomState);
+        Assert.Equal(0f, hp.GetBuffValue(), 3);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -319,6 +328,21 @@ public class BattleTests : GameTest {
         Run(1);
         Assert.Equal(1f, Time.timeScale);
         Assert.False(UI.revivalPanel.FireParticle.activeSelf);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void BackAtTheBaseTheHospitalsFullHpRollMayRefillTheFlightTeam() {
+        StartWithFlight(1, 2);
+        ObscuredPrefs.SetBool("Stage01.IsClear", true);   // the strong stage: the team gets hurt
+        UnityEngine.Random.InitState(146);   // a seed whose roll falls under the hospital's full-HP chance (1% at level 1)
+        GoToBattle();
+        Run(3);
+        Assert.Contains(Data.myHaveHeroes, h => h.nowHP < h.GetFullHp());
+        Battle.DoEscape();
+        Run(4);
+        Assert.Equal(RoomState.BaseRoom, Singleton<GameManager>.GetInstance.nowRoomState);
+        Assert.All(Data.myHaveHeroes, h => Assert.Equal(h.GetFullHp(), h.nowHP));
         Assert.Empty(Engine.Exceptions);
     }
 
