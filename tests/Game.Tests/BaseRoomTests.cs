@@ -3,12 +3,9 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
-using Xunit.Abstractions;
 
 /// <summary>The base rooms: idle work, boosts and fever, moving heroes, the shelter, hero information, commander talk.</summary>
 public class BaseRoomTests : GameTest {
-    readonly ITestOutputHelper o;
-    public BaseRoomTests(ITestOutputHelper o) { this.o = o; }
     static DataManager Data => Singleton<DataManager>.GetInstance;
     static AreaManager Rooms => AreaManager.GetInstance;
     static Boss Commander => Singleton<GlobalUIManager>.GetInstance.boss;
@@ -40,8 +37,7 @@ public class BaseRoomTests : GameTest {
         return h.lastMalPoongState == mineMalpoongState.Silver ? (int)(v * 1.5f) : h.lastMalPoongState == mineMalpoongState.Gold ? (int)(v * 2.25f) : v;
     }
 
-    void AssertClean() { Log(); Assert.Empty(Engine.Exceptions); }
-    void Log() { foreach (var e in Engine.Exceptions) o.WriteLine(e.ToString().Split('\n').Take(6).Aggregate((a, b) => a + "\n" + b)); }
+    static void AssertClean() => Assert.Empty(Engine.Exceptions);
 
     [Fact]
     public void IdleWorkInTheMineGymAndHospitalPaysAndIsSaved() {
