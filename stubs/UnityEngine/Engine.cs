@@ -70,7 +70,8 @@ namespace UnityEngine {
             Physics2D.Step();
             foreach (var b in behaviours.ToList()) if (b.isOn && b.started && b is MonoBehaviour mb) Call(mb, "Update");
             RunInvokes();
-            foreach (var co in coroutines.ToList()) if (!co.done && Ready(co)) Advance(co);
+            // a coroutine that yielded during this frame (started in Start or Update) goes on next frame
+            foreach (var co in coroutines.ToList()) if (!co.done && co.frame != Time.frameCount && Ready(co)) Advance(co);
             coroutines.RemoveAll(c => c.done);
             foreach (var b in behaviours.ToList()) if (b.isOn && !(b is MonoBehaviour)) Guard(b.EngineUpdate);
             if (Ticked != null) foreach (Action a in Ticked.GetInvocationList()) Guard(a);
@@ -227,6 +228,7 @@ namespace UnityEngine {
         }
 
         static void Advance(Coroutine co) {
+            co.frame = Time.frameCount;
             while (co.stack.Count > 0 && !co.done) {
                 bool more;
                 try { more = co.stack.Peek().MoveNext(); }

@@ -36,6 +36,7 @@ namespace UnityEngine {
         internal readonly System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
         internal object waitFor;
         internal float waitUntil;
+        internal int frame;
         internal bool done;
         internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
         internal void Stop() { done = true; stack.Clear(); }

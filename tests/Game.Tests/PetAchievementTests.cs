@@ -130,7 +130,10 @@ public class PetAchievementTests : GameTest {
         Assert.True(Engine.RunUntil(() => first.myRoomHero.mineMalpoong.isMalpoongOn, 120));
         first.myRoomHero.OnPointerDown(Pointer(first.myRoomHero.transform.position));
         Assert.Equal(1, ObscuredPrefs.GetInt("Achievement.MineBubble.NowCount"));
-        Assert.False(ui.newAchieveIcon.activeSelf);
+        // a collection may start fever, which counts toward the mining fever's first phase
+        int fever = ObscuredPrefs.GetInt("Achievement.MinningFever.NowCount") > 0 ? 1 : 0;
+        Assert.Equal(fever, ui.EnableButtonCount);
+        Assert.Equal(fever == 1, ui.newAchieveIcon.activeSelf);
         // the world map's go with a 3-star and a 1-star hero: the 3-star count takes one of them
         foreach (var slot in new[] { 1, 2 }) { ui.UnitInformationOn(slot); ui.UnitInformationWindow.SendRoom(); Run(3); }
         ui.stageSelectMap.OpenWorldMap();
@@ -139,7 +142,7 @@ public class PetAchievementTests : GameTest {
         Assert.Equal(1, ObscuredPrefs.GetInt("Achievement.GoBattle.NowCount"));
         Assert.Equal(2, ObscuredPrefs.GetInt("Achievement.EntryHero.NowCount"));
         Assert.Equal(1, ObscuredPrefs.GetInt("Achievement.EntryStar3.NowCount"));
-        Assert.Equal(2, ui.EnableButtonCount);
+        Assert.Equal(2 + fever, ui.EnableButtonCount);
         Assert.True(ui.newAchieveIcon.activeSelf);
         // a level gained
         threeStar.AddExpPoint(threeStar.GetNeedExpValue());
