@@ -65,6 +65,28 @@ public class UpgradeTests : GameTest {
     }
 
     [Fact]
+    public void TheMinesLuckUpgradeRaisesItsGoldAndDiamondChancesAlongside() {
+        StartGame();
+        Data.Money.SetValue(1000);
+        Panel.UpgradeUIOn(3);
+        Run(0.5f);
+        var luck = Button("MineUpgradePanel", "LuckUpgradeButton");
+        var data = AreaManager.GetInstance.mineArea.myUpgradeData;
+        luck.ClickUpgradeButton();
+        Assert.Equal(700, Data.Money.GetValue());
+        Assert.Equal((2, 2, 2), (data.GetUpgradeLevel("Luck"), data.GetUpgradeLevel("Luck_Gold"), data.GetUpgradeLevel("Luck_Diamond")));
+        // the card shows the gold and diamond chances of levels 2 → 3 beside the silver one
+        Assert.Equal((luck.GetStatToString(data.GetStat(UpgradeTypeEnum.Gold, 2)), luck.GetStatToString(data.GetStat(UpgradeTypeEnum.Gold, 3))), (luck.GoldStatText.BeforeText.text, luck.GoldStatText.AfterText.text));
+        Assert.Equal((luck.GetStatToString(data.GetStat(UpgradeTypeEnum.Diamond, 2)), luck.GetStatToString(data.GetStat(UpgradeTypeEnum.Diamond, 3))), (luck.DiaStatText.BeforeText.text, luck.DiaStatText.AfterText.text));
+        Assert.Equal(("22 %", "6 %", "12.5 %"), (luck.upgradeButtonStatText.BeforeText.text, luck.GoldStatText.BeforeText.text, luck.DiaStatText.BeforeText.text));
+        // the mine's rolls read the raised silver and gold chances
+        var hero = Data.myHaveHeroes[0];
+        Assert.Equal(0.22f, AreaManager.GetInstance.mineArea.GetSilverLuckValue(hero), 3);
+        Assert.Equal(0.06f, AreaManager.GetInstance.mineArea.GetGoldLuckValue(hero), 3);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void AGymLevelRaisesTheSandbagsTierAndARestartKeepsIt() {
         StartGame();
         Data.Money.SetValue(800);
