@@ -77,15 +77,16 @@ public class SceneBuilder {
         var c = type == typeof(Transform) || type == typeof(RectTransform) ? go.transform : go.AddComponent(type);
         foreach (var extra in Overrides(go).SelectMany(o => o.TryGetProperty("+components", out var list) ? list.EnumerateArray() : Enumerable.Empty<JsonElement>()))
             if (!(extra.GetString() == "RectTransform" && go.transform is RectTransform)) go.AddComponent(FindType(extra.GetString()));
-        if (Overrides(go).Any(o => o.TryGetProperty("+inactive", out _))) go.SetActive(false);
+        var data = Overrides(go).ToList();
+        if (data.Any(o => o.TryGetProperty("+inactive", out _))) go.SetActive(false);
         // "+position": [x, y] (local), "+tag", "+layer": where the object stands, its tag and layer
-        foreach (var o in Overrides(go)) {
+        foreach (var o in data) {
             if (o.TryGetProperty("+position", out var pos)) go.transform.localPosition = (Vector3)DataAssets.Convert(pos, typeof(Vector3));
             if (o.TryGetProperty("+tag", out var tag)) go.tag = tag.GetString();
             if (o.TryGetProperty("+layer", out var layer)) go.layer = layer.GetInt32();
         }
         // "+children": {"Name": "Type"} adds child objects that no field refers to (a panel that a button opens)
-        foreach (var kid in Overrides(go).SelectMany(o => o.TryGetProperty("+children", out var kids) ? kids.EnumerateObject() : Enumerable.Empty<JsonProperty>()).ToList())
+        foreach (var kid in data.SelectMany(o => o.TryGetProperty("+children", out var kids) ? kids.EnumerateObject() : Enumerable.Empty<JsonProperty>()).ToList())
             Create(FindType(kid.Value.GetString()), go.transform, kid.Name);
         foreach (var comp in go.GetComponents<Component>()) { made.Add(comp); toWire.Enqueue(comp); }
         if (made.Count > 20000) throw new InvalidOperationException("scene too large: " + string.Join(" ", made.Skip(made.Count - 30).Select(m => m.transform.parent?.name + "/" + m.name + ":" + m.GetType().Name)));
@@ -215,16 +216,7 @@ public class SceneBuilder {
     /// <summary>A value from the scene data: "#name" is the scene object of that name, "@name" the data asset.</summary>
     object FromJson(JsonElement j, Type t, string field, Component owner) {
         if (j.ValueKind == JsonValueKind.Null) return null;
-        if (t.IsArray || t.IsGenericType && typeof(IList).IsAssignableFrom(t)) {
-            var et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
-            var items = j.ValueKind == JsonValueKind.Number
-                ? Enumerable.Range(0, j.GetInt32()).Select(i => DataAssets.Blank(et, field + i)).ToList<object>()
-                : j.EnumerateArray().Select((e, i) => FromJson(e, et, field + i, owner)).ToList();
-            if (t.IsArray) { var a = Array.CreateInstance(et, items.Count); for (int i = 0; i < items.Count; i++) a.SetValue(items[i], i); return a; }
-            var list = (IList)Activator.CreateInstance(t);
-            foreach (var i in items) list.Add(i);
-            return list;
-        }
+        if (DataAssets.IsCollection(t)) return DataAssets.Collection(j, t, field, (e, et, f) => FromJson(e, et, f, owner));
         if (j.ValueKind == JsonValueKind.String && typeof(Object).IsAssignableFrom(t)) {
             var s = j.GetString();
             if (s.StartsWith("@")) return DataAssets.Get(t, s.Substring(1)) ?? throw new ArgumentException("No asset " + s);
