@@ -69,14 +69,13 @@ public class SceneBuilder {
     public T Create<T>(Transform parent, string name) where T : Component => (T)Create(typeof(T), parent, name);
 
     public Component Create(Type type, Transform parent, string name) {
-        // an object that the data gives a RectTransform has it as its transform, as in Unity
-        var rect = IsUI(type) || new[] { type.Name, parent?.name + "/" + name, name }.Any(k => scene.TryGetValue(k, out var l)
-            && l.Any(o => o.ValueKind == JsonValueKind.Object && o.TryGetProperty("+components", out var cs) && cs.EnumerateArray().Any(x => x.GetString() == "RectTransform")));
-        var go = rect ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
+        var go = new GameObject(name);
         go.transform.SetParent(parent, false);
-        var c = type == typeof(Transform) || type == typeof(RectTransform) ? go.transform : go.AddComponent(type);
+        // a Transform type is the object's transform; an added RectTransform replaces it (objects wake once the scene is made)
+        var c = go.AddComponent(type);
         foreach (var extra in Overrides(go).SelectMany(o => o.TryGetProperty("+components", out var list) ? list.EnumerateArray() : Enumerable.Empty<JsonElement>()))
-            if (!(extra.GetString() == "RectTransform" && go.transform is RectTransform)) go.AddComponent(FindType(extra.GetString()));
+            go.AddComponent(FindType(extra.GetString()));
+        if (go.GetComponents<Component>().Any(x => IsUI(x.GetType()))) go.AddComponent<RectTransform>();
         var data = Overrides(go).ToList();
         if (data.Any(o => o.TryGetProperty("+inactive", out _))) go.SetActive(false);
         // "+position": [x, y] (local), "+tag", "+layer": where the object stands, its tag and layer
@@ -93,8 +92,8 @@ public class SceneBuilder {
         return c;
     }
 
-    /// <summary>A UI component (Image, Text, Button...) sits on a RectTransform, as in Unity.</summary>
-    static bool IsUI(Type type) => typeof(RectTransform).IsAssignableFrom(type) || typeof(UnityEngine.EventSystems.UIBehaviour).IsAssignableFrom(type);
+    /// <summary>A UI component (Image, Text, Button...), or a script whose "my" field is its own RectTransform, sits on a RectTransform, as in Unity.</summary>
+    static bool IsUI(Type type) => typeof(UnityEngine.EventSystems.UIBehaviour).IsAssignableFrom(type) || Fields(type).Any(f => f.FieldType == typeof(RectTransform) && f.Name.StartsWith("my"));
 
     static Type FindType(string name) =>
         game.GetType(name) ?? typeof(Object).Assembly.GetType("UnityEngine." + name) ?? typeof(Object).Assembly.GetType("UnityEngine.UI." + name)
@@ -187,7 +186,6 @@ public class SceneBuilder {
 
     Component FillComponent(Type t, string field, Component owner) {
         if (t.Assembly != game) {
-            if (field.StartsWith("my") && (t == typeof(Transform) || t == typeof(RectTransform)) && t.IsInstanceOfType(owner.transform)) return owner.transform;
             if (field.StartsWith("my")) {
                 var own = owner.GetComponent(t);
                 if (own != null) return own;

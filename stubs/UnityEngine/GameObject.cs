@@ -9,14 +9,14 @@ namespace UnityEngine {
         internal readonly List<Component> components = new List<Component>();
         [NonCopied] internal bool keepOnLoad;
         bool m_Active = true;
-        public Transform transform { get; }
+        public Transform transform { get; private set; }
         public string tag = "Untagged";
         public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
-        public GameObject(string name, params Type[] components) : this(name, components.Contains(typeof(RectTransform))) {
-            foreach (var t in components) if (!typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
+        public GameObject(string name, params Type[] components) : this(name, false) {
+            foreach (var t in components) AddComponent(t);
         }
         internal GameObject(string name, bool rect) {
             this.name = name;
@@ -39,14 +39,24 @@ namespace UnityEngine {
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type) {
+            // an object has one transform: adding a RectTransform replaces its Transform, as in Unity
+            if (typeof(Transform).IsAssignableFrom(type)) return type.IsInstanceOfType(transform) ? transform : ReplaceTransform(type);
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                if (GetComponent(r.m_Type0) == null && !typeof(Transform).IsAssignableFrom(r.m_Type0)) AddComponent(r.m_Type0);
+                if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
             c.Attach(this);
             components.Add(c);
             Engine.Register(c);
             Engine.Refresh(this);
             return c;
+        }
+        Transform ReplaceTransform(Type type) {
+            var t = (Transform)Activator.CreateInstance(type, true);
+            t.Attach(this);
+            t.TakePlaceOf(transform);
+            components[components.IndexOf(transform)] = t;
+            transform.destroyed = true;
+            return transform = t;
         }
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
@@ -138,6 +148,13 @@ namespace UnityEngine {
             p?.children.Add(this);
         }
         static float Div(float a, float b) => b == 0 ? a : a / b;
+        /// <summary>Stands where old stood: its parent and sibling index, its children, its local position, rotation and scale.</summary>
+        internal void TakePlaceOf(Transform old) {
+            (m_Parent, m_LocalPosition, m_LocalEuler, m_LocalScale) = (old.m_Parent, old.m_LocalPosition, old.m_LocalEuler, old.m_LocalScale);
+            if (m_Parent != null) m_Parent.children[m_Parent.children.IndexOf(old)] = this;
+            foreach (var ch in old.children) { ch.m_Parent = this; children.Add(ch); }
+            old.m_Parent = null; old.children.Clear();
+        }
 
         public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
         public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
