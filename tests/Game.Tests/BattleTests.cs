@@ -52,6 +52,14 @@ public class BattleTests : GameTest {
         Assert.Single(Map.skillIconPoolManager.popList);   // both heroes share skill 1: one icon
         Assert.Equal("+20%", Map.statPmPanel.goodStatPmUnit.statValueText.text);
         Assert.Equal("-10%", Map.statPmPanel.badStatPmUnit.statValueText.text);
+        // each hero's arrow: up in UpColor for the warrior's good buff, down in DownColor for the ranger's bad one
+        var arrows = Map.HeroSetter.battleUnitList.Zip(Map.HeroSetter.levelTextList, (u, t) => (u.myHeroData.myUniqueHeroNumber, t.myPmIcon)).OrderBy(a => a.Item1).Select(a => a.myPmIcon).ToList();
+        Assert.Equal(new[] { 0f, 180f }, arrows.Select(i => i.myTrf.localEulerAngles.z));
+        Assert.Equal(new[] { arrows[0].UpColor, arrows[1].DownColor }, arrows.Select(i => i.myImg.color));
+        Assert.NotEqual(arrows[0].UpColor, arrows[0].DownColor);
+        // and its level text stands at its gauge
+        foreach (var (u, t) in Map.HeroSetter.battleUnitList.Zip(Map.HeroSetter.levelTextList))
+            Assert.Equal(0f, Vector3.Distance(u.hpGage.transform.position, t.transform.position), 3);
         Map.GoBattleRoom();
         Run(3);
         Assert.Equal(RoomState.BattleRoom, Singleton<GameManager>.GetInstance.nowRoomState);

@@ -161,7 +161,10 @@ public class PetAchievementTests : GameTest {
         Restart();
         Panel.goAchievementSlot.Tracking();
         Panel.AchievementsPanelOn();
-        // the slots show two a frame, the finished one last
+        // the slots show two a frame, the finished one last; on screen the ready rewards come first
+        var onScreen = Panel.allAchievementsSlotList.OrderBy(s => s.transform.GetSiblingIndex()).Select(s => s.name).ToList();
+        Assert.Equal(new[] { "EntryStar3", "GoBattle" }, onScreen.Take(2).OrderBy(n => n));
+        Assert.Equal("MineBubble", onScreen.Last());
         Assert.True(Panel.myObj.activeSelf);
         Assert.Equal(2, Panel.allAchievementsSlotList.Count(s => s.myObj.activeSelf));
         Assert.False(Panel.allAchievementsSlotList.Single(s => s.name == "MineBubble").myObj.activeSelf);

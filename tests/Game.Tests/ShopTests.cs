@@ -83,19 +83,25 @@ public class ShopTests : GameTest {
     public void TooLittleShakesTheButtonShowsWhatIsLackingAndChangesNothing() {
         StartGame();
         Data.Diamond.PlusValue(5);
+        var pet = Find<PetBuyButton>("PetBuyButton");
+        pet.BtnClick();
+        var sound = Singleton<SoundManager>.GetInstance;
+        Assert.Same(sound.btnClickError.clip, sound.EffectAudioSource.oneShots.Last());
         var diaGoods = Find<GoodsBuyBtn>("DiaGoodsBtn");
         diaGoods.DoBuy();
         Find<GoodsBuyBtn>("GoldGoodsBtn").DoBuy();
         Find<GoldBuyButton>("GoldBuyButton").BtnClick();
         Run(0.1f);
         Assert.NotEqual(Vector2.zero, diaGoods.btnTrf.anchoredPosition);
-        Assert.Equal(new[] { "Not enough diamonds", "Not enough gold", "Not enough diamonds" }, PopUps);
+        Assert.NotEqual(Vector2.zero, pet.GetComponent<RectTransform>().anchoredPosition);
+        Assert.Equal(new[] { "Not enough diamonds", "Not enough diamonds", "Not enough gold", "Not enough diamonds" }, PopUps);
         Assert.Equal(5, Data.Diamond.GetValue());
         Assert.Equal(0, Data.Money.GetValue());
         Assert.False(diaGoods.soldOutImage.gameObject.activeSelf);
         Assert.False(UI.shopItemGetPanel.gameObject.activeSelf);
         Run(1f);
         Assert.Equal(Vector2.zero, diaGoods.btnTrf.anchoredPosition);
+        Assert.Equal(Vector2.zero, pet.GetComponent<RectTransform>().anchoredPosition);
         Assert.Empty(Engine.Exceptions);
     }
 
