@@ -223,7 +223,7 @@ public class BaseRoomTests : GameTest {
         Assert.Equal(1, ui.StarObjs.Count(s => s.activeSelf));
         Assert.Equal(1, ui.RuneMaskSlotObjs.Count(s => s.activeSelf));
         Assert.False(ui.passiveViews.gameObject.activeSelf);
-        Assert.Equal(Singleton<LocaleManager>.GetInstance.GetValue(Singleton<DataDictionary>.GetInstance.skillInformations[1].skillName), ui.skillViews.explainText.text);
+        Assert.Equal("Healing", ui.skillViews.explainText.text);
         Assert.Equal(0f, ui.GageContentsTrf.sizeDelta.x);
         ui.ClickRightButton();
         Run(1);
