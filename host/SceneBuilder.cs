@@ -203,7 +203,11 @@ public class SceneBuilder {
             if (up.GetComponent(t) is Component above) return above;
         var live = made.Where(c => t.IsInstanceOfType(c) && c && !InPrefab(c)).ToList();
         var named = live.FirstOrDefault(c => string.Equals(c.name, field, StringComparison.OrdinalIgnoreCase));
-        if (named != null || live.Count == 1 || live.Count > 0 && (t.IsAbstract || InPrefab(owner))) return named ?? live[0];
+        var found = named ?? (live.Count == 1 || live.Count > 0 && (t.IsAbstract || InPrefab(owner)) ? live[0] : null);
+        // a child made for another object's field is that object's own part: shared at the scene's top
+        // level (a panel or manager under a root) or with its siblings, not taken for another view's field
+        if (found != null && (InPrefab(owner) || !parts.Contains(found) || Depth(found.transform) <= 1
+            || owner.transform.parent != null && owner.transform.parent.IsChildOf(found.transform.parent))) return found;
         if (t.IsAbstract || Depth(owner.transform) > 6) return null;
         if (LooksLikePrefab(field)) return Create(t, prefabs.transform, field);
         return Child(t, field, owner);
@@ -211,7 +215,12 @@ public class SceneBuilder {
 
     static int Depth(Transform t) => t.parent == null ? 0 : 1 + Depth(t.parent);
 
-    Component Child(Type t, string field, Component owner) => Create(t, owner.transform, field);
+    Component Child(Type t, string field, Component owner) {
+        var part = Create(t, owner.transform, field);
+        parts.Add(part);
+        return part;
+    }
+    readonly HashSet<Component> parts = new HashSet<Component>();
 
     /// <summary>A value from the scene data: "#name" is the scene object of that name, "@name" the data asset.</summary>
     object FromJson(JsonElement j, Type t, string field, Component owner) {

@@ -222,7 +222,9 @@ public class BaseRoomTests : GameTest {
         Assert.Equal("100", ui.HpText.text);
         Assert.Equal(1, ui.StarObjs.Count(s => s.activeSelf));
         Assert.Equal(1, ui.RuneMaskSlotObjs.Count(s => s.activeSelf));
+        // the skill bubble shows beside the passive's, which a hero without a special ability hides
         Assert.False(ui.passiveViews.gameObject.activeSelf);
+        Assert.True(ui.skillViews.gameObject.activeSelf);
         Assert.Equal("Healing", ui.skillViews.explainText.text);
         Assert.Equal(0f, ui.GageContentsTrf.sizeDelta.x);
         ui.ClickRightButton();
@@ -231,6 +233,7 @@ public class BaseRoomTests : GameTest {
         Assert.Equal(2, ui.StarObjs.Count(s => s.activeSelf));
         Assert.True(ui.passiveViews.gameObject.activeSelf);
         Assert.Equal("Heals her allies", ui.passiveViews.explainText.text);
+        Assert.Equal("Healing", ui.skillViews.explainText.text);
         ui.ClickLeftButton();
         ui.ClickLeftButton();
         Run(1);

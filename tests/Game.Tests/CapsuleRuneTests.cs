@@ -120,6 +120,7 @@ public class CapsuleRuneTests : GameTest {
         var skill = Singleton<DataDictionary>.GetInstance.skillInformations[1];
         Assert.Equal(LocaleManager.GetInstance.GetValue(skill.skillName), dic.skillViews.explainText.text);
         Assert.False(dic.passiveViews.gameObject.activeSelf); // no special ability
+        Assert.True(dic.skillViews.gameObject.activeSelf);
 
         dic.dictionarySlots[24].SeeDicitionary();
         Assert.Equal("???", dic.nameText.myText.text);
