@@ -123,6 +123,7 @@ public class BaseRoomTests : GameTest {
         StartPastTutorial(17);
         HeroData waiting = Data.myHaveHeroes[0], trainee = Data.myHaveHeroes[1];
         DragTo(Send(1), Rooms.GYMArea);
+        Assert.False(Commander.burningTimeObj.activeSelf);
         Commander.RoomBurningOn(20);
         float hp = trainee.nowHP;
         Run(10);
@@ -215,6 +216,7 @@ public class BaseRoomTests : GameTest {
     public void HeroInformationShowsStatsPagesAndSendsToARoom() {
         StartPastTutorial(24);
         var ui = Singleton<GlobalUIManager>.GetInstance.UnitInformationWindow;
+        Assert.False(ui.gameObject.activeSelf);
         Tap(Data.myHaveHeroes[0].myRoomHero);
         Run(1);
         Assert.True(ui.gameObject.activeSelf);
@@ -251,6 +253,7 @@ public class BaseRoomTests : GameTest {
     [Fact]
     public void TheCommanderTalksAtLeastThirtySecondsApart() {
         StartPastTutorial(17);
+        Assert.False(Commander.DialogueBoxObj.activeSelf);
         Run(31);
         // the idle talk, typed out at 16 letters a second
         Assert.True(Commander.DialogueBoxObj.activeSelf);
@@ -265,6 +268,7 @@ public class BaseRoomTests : GameTest {
         Run(3);
         Assert.Equal("Training time!", Commander.DialogueText.text);
         // the timed ad offer comes in the base room
+        Assert.False(Commander.ADIconObj.activeSelf);
         Run(243);
         Assert.True(Commander.ADIconObj.activeSelf);
         Assert.Contains(Commander.DialogueText.text, new[] { "The room is burning hot!", "Rest well!" });
