@@ -70,7 +70,10 @@ public class CapsuleRuneTests : GameTest {
         Data.AddHero(kind);
         UnityEngine.Random.InitState(7);
         Data.Diamond.PlusValue(250);
+        var locker = Singleton<GlobalUIManager>.GetInstance.TouchLocker;
+        Assert.False(locker.activeSelf);
         Capsule.Btn_Click_Dia();
+        Assert.True(locker.activeSelf); // touch is locked while the capsule rolls
         Assert.Equal(50, Data.Diamond.GetValue());
         Assert.Equal(2, Data.myHaveHeroes.Count);
         Assert.True(Capsule.isOverlap);
@@ -78,9 +81,11 @@ public class CapsuleRuneTests : GameTest {
         Assert.Equal(1, Capsule.beforeLevel);
         Assert.True(hero.Level > 1);
         Assert.True(Engine.RunUntil(() => Capsule.monsterGetPanel.gameObject.activeSelf, 10));
+        Assert.False(locker.activeSelf);
         Capsule.monsterGetPanel.AfterGetTouch();
         Run(5);
         Assert.False(Capsule.monsterGetPanel.gameObject.activeSelf);
+        Assert.True(Capsule.capsuleTrf.gameObject.activeSelf); // the gold capsule, slid away for the draw, shows again
         Assert.Equal("Lv. " + hero.Level, Data.myDictionaryPanel.lvText.text);
         Assert.Empty(Engine.Exceptions);
     }
