@@ -281,6 +281,7 @@ public class CapsuleRuneTests : GameTest {
         Run(0.5f);
         Assert.True(RuneSlots.isRuneSettingMode);
         Assert.True(slots[2].fadeImage.gameObject.activeSelf); // a warrior's rune
+        Assert.False(slots[1].fadeImage.gameObject.activeSelf);
         slots[2].Btn_Click(); // dimmed: the tap does nothing
         Assert.True(RuneSlots.isRuneSettingMode);
         slots[1].Btn_Click();

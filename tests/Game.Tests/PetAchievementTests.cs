@@ -173,6 +173,7 @@ public class PetAchievementTests : GameTest {
         Assert.Equal(1, ObscuredPrefs.GetInt("Achievement.GoBattle.NowPhase"));
         Assert.False(Panel.goAchievementSlot.RewardButton.enabled);
         var star3 = Panel.EntryAchievementsSlots[1];
+        Assert.False(star3.ClearImage.activeSelf);
         star3.AddPhase();
         Assert.Equal(dia + 50, Data.Diamond.GetValue());
         Assert.True(ObscuredPrefs.GetBool("Achievement.EntryStar3.isClear"));

@@ -138,6 +138,7 @@ public class UpgradeTests : GameTest {
         var pet = Button("MineUpgradePanel", "MinePetButton");
         Run(0.5f);
         Assert.Equal("300", pet.PetPriceText.text);
+        Assert.All(new[] { pet.PetUpgradeButton, pet.PetBonusButton, pet.BeforeAfterTextObj }, o => Assert.False(o.activeSelf));
         pet.BuyPet();
         Assert.Equal(100, Data.Diamond.GetValue());
         Assert.Equal(1, Panel.PetBuyCount.GetValue());
