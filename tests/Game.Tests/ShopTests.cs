@@ -71,10 +71,16 @@ public class ShopTests : GameTest {
         var gym = AreaManager.GetInstance.myAreas.First(a => a.name == "GYMArea");
         Assert.True(gym.isBurningOn);
         Assert.Equal(180f, gym.timeSaver.GetValue(), 0);
-        Find<PetBuyButton>("PetBuyButton").BtnClick();
+        var pet = Find<PetBuyButton>("PetBuyButton");
+        Assert.Equal("Singing bird Buy", pet.petNameText.myText.text);
+        Assert.False(pet.upgradeButton.activeSelf);
+        pet.BtnClick();
         Assert.Equal(0, Data.Diamond.GetValue());
         Assert.True(Singleton<DataDictionary>.GetInstance.petInformations[6].GetHave());
         Assert.True(Find<GoodsBuyBtn>("RoomBird1Btn").soldOutImage.gameObject.activeSelf);
+        // the owned pet's button gives way to its upgrade button
+        Assert.False(pet.gameObject.activeSelf);
+        Assert.True(pet.upgradeButton.activeSelf);
         Run(0.5f);
         Assert.Empty(Engine.Exceptions);
     }
