@@ -282,6 +282,11 @@ public class ShopTests : GameTest {
             Assert.Equal("EXP +" + btn.myGoodsInformation.value2, btn.ExpText.text);
         }
         Run(0.1f);
+        // the other offers show their price and name
+        var names = new System.Collections.Generic.Dictionary<string, string> {
+            ["DailyGoldBtn"] = "20000", ["DailyRuneBoxBtn"] = "Random rune box", ["DailyBurningBtn"] = "Burning time", ["DailyPotionBtn"] = "HP potion" };
+        foreach (var btn in box.liveBtns.Where((b, i) => picks[i] != 0))
+            Assert.Equal((btn.NeedDiaValue.ToString(), names[btn.name]), (btn.PriceText.text, btn.GoodsText.text));
         Assert.Matches(@"^\d\d:\d\d$", box.timeText.text);
         Restart();
         box = Find<DiaDailyBox>("DiaDailyBox");
