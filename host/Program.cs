@@ -4,9 +4,7 @@
 // $GAME_PREFS; --log prints the game's log as it runs)
 using System;
 using System.IO;
-using System.Linq;
 using UnityEngine;
-using Object = UnityEngine.Object;
 using UnityEngine.SceneManagement;
 
 public static class Program {
@@ -25,7 +23,7 @@ public static class Program {
         return 0;
     }
 
-    /// <summary>What the screen shows: the room, money, heroes and their rooms, the tutorial, the open panels.</summary>
+    /// <summary>What the screen shows: the room, money, heroes and their rooms, the tutorial.</summary>
     public static string Report() {
         var w = new StringWriter();
         w.WriteLine($"scene: {SceneManager.GetActiveScene().name}   time: {Time.time:F1}s");
@@ -36,9 +34,6 @@ public static class Program {
         foreach (var h in data.myHaveHeroes)
             w.WriteLine($"hero #{h.mySlotNumber} (kind {h.myUniqueHeroNumber}): level {h.Level}, HP {h.nowHP:F0}, exp {h.nowExp:F0}, {h.myState}");
         w.WriteLine($"tutorial phase: {CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("TutorialClearPhase", -1)}");
-        var open = Object.FindObjectsOfType(typeof(MonoBehaviour)).Cast<MonoBehaviour>()
-            .Where(m => m.GetType().Name.EndsWith("Panel") && m.transform.parent != null).Select(m => m.GetType().Name).Distinct();
-        w.WriteLine("open panels: " + string.Join(", ", open));
         if (Engine.Exceptions.Count > 0) w.WriteLine($"errors: {Engine.Exceptions.Count} (first: {Engine.Exceptions[0].Message})");
         return w.ToString();
     }
