@@ -204,8 +204,8 @@ public class SceneBuilder {
         var live = made.Where(c => t.IsInstanceOfType(c) && c && !InPrefab(c)).ToList();
         var named = live.FirstOrDefault(c => string.Equals(c.name, field, StringComparison.OrdinalIgnoreCase));
         var found = named ?? (live.Count == 1 || live.Count > 0 && (t.IsAbstract || InPrefab(owner)) ? live[0] : null);
-        // a child made for another object's field is that object's own part: shared at the scene's top
-        // level (a panel or manager under a root) or with its siblings, not taken for another view's field
+        // a child made for an object's field is that object's own part (the information window's skill
+        // bubble): other objects share it only at the scene's top level (under a root) or as its siblings
         if (found != null && (InPrefab(owner) || !parts.Contains(found) || Depth(found.transform) <= 1
             || owner.transform.parent != null && owner.transform.parent.IsChildOf(found.transform.parent))) return found;
         if (t.IsAbstract || Depth(owner.transform) > 6) return null;
