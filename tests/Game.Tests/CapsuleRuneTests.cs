@@ -70,7 +70,10 @@ public class CapsuleRuneTests : GameTest {
         Data.AddHero(kind);
         UnityEngine.Random.InitState(7);
         Data.Diamond.PlusValue(250);
+        var locker = Singleton<GlobalUIManager>.GetInstance.TouchLocker;
+        Assert.False(locker.activeSelf);
         Capsule.Btn_Click_Dia();
+        Assert.True(locker.activeSelf); // touch is locked while the capsule rolls
         Assert.Equal(50, Data.Diamond.GetValue());
         Assert.Equal(2, Data.myHaveHeroes.Count);
         Assert.True(Capsule.isOverlap);
@@ -78,9 +81,11 @@ public class CapsuleRuneTests : GameTest {
         Assert.Equal(1, Capsule.beforeLevel);
         Assert.True(hero.Level > 1);
         Assert.True(Engine.RunUntil(() => Capsule.monsterGetPanel.gameObject.activeSelf, 10));
+        Assert.False(locker.activeSelf);
         Capsule.monsterGetPanel.AfterGetTouch();
         Run(5);
         Assert.False(Capsule.monsterGetPanel.gameObject.activeSelf);
+        Assert.True(Capsule.capsuleTrf.gameObject.activeSelf); // the gold capsule, slid away for the draw, shows again
         Assert.Equal("Lv. " + hero.Level, Data.myDictionaryPanel.lvText.text);
         Assert.Empty(Engine.Exceptions);
     }
@@ -120,6 +125,7 @@ public class CapsuleRuneTests : GameTest {
         var skill = Singleton<DataDictionary>.GetInstance.skillInformations[1];
         Assert.Equal(LocaleManager.GetInstance.GetValue(skill.skillName), dic.skillViews.explainText.text);
         Assert.False(dic.passiveViews.gameObject.activeSelf); // no special ability
+        Assert.True(dic.skillViews.gameObject.activeSelf);
 
         dic.dictionarySlots[24].SeeDicitionary();
         Assert.Equal("???", dic.nameText.myText.text);
@@ -275,6 +281,7 @@ public class CapsuleRuneTests : GameTest {
         Run(0.5f);
         Assert.True(RuneSlots.isRuneSettingMode);
         Assert.True(slots[2].fadeImage.gameObject.activeSelf); // a warrior's rune
+        Assert.False(slots[1].fadeImage.gameObject.activeSelf);
         slots[2].Btn_Click(); // dimmed: the tap does nothing
         Assert.True(RuneSlots.isRuneSettingMode);
         slots[1].Btn_Click();

@@ -71,10 +71,16 @@ public class ShopTests : GameTest {
         var gym = AreaManager.GetInstance.myAreas.First(a => a.name == "GYMArea");
         Assert.True(gym.isBurningOn);
         Assert.Equal(180f, gym.timeSaver.GetValue(), 0);
-        Find<PetBuyButton>("PetBuyButton").BtnClick();
+        var pet = Find<PetBuyButton>("PetBuyButton");
+        Assert.Equal("Singing bird Buy", pet.petNameText.myText.text);
+        Assert.False(pet.upgradeButton.activeSelf);
+        pet.BtnClick();
         Assert.Equal(0, Data.Diamond.GetValue());
         Assert.True(Singleton<DataDictionary>.GetInstance.petInformations[6].GetHave());
         Assert.True(Find<GoodsBuyBtn>("RoomBird1Btn").soldOutImage.gameObject.activeSelf);
+        // the owned pet's button gives way to its upgrade button
+        Assert.False(pet.gameObject.activeSelf);
+        Assert.True(pet.upgradeButton.activeSelf);
         Run(0.5f);
         Assert.Empty(Engine.Exceptions);
     }
@@ -282,6 +288,11 @@ public class ShopTests : GameTest {
             Assert.Equal("EXP +" + btn.myGoodsInformation.value2, btn.ExpText.text);
         }
         Run(0.1f);
+        // the other offers show their price and name
+        var names = new System.Collections.Generic.Dictionary<string, string> {
+            ["DailyGoldBtn"] = "20000", ["DailyRuneBoxBtn"] = "Random rune box", ["DailyBurningBtn"] = "Burning time", ["DailyPotionBtn"] = "HP potion" };
+        foreach (var btn in box.liveBtns.Where((b, i) => picks[i] != 0))
+            Assert.Equal((btn.NeedDiaValue.ToString(), names[btn.name]), (btn.PriceText.text, btn.GoodsText.text));
         Assert.Matches(@"^\d\d:\d\d$", box.timeText.text);
         Restart();
         box = Find<DiaDailyBox>("DiaDailyBox");
