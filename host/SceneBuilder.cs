@@ -220,7 +220,7 @@ public class SceneBuilder {
         if (j.ValueKind == JsonValueKind.String && typeof(Object).IsAssignableFrom(t)) {
             var s = j.GetString();
             if (s.StartsWith("@")) return DataAssets.Get(t, s.Substring(1)) ?? throw new ArgumentException("No asset " + s);
-            if (s.StartsWith("#")) return FindMade(t, s.Substring(1)) ?? (t == typeof(GameObject) ? FindMade(typeof(Transform), s.Substring(1)) is Component c ? c.gameObject : null : null) ?? throw new ArgumentException("No scene object " + s);
+            if (s.StartsWith("#")) return FindMade(t, s.Substring(1), owner) ?? (t == typeof(GameObject) ? FindMade(typeof(Transform), s.Substring(1), owner) is Component c ? c.gameObject : null : null) ?? throw new ArgumentException("No scene object " + s);
             if (s == "new" || s.StartsWith("new:")) {
                 // a child of the owner named after the field, or "new:Name" so named
                 var n = s.Length > 4 ? s.Substring(4) : field;
@@ -241,10 +241,12 @@ public class SceneBuilder {
         return DataAssets.Convert(j, t);
     }
 
-    object FindMade(Type t, string name) {
+    object FindMade(Type t, string name, Component near) {
         // "Parent/Child" names a child of that parent, as the scene data's keys do
         bool Named(Component c) => c.name == name || name.Contains('/') && c.transform.parent != null && c.transform.parent.name + "/" + c.name == name;
-        if (t == typeof(GameObject)) return made.FirstOrDefault(Named)?.gameObject;
-        return made.FirstOrDefault(c => Named(c) && t.IsInstanceOfType(c)) ?? made.FirstOrDefault(Named)?.GetComponent(t);
+        // the owner's own object, or the nearest above it, comes first: each pool's template names itself
+        var all = made.Where(c => near.transform.IsChildOf(c.transform)).Reverse().Concat(made);
+        if (t == typeof(GameObject)) return all.FirstOrDefault(Named)?.gameObject;
+        return all.FirstOrDefault(c => Named(c) && t.IsInstanceOfType(c)) ?? all.FirstOrDefault(Named)?.GetComponent(t);
     }
 }

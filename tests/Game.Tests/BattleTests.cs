@@ -243,7 +243,8 @@ public class BattleTests : GameTest {
 
     [Fact]
     public void BackAtTheBaseTheStageBuffIsRemovedAndTheRoomsComeBack() {
-        StartWithFlight(1, 2);
+        StartWithFlight(3, 24);   // kinds whose room heroes have pools of their own
+        var flight = AreaManager.GetInstance.flightArea;
         GoToBattle();
         var hp = Battle.heroBuffInformations.GetBuffListInformation(FightType.Warrior, StatType.HP);
         Assert.Equal(0.2f, hp.GetBuffValue(), 3);   // the stage's good buff during the battle
@@ -254,6 +255,7 @@ public class BattleTests : GameTest {
         Assert.True(UI.DownPanel.gameObject.activeSelf);
         Assert.False(Battle.skillController.gameObject.activeSelf);
         Assert.False(Battle.BattleRoom.activeSelf);
+        Assert.Equal(new[] { 1, 2 }, flight.HaveHeroes.OrderBy(i => i));   // each hero once in its room
         // after a win too: the won phase's buff goes, not the next phase's
         GoToBattle();
         FightToTheEnd();
@@ -262,6 +264,16 @@ public class BattleTests : GameTest {
         Run(4);
         Assert.Equal(RoomState.BaseRoom, Singleton<GameManager>.GetInstance.nowRoomState);
         Assert.Equal(0f, hp.GetBuffValue(), 3);
+        Assert.Equal(new[] { 1, 2 }, flight.HaveHeroes.OrderBy(i => i));
+        // and after a loss, the team that went was the same two heroes
+        ObscuredPrefs.SetBool("Stage01.IsClear", true);
+        GoToBattle();
+        Assert.Equal(2, Battle.HeroBattleUnits.BattleUnitList.Count);
+        FightToTheEnd();
+        UI.losePanel.OutOfGame();
+        Run(4);
+        Assert.Equal(RoomState.BaseRoom, Singleton<GameManager>.GetInstance.nowRoomState);
+        Assert.Equal(new[] { 1, 2 }, flight.HaveHeroes.OrderBy(i => i));
         Assert.Empty(Engine.Exceptions);
     }
 
