@@ -93,6 +93,14 @@ public class BattleTests : GameTest {
         Assert.Equal(BattleState.Gaming, Battle.nowBattleState);
         Assert.Single(Battle.MonsterBattleUnits.BattleUnitList);   // one random monster a phase
         Assert.True(Map.stageEarths[0].stageBackGround.activeSelf);
+        // as the first battle of the run, the first phase won pays the endless reward and Next goes on
+        Engine.RunUntil(() => Battle.nowBattleState == BattleState.Wait, 60);
+        Run(3);
+        Assert.Equal(50, Data.Money.GetValue());
+        UI.phaseClearPanel.ClickNextButton();
+        Run(1);
+        Assert.Equal(1, Battle.nowPhase);
+        Assert.Equal(BattleState.Gaming, Battle.nowBattleState);
         Assert.Empty(Engine.Exceptions);
     }
 
