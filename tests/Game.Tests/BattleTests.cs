@@ -460,8 +460,8 @@ public class BattleTests : GameTest {
 
     // ---- bosses: the boss world (Stage03) holds a phase a boss ----
 
-    BattleUnit BossFight(int phase) {
-        StartWithFlight(1, 2);
+    BattleUnit BossFight(int phase, int warrior = 1) {
+        StartWithFlight(warrior, 2);
         ObscuredPrefs.SetBool("Stage01.IsClear", true);
         ObscuredPrefs.SetBool("Stage02.IsClear", true);
         ObscuredPrefs.SetInt("Stage03.PhaseTargetIndex", phase);
@@ -500,7 +500,7 @@ public class BattleTests : GameTest {
 
     [Fact]
     public void TheGhostBossFlingsHeroesNearItAndItsVictimsFightOnAsGhosts() {
-        var boss = BossFight(2);
+        var boss = BossFight(2, 33);
         Assert.IsType<BattleUnitGhostBoss>(boss);
         var warrior = Battle.HeroBattleUnits.BattleUnitList.Single(h => h.tmpData.myFightType == FightType.Warrior);
         Engine.RunUntil(() => warrior.myBattleState == HeroBattleState.CC, 10);
@@ -509,7 +509,9 @@ public class BattleTests : GameTest {
         Engine.RunUntil(() => Battle.MonsterBattleUnits.BattleUnitList.Count == 2, 20);
         var ghost = Battle.MonsterBattleUnits.BattleUnitList.Single(u => u != boss);
         Assert.False(ghost.isPlayer);
-        Assert.Equal(warrior.myHeroData.myUniqueHeroNumber, ghost.myHeroData.myUniqueHeroNumber);
+        Assert.Equal(33, ghost.myHeroData.myUniqueHeroNumber);
+        Assert.Equal(33, warrior.tmpData.myUniqueNumber);   // hero 33's entry and its monster twin's know their number
+        Assert.Equal(33, ghost.tmpData.myUniqueNumber);
         Assert.Empty(Engine.Exceptions);
     }
 
