@@ -101,6 +101,14 @@ public class BattleTests : GameTest {
         Assert.Equal(BattleState.Gaming, Battle.nowBattleState);
         Assert.Single(Battle.MonsterBattleUnits.BattleUnitList);   // one random monster a phase
         Assert.True(Map.stageEarths[0].stageBackGround.activeSelf);
+        // as the first battle of the run, the first phase won pays the endless reward and Next goes on
+        Engine.RunUntil(() => Battle.nowBattleState == BattleState.Wait, 60);
+        Run(3);
+        Assert.Equal(50, Data.Money.GetValue());
+        UI.phaseClearPanel.ClickNextButton();
+        Run(1);
+        Assert.Equal(1, Battle.nowPhase);
+        Assert.Equal(BattleState.Gaming, Battle.nowBattleState);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -251,7 +259,8 @@ public class BattleTests : GameTest {
 
     [Fact]
     public void BackAtTheBaseTheStageBuffIsRemovedAndTheRoomsComeBack() {
-        StartWithFlight(1, 2);
+        StartWithFlight(3, 24);   // kinds whose room heroes have pools of their own
+        var flight = AreaManager.GetInstance.flightArea;
         GoToBattle();
         var hp = Battle.heroBuffInformations.GetBuffListInformation(FightType.Warrior, StatType.HP);
         Assert.Equal(0.2f, hp.GetBuffValue(), 3);   // the stage's good buff during the battle
@@ -262,6 +271,7 @@ public class BattleTests : GameTest {
         Assert.True(UI.DownPanel.gameObject.activeSelf);
         Assert.False(Battle.skillController.gameObject.activeSelf);
         Assert.False(Battle.BattleRoom.activeSelf);
+        Assert.Equal(new[] { 1, 2 }, flight.HaveHeroes.OrderBy(i => i));   // each hero once in its room
         // after a win too: the won phase's buff goes, not the next phase's
         GoToBattle();
         FightToTheEnd();
@@ -270,6 +280,16 @@ public class BattleTests : GameTest {
         Run(4);
         Assert.Equal(RoomState.BaseRoom, Singleton<GameManager>.GetInstance.nowRoomState);
         Assert.Equal(0f, hp.GetBuffValue(), 3);
+        Assert.Equal(new[] { 1, 2 }, flight.HaveHeroes.OrderBy(i => i));
+        // and after a loss, the team that went was the same two heroes
+        ObscuredPrefs.SetBool("Stage01.IsClear", true);
+        GoToBattle();
+        Assert.Equal(2, Battle.HeroBattleUnits.BattleUnitList.Count);
+        FightToTheEnd();
+        UI.losePanel.OutOfGame();
+        Run(4);
+        Assert.Equal(RoomState.BaseRoom, Singleton<GameManager>.GetInstance.nowRoomState);
+        Assert.Equal(new[] { 1, 2 }, flight.HaveHeroes.OrderBy(i => i));
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -448,8 +468,8 @@ public class BattleTests : GameTest {
 
     // ---- bosses: the boss world (Stage03) holds a phase a boss ----
 
-    BattleUnit BossFight(int phase) {
-        StartWithFlight(1, 2);
+    BattleUnit BossFight(int phase, int warrior = 1) {
+        StartWithFlight(warrior, 2);
         ObscuredPrefs.SetBool("Stage01.IsClear", true);
         ObscuredPrefs.SetBool("Stage02.IsClear", true);
         ObscuredPrefs.SetInt("Stage03.PhaseTargetIndex", phase);
@@ -488,7 +508,7 @@ public class BattleTests : GameTest {
 
     [Fact]
     public void TheGhostBossFlingsHeroesNearItAndItsVictimsFightOnAsGhosts() {
-        var boss = BossFight(2);
+        var boss = BossFight(2, 33);
         Assert.IsType<BattleUnitGhostBoss>(boss);
         var warrior = Battle.HeroBattleUnits.BattleUnitList.Single(h => h.tmpData.myFightType == FightType.Warrior);
         Engine.RunUntil(() => warrior.myBattleState == HeroBattleState.CC, 10);
@@ -497,7 +517,9 @@ public class BattleTests : GameTest {
         Engine.RunUntil(() => Battle.MonsterBattleUnits.BattleUnitList.Count == 2, 20);
         var ghost = Battle.MonsterBattleUnits.BattleUnitList.Single(u => u != boss);
         Assert.False(ghost.isPlayer);
-        Assert.Equal(warrior.myHeroData.myUniqueHeroNumber, ghost.myHeroData.myUniqueHeroNumber);
+        Assert.Equal(33, ghost.myHeroData.myUniqueHeroNumber);
+        Assert.Equal(33, warrior.tmpData.myUniqueNumber);   // hero 33's entry and its monster twin's know their number
+        Assert.Equal(33, ghost.tmpData.myUniqueNumber);
         Assert.Empty(Engine.Exceptions);
     }
 
