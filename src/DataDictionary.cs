@@ -181,26 +181,17 @@ public class DataDictionary : Singleton<DataDictionary>
     {
         base.Awake();
 
-        // Index 0 is skipped, so unique numbers begin at 1. An asset that a lower number already
-        // holds is copied, so that each number's entry keeps its own number.
+        // Index 0 is skipped, so unique numbers begin at 1.
         for (int i = 1; i < HeroDataDictionary.Length; i++)
         {
             if (HeroDataDictionary[i] != null)
-            {
-                if (System.Array.IndexOf(HeroDataDictionary, HeroDataDictionary[i]) < i)
-                    HeroDataDictionary[i] = Instantiate(HeroDataDictionary[i]);
                 HeroDataDictionary[i].myUniqueNumber = i;
-            }
         }
 
         for (int i = 1; i < MonsterDataDictionary.Length; i++)
         {
             if (MonsterDataDictionary[i] != null)
-            {
-                if (System.Array.IndexOf(MonsterDataDictionary, MonsterDataDictionary[i]) < i)
-                    MonsterDataDictionary[i] = Instantiate(MonsterDataDictionary[i]);
                 MonsterDataDictionary[i].myUniqueNumber = i;
-            }
         }
 
         for (int i = 0; i < BuffDataDictionary.Length; i++)
