@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.UI: UI components as state holders (no layout, no drawing). A tap is
-// button.onClick.Invoke().
+// the Button's OnPointerClick, which a disabled, inactive or not interactable Button ignores.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -29,9 +29,12 @@ namespace UnityEngine.UI {
         public bool interactable = true;
     }
 
-    public class Button : Selectable {
+    public class Button : Selectable, IPointerClickHandler {
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
+        public void OnPointerClick(PointerEventData eventData) {
+            if (isActiveAndEnabled && interactable) onClick.Invoke();
+        }
     }
 
     public class InputField : Selectable {
