@@ -88,26 +88,39 @@ public class TutorialTests : GameTest {
         }
     }
 
+    /// <summary>A finger on a button, as a player taps it.</summary>
+    static void Press(UnityEngine.UI.Button button) => button.OnPointerClick(new PointerEventData(null));
+    static void Press(BoxColliderButton button) => button.OnPointerClick(new PointerEventData(null));
+
     [Fact]
     public void FirstRunPlaysTheOpeningAndTheStepsSavingEachPhase() {
         StartGame();
+        var data = Singleton<DataManager>.GetInstance;
+        var ui = Singleton<GlobalUIManager>.GetInstance;
         Assert.True(Tutorial.isTutorialModeOn);
         Run(21);
         Assert.Equal(-1, Phase);
         Assert.Equal(new Vector3(1000, 54, -10), Tutorial.onceOpening.CamTrf.position);
         Assert.True(Engine.RunUntil(() => Phase == 0, 20));
+        // from here on only each step's own button answers; the others are locked or hidden
+        Press(Tutorial.worldMapCollider);
+        Press(Tutorial.dictionaryButton);
+        Run(1);
+        Assert.False(Tutorial.worldMap2.isOn);
+        Assert.Equal(ui.swipePanels.HomePanel, ui.swipePanels.TargetPanel);
+        Assert.False(Tutorial.worldMap2.AdButtonObj.activeSelf || Tutorial.RuneBtn.gameObject.activeSelf);
         Talk(1, 2, 3, 4, 5, 6);
         Assert.True(Engine.RunUntil(() => Phase == 1, 5));
         Assert.True(Tutorial.myCursor.gameObject.activeSelf);
         // phase 2: the first battle, from the world map
-        Tutorial.worldMapCollider.OnPointerClick(new PointerEventData(null));
+        Press(Tutorial.worldMapCollider);
         Run(1);
         Assert.True(Tutorial.worldMap2.isOn);
-        Tutorial.BattleRoomGoBtn.onClick.Invoke();
+        Press(Tutorial.BattleRoomGoBtn);
         FightAndGoHome();
         Assert.Equal(2, Phase);
         // phase 3: the first hero is hurt; it is dragged to the hospital and its bubbles tapped
-        var hero = Singleton<DataManager>.GetInstance.myHaveHeroes[0];
+        var hero = data.myHaveHeroes[0];
         Talk(7, 8);
         Assert.True(Tutorial.myCursor.gameObject.activeSelf);
         DragTo(hero.myRoomHero, AreaManager.GetInstance.hospitalArea);
@@ -136,20 +149,19 @@ public class TutorialTests : GameTest {
         }
         Assert.Equal(4, Phase);
         // phase 5: a hero drawn with diamonds, taken out of the shelter to the flight room
-        var data = Singleton<DataManager>.GetInstance;
         Talk(12);
-        Tutorial.dictionaryButton.onClick.Invoke();
+        Press(Tutorial.dictionaryButton);
         Run(0.5f);
-        Tutorial.gotchaButton.onClick.Invoke();
+        Press(Tutorial.gotchaButton);
         Run(0.5f);
-        Tutorial.addButton.onClick.Invoke();
+        Press(Tutorial.addButton);
         Assert.Equal(2, data.myHaveHeroes.Count);
         Run(8);
         Tutorial.monsterGetPanel.AfterGetTouch();
         Run(2);
-        Tutorial.goHomeButton.onClick.Invoke();
+        Press(Tutorial.goHomeButton);
         Run(0.5f);
-        Tutorial.shelterButtonCol.OnPointerClick(new PointerEventData(null));
+        Press(Tutorial.shelterButtonCol);
         Run(1);
         var preview = AreaManager.GetInstance.myShelter.shelterPreviews[0];
         var press = Pointer(preview.transform.position);
@@ -160,22 +172,71 @@ public class TutorialTests : GameTest {
         preview.OnEndDrag(drop);
         Run(3);
         Assert.Equal(HeroRoomState.Waiting, data.myHaveHeroes[1].myState);
-        Tutorial.shelterCloseButtonCol.OnPointerClick(new PointerEventData(null));
+        Press(Tutorial.shelterCloseButtonCol);
         Run(1);
         DragTo(hero.myRoomHero, AreaManager.GetInstance.flightArea);
         Assert.True(Engine.RunUntil(() => Phase == 5, 5));
         // phase 6: the second battle, with both heroes
-        Tutorial.worldMapCollider.OnPointerClick(new PointerEventData(null));
+        Press(Tutorial.worldMapCollider);
         Run(1);
-        Tutorial.BattleRoomGoBtn.onClick.Invoke();
+        Press(Tutorial.BattleRoomGoBtn);
         FightAndGoHome();
         Assert.Equal(6, Phase);
-        Assert.True(Singleton<GlobalUIManager>.GetInstance.stageSelectMap.stageEarths[0].GetClear());
+        Assert.True(ui.stageSelectMap.stageEarths[0].GetClear());
+        // phase 7: the mine's upgrade, then a hero sent to dig
+        Talk(13);
+        Assert.True(Tutorial.myCursor.gameObject.activeSelf);
+        Press(Tutorial.upgradeUIOnButton);
+        Run(1);
+        Assert.True(ui.myUpgradePanel.isUpgradePanelOn);
+        var gold = data.Money.GetValue() - 200;
+        Press(Tutorial.upgradeButton);
+        Assert.Equal(gold, data.Money.GetValue());
+        Talk(14, 15);
+        Press(Tutorial.upgradeUIOffButton);
+        Run(1);
+        DragTo(data.myHaveHeroes[1].myRoomHero, AreaManager.GetInstance.mineArea);
+        Assert.Equal(HeroRoomState.Mining, data.myHaveHeroes[1].myState);
+        // in the tutorial a bubble waits for its tap
+        var miner = data.myHaveHeroes[1].myRoomHero;
+        Assert.True(Engine.RunUntil(() => miner.mineMalpoong.isMalpoongOn, 60));
+        Tap(miner);
+        Assert.True(data.Money.GetValue() > gold);
+        Talk(16);
+        Run(3);
+        Assert.True(ObscuredPrefs.GetBool("TutoClear"));
+        Assert.Equal(7, Phase);
+        Assert.False(Tutorial.isTutorialModeOn);
+        Assert.True(Tutorial.bigOurBossPanel.miniBoss.activeSelf);
+        // in the same session every button that the tutorial locked answers a tap again (past the
+        // world map, what each does is left out here) and what it hid is back
+        Press(Tutorial.worldMapCollider);
+        Run(1);
+        Assert.True(Tutorial.worldMap2.isOn);
+        int heard = 0;
+        foreach (var b in new[] { Tutorial.BattleRoomGoBtn, Tutorial.dictionaryButton, Tutorial.gotchaButton, Tutorial.addButton,
+                     Tutorial.goHomeButton, Tutorial.upgradeButton, Tutorial.upgradeUIOffButton }) {
+            b.onClick.persistentCalls.Clear();
+            b.onClick.AddListener(() => heard++);
+            Press(b);
+        }
+        foreach (var b in new[] { Tutorial.shelterButtonCol, Tutorial.shelterCloseButtonCol, Tutorial.upgradeUIOnButton }) {
+            b.m_MyEvent.persistentCalls.Clear();
+            b.m_MyEvent.AddListener(() => heard++);
+            Press(b);
+        }
+        Assert.Equal(10, heard);
+        Assert.True(Tutorial.worldMap2.AdButtonObj.activeSelf && Tutorial.RuneBtn.gameObject.activeSelf);
+        var money = data.Money.GetValue();
+        Restart();
+        Assert.Equal(money, Singleton<DataManager>.GetInstance.Money.GetValue());
+        Assert.Equal(2, Singleton<DataManager>.GetInstance.myHaveHeroes.Count);
+        Assert.False(Tutorial.isTutorialModeOn);
         Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]
-    public void AStartInTheMiddleResumesWithTheSkippedPhasesEndStateAndTheEndKeepsProgress() {
+    public void AStartInTheMiddleResumesWithTheSkippedPhasesEndState() {
         StartGame();
         ObscuredPrefs.SetInt("TutorialClearPhase", 6);
         Restart();
@@ -186,35 +247,9 @@ public class TutorialTests : GameTest {
         Assert.Equal(new[] { 1, 24 }, data.myHaveHeroes.Select(h => h.myUniqueHeroNumber));
         Assert.Equal(2, data.myHaveHeroes[0].Level);
         Assert.True(Singleton<GlobalUIManager>.GetInstance.stageSelectMap.stageEarths[0].GetClear());
-        // phase 7: the mine's upgrade, then a hero sent to dig
+        // phase 7 goes on from its first line
         Talk(13);
         Assert.True(Tutorial.myCursor.gameObject.activeSelf);
-        Tutorial.upgradeUIOnButton.OnPointerClick(new PointerEventData(null));
-        Run(1);
-        Assert.True(Singleton<GlobalUIManager>.GetInstance.myUpgradePanel.isUpgradePanelOn);
-        Tutorial.upgradeButton.onClick.Invoke();
-        Assert.Equal(680, data.Money.GetValue());
-        Talk(14, 15);
-        Tutorial.upgradeUIOffButton.onClick.Invoke();
-        Run(1);
-        DragTo(data.myHaveHeroes[1].myRoomHero, AreaManager.GetInstance.mineArea);
-        Assert.Equal(HeroRoomState.Mining, data.myHaveHeroes[1].myState);
-        // in the tutorial a bubble waits for its tap
-        var miner = data.myHaveHeroes[1].myRoomHero;
-        Assert.True(Engine.RunUntil(() => miner.mineMalpoong.isMalpoongOn, 60));
-        Tap(miner);
-        Assert.True(data.Money.GetValue() > 680);
-        Talk(16);
-        Run(3);
-        Assert.True(ObscuredPrefs.GetBool("TutoClear"));
-        Assert.Equal(7, Phase);
-        Assert.False(Tutorial.isTutorialModeOn);
-        Assert.True(Tutorial.bigOurBossPanel.miniBoss.activeSelf);
-        var money = data.Money.GetValue();
-        Restart();
-        Assert.Equal(money, Singleton<DataManager>.GetInstance.Money.GetValue());
-        Assert.Equal(2, Singleton<DataManager>.GetInstance.myHaveHeroes.Count);
-        Assert.False(Tutorial.isTutorialModeOn);
         Assert.Empty(Engine.Exceptions);
     }
 
