@@ -381,6 +381,9 @@ public class Tutorial1 : MonoBehaviour
         yield return new WaitforButtonClicked(BattleRoomGoBtn, true);
         worldMap2.closeLock = false;
         yield return new WaitForActionCall(Singleton<GameManager>.GetInstance.BackRoomAction);
+        // The first battle is lost in its second wave, and a dead hero heals in no room, so it is
+        // revived here as phase 6 does after the second battle.
+        Singleton<GlobalUIManager>.GetInstance.revivalPanel.DoHeallAll();
         myCursor.CursorOff();
     }
 
