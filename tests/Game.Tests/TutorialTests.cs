@@ -77,7 +77,8 @@ public class TutorialTests : GameTest {
         Run(0.5f);
     }
 
-    /// <summary>Fights the battle, tapping Next after each wave and Home on the win panel, until the tutorial goes on.</summary>
+    /// <summary>Fights the battle, tapping Next after each wave and Home on the win panel (a lost one goes home by
+    /// itself), until the tutorial goes on.</summary>
     void FightAndGoHome() {
         var ui = Singleton<GlobalUIManager>.GetInstance;
         int phase = Phase;
@@ -119,6 +120,12 @@ public class TutorialTests : GameTest {
         Press(Tutorial.BattleRoomGoBtn);
         FightAndGoHome();
         Assert.Equal(2, Phase);
+        // the lone hero wins the first wave and loses the second: what LoadFsm2Info rebuilds, 180 gold, 8
+        // diamonds, the first wave's reward taken and the stage not cleared
+        var earth = ui.stageSelectMap.stageEarths[0];
+        Assert.Equal((180, 8), (data.Money.GetValue(), data.Diamond.GetValue()));
+        Assert.True(earth.battleFieldInformation[0].StageInformations[0].GetIsClearAlready());
+        Assert.False(earth.battleFieldInformation[0].StageInformations[1].GetIsClearAlready() || earth.GetClear());
         // phase 3: the first hero is hurt; it is dragged to the hospital and its bubbles tapped
         var hero = data.myHaveHeroes[0];
         Talk(7, 8);
@@ -182,7 +189,9 @@ public class TutorialTests : GameTest {
         Press(Tutorial.BattleRoomGoBtn);
         FightAndGoHome();
         Assert.Equal(6, Phase);
-        Assert.True(ui.stageSelectMap.stageEarths[0].GetClear());
+        // the two win all three waves (the first pays nothing twice): the totals that LoadFsm6Info sets
+        Assert.Equal((880, 46), (data.Money.GetValue(), data.Diamond.GetValue()));
+        Assert.True(earth.GetClear());
         // phase 7: the mine's upgrade, then a hero sent to dig
         Talk(13);
         Assert.True(Tutorial.myCursor.gameObject.activeSelf);
