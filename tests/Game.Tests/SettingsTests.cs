@@ -141,25 +141,29 @@ public class SettingsTests : GameTest {
 
     [Fact]
     public void BottomMenuSlidesPagesMovesTheCameraAndMutesRoomsAwayFromHome() {
-        StartGame();
+        StartPastTutorial();
         var ui = Singleton<GlobalUIManager>.GetInstance;
         var swipe = ui.swipePanels;
         Assert.Same(swipe.HomePanel, swipe.TargetPanel);
-        swipe.SetTargetDir(swipe.ShopPanel);
+        swipe.transform.Find("ShopTab").GetComponent<UnityEngine.UI.Button>().OnPointerClick(Pointer(Vector3.zero));
         Run(0.4f);
         Assert.Same(swipe.ShopPanel, swipe.TargetPanel);
         Assert.True(swipe.ShopPanel.gameObject.activeSelf);
         Assert.Equal(12.42f, ui.mainCamTrf.position.x, 2);
         Assert.Equal(0f, swipe.ShopPanel.myTrf.anchoredPosition.x);
+        // the highlight box stands on the chosen page's tab in the menu
+        Assert.Equal(465f, swipe.targetBoxTrf.position.x);
         Assert.All(AreaManager.GetInstance.myAreas, a => Assert.False(a.isSoundOn));
         swipe.SetTargetDir(swipe.HeroDicPanel);
         Run(0.4f);
         Assert.False(swipe.ShopPanel.gameObject.activeSelf);
         Assert.True(swipe.HeroDicPanel.gameObject.activeSelf);
+        Assert.Equal(-465f, swipe.targetBoxTrf.position.x);
         swipe.SetTargetDir(swipe.HomePanel);
         Run(0.4f);
         Assert.Equal(0f, ui.mainCamTrf.position.x, 2);
         Assert.All(AreaManager.GetInstance.myAreas, a => Assert.True(a.isSoundOn));
+        Assert.Equal(155f, swipe.targetBoxTrf.position.x);
         ui.stageSelectMap.OpenWorldMap();
         swipe.SetTargetDir(swipe.ShopPanel);
         Assert.Same(swipe.HomePanel, swipe.TargetPanel);
