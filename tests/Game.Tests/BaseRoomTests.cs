@@ -220,6 +220,7 @@ public class BaseRoomTests : GameTest {
         Tap(Data.myHaveHeroes[0].myRoomHero);
         Run(1);
         Assert.True(ui.gameObject.activeSelf);
+        Assert.Equal("Swordsman", ui.nameText.myText.text);
         Assert.Equal("Lv. 1", ui.lvText.text);
         Assert.Equal("100", ui.HpText.text);
         Assert.Equal(1, ui.StarObjs.Count(s => s.activeSelf));

@@ -44,6 +44,9 @@ public class ShopTests : GameTest {
     public void GoodsBoughtWithDiamondsOrGoldAreGrantedAndOneTimeGoodsStaySoldOut() {
         StartPastTutorial();
         Data.Diamond.PlusValue(150);
+        // each label shows its price and amount
+        Assert.Equal(("100", "30000", "10000", "5"), (Find<GoodsBuyBtn>("DiaGoodsBtn").PriceText.text, Find<GoodsBuyBtn>("DiaGoodsBtn").GoodsText.text,
+            Find<GoodsBuyBtn>("GoldGoodsBtn").PriceText.text, Find<GoodsBuyBtn>("GoldGoodsBtn").GoodsText.text));
         Find<GoodsBuyBtn>("DiaGoodsBtn").DoBuy();
         Assert.Equal(50, Data.Diamond.GetValue());
         Assert.Equal(30000, Data.Money.GetValue());
@@ -63,7 +66,7 @@ public class ShopTests : GameTest {
 
     [Fact]
     public void GoldPotionAndPetButtonsSpendDiamonds() {
-        StartGame();
+        StartPastTutorial();
         Data.Diamond.PlusValue(670);
         Find<GoldBuyButton>("GoldBuyButton").BtnClick();
         Assert.Equal(5000, Data.Money.GetValue());
@@ -73,15 +76,17 @@ public class ShopTests : GameTest {
         Assert.Equal(180f, gym.timeSaver.GetValue(), 0);
         var pet = Find<PetBuyButton>("PetBuyButton");
         Assert.Equal("Singing bird Buy", pet.petNameText.myText.text);
-        Assert.False(pet.upgradeButton.activeSelf);
+        Assert.False(pet.upgradeButton.activeInHierarchy);
         pet.BtnClick();
         Assert.Equal(0, Data.Diamond.GetValue());
         Assert.True(Singleton<DataDictionary>.GetInstance.petInformations[6].GetHave());
         Assert.True(Find<GoodsBuyBtn>("RoomBird1Btn").soldOutImage.gameObject.activeSelf);
         // the owned pet's button gives way to its upgrade button
         Assert.False(pet.gameObject.activeSelf);
-        Assert.True(pet.upgradeButton.activeSelf);
+        Assert.True(pet.upgradeButton.activeInHierarchy);
         Run(0.5f);
+        Restart();
+        Assert.True(Find<PetBuyButton>("PetBuyButton").upgradeButton.activeInHierarchy);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -98,7 +103,7 @@ public class ShopTests : GameTest {
         Find<GoodsBuyBtn>("GoldGoodsBtn").DoBuy();
         Find<GoldBuyButton>("GoldBuyButton").BtnClick();
         Run(0.1f);
-        Assert.NotEqual(Vector2.zero, diaGoods.btnTrf.anchoredPosition);
+        Assert.NotEqual(Vector2.zero, diaGoods.GetComponent<RectTransform>().anchoredPosition);
         Assert.NotEqual(Vector2.zero, pet.GetComponent<RectTransform>().anchoredPosition);
         Assert.Equal(new[] { "Not enough diamonds", "Not enough diamonds", "Not enough gold", "Not enough diamonds" }, PopUps);
         Assert.Equal(5, Data.Diamond.GetValue());
@@ -106,7 +111,7 @@ public class ShopTests : GameTest {
         Assert.False(diaGoods.soldOutImage.gameObject.activeSelf);
         Assert.False(UI.shopItemGetPanel.gameObject.activeSelf);
         Run(1f);
-        Assert.Equal(Vector2.zero, diaGoods.btnTrf.anchoredPosition);
+        Assert.Equal(Vector2.zero, diaGoods.GetComponent<RectTransform>().anchoredPosition);
         Assert.Equal(Vector2.zero, pet.GetComponent<RectTransform>().anchoredPosition);
         Assert.Empty(Engine.Exceptions);
     }
