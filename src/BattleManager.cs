@@ -119,15 +119,13 @@ public class BattleManager : Singleton<BattleManager> {
     IEnumerator TimeBuffC(FightType fightType, StatType statType, float buffValue, float time = 2f) {
         heroBuffInformations.AddBuffInformation(fightType, statType, buffValue);
         // The effect lingers two seconds longer than the buff itself: with the default time of 2
-        // the buff is removed after 4 seconds, and the effect objects disable at the same 4
-        // seconds, since time is raised before both are scheduled.
-        time += 2f;
+        // the buff is removed after 2 seconds, and the effect objects disable after 4 seconds.
         for (int i = 0; i < HeroBattleUnits.BattleUnitList.Count; i++) {
             GameObjectPool gameObject = Singleton<PoolingManager>.GetInstance.AttackBuffEffectPM.PopObject();
             gameObject.myObj.SetActive(true);
             gameObject.myTrf.position = HeroBattleUnits.BattleUnitList[i].myShadow.transform.position;
             gameObject.myTrf.SetParent(HeroBattleUnits.BattleUnitList[i].myTrf);
-            gameObject.InvokeDisableObject(time);
+            gameObject.InvokeDisableObject(time + 2f);
         }
         yield return new WaitForSeconds(time);
         heroBuffInformations.RemoveBuffInformation(fightType, statType, buffValue);
@@ -497,9 +495,9 @@ public class BattleManager : Singleton<BattleManager> {
         // finds it in place.
         bossImageTrf.SetParent(Singleton<GlobalUIManager>.GetInstance.myTrf);
         bossImageTrf.pivot = Vector2.one * 0.5f;
-        // With the pivot moved from the bottom to the centre, shifting up by the height keeps the
-        // image from jumping on screen.
-        bossImageTrf.anchoredPosition += new Vector2(0f, bossImageTrf.sizeDelta.y);
+        // With the pivot moved from the bottom to the centre, shifting up by half the scaled height
+        // keeps the image from jumping on screen.
+        bossImageTrf.anchoredPosition += new Vector2(0f, bossImageTrf.sizeDelta.y * 0.5f * bossImageTrf.localScale.y);
         bossImageTrf.DOScale(Vector3.one * 6f, 0.3f);
         bossImage.DOFade(0f, 0.3f);
         Singleton<GlobalUIManager>.GetInstance.TouchLockerOff();
