@@ -18,8 +18,13 @@ public class BattlePet : MonoBehaviour
     {
         SetInfoX();
         SetInfoY();
-        // Unity stops this coroutine on disable, and re-enabling starts a fresh one.
+        // OnDisable stops this coroutine, and re-enabling starts a fresh one.
         StartCoroutine(BirdMove());
+    }
+
+    void OnDisable()
+    {
+        StopAllCoroutines();
     }
 
     void SetInfoX()
