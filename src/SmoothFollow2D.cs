@@ -39,7 +39,7 @@ public class SmoothFollow2D : MonoBehaviour {
         // only lerp y pos if needed
         if (Mathf.Abs(transform.position.y - tempY) > margin)
         {
-            tempY = Mathf.Lerp(transform.position.y, tempY, m_DampTime * Time.deltaTime);
+            tempY = Mathf.Lerp(transform.position.y, tempY, 1 / m_DampTime * Time.deltaTime);
         }
         myTrf.position = new Vector3(tempX, tempY, transform.position.z);
     }
