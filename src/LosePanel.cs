@@ -76,6 +76,7 @@ public class LosePanel : MonoBehaviour {
 						// With the revive already used, the panel leaves the battle as soon as the
 						// fade-in ends.
 						if (Singleton<BattleManager>.GetInstance.isReviveUse == true) {
+							ticTokSound.DisableObject ();
 							OutOfGame ();
 						} else {
 							ticTokSound.LoopPlay (jjaeGgakClip, 5);
