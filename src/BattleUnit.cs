@@ -220,8 +220,8 @@ public class BattleUnit : MonoBehaviour, System.IComparable<BattleUnit>
     public void PushToPoolManager()
     {
         ShadowOff();
-        DoObstacleOff();
         DisactiveObjects();
+        DoObstacleOff();
         myTrf.parent = null;
         myTrf.localScale = Vector3.one;
         SetDefault();
@@ -1009,6 +1009,8 @@ public class BattleUnit : MonoBehaviour, System.IComparable<BattleUnit>
         if (isFreeze)
         {
             MeltFreeze();
+            isFreeze = false;
+            CancelInvoke("SetOffFreeze");
         }
 
         if (stunCount > 0)
