@@ -20,8 +20,7 @@ public  class BattleUnitWithTween : BattleUnit {
 
     public override void SetIdle(bool obstalceOn=true)
     {
-        // The obstalceOn argument is not passed on, so the base always gets its default.
-        base.SetIdle();
+        base.SetIdle(obstalceOn);
         dOTweenAnimation.DOPlay();
     }
 
