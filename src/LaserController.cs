@@ -115,10 +115,10 @@ public class LaserController : MonoBehaviour
 
             // Tiles the texture once per 3 units of length, so the stripes keep their size as the
             // beam stretches.
-            line.sharedMaterial.mainTextureScale = new Vector2(distance / textureLengthScale, 1);
+            line.material.mainTextureScale = new Vector2(distance / textureLengthScale, 1);
 
             //텍스쳐 스크롤
-            line.sharedMaterial.mainTextureOffset -= new Vector2(Time.deltaTime * textureScrollSpeed, 0);
+            line.material.mainTextureOffset -= new Vector2(Time.deltaTime * textureScrollSpeed, 0);
         }
     }
 

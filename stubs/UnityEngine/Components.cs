@@ -115,6 +115,8 @@ namespace UnityEngine {
         public Color color = Color.white;
         public Vector2 mainTextureOffset, mainTextureScale = Vector2.one;
         readonly Dictionary<string, object> props = new Dictionary<string, object>();
+        public Material() { }
+        public Material(Material source) : this() { color = source.color; mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale; props = new Dictionary<string, object>(source.props); name = source.name; }
         public void SetColor(string n, Color c) { props[n] = c; }
         public void SetFloat(string n, float f) { props[n] = f; }
         public float GetFloat(string n) => props.TryGetValue(n, out var v) && v is float f ? f : 0f;
@@ -128,7 +130,7 @@ namespace UnityEngine {
         /// <summary>Unity gives each renderer its own copy of the shared material on first use.</summary>
         [NonCopied] Material m_Instance;
         public Material material {
-            get => m_Instance ?? (m_Instance = sharedMaterial != null ? Object.Instantiate(sharedMaterial) : new Material());
+            get => m_Instance ?? (m_Instance = sharedMaterial != null ? new Material(sharedMaterial) : new Material());
             set => m_Instance = value;
         }
     }
