@@ -65,9 +65,9 @@ public class BattleUnitGhostBoss : BattleUnit
 
         if (target != null)
         {
-            // This runs every frame, so a hero within 3.5 units is flung left and the sound plays
-            // again on every frame it stays in range.
-            if (Vector2.Distance(myTrf.position, target.myTrf.position) < 3.5f)
+            // This runs every frame, so a hero within 3.5 units is flung left once; a hero still
+            // under crowd control is not flung again until it lands.
+            if (target.myBattleState != HeroBattleState.CC && Vector2.Distance(myTrf.position, target.myTrf.position) < 3.5f)
             {
                 heroFlySA.Play();
                 target.DoCCFly(Vector3.left*4f, 8f, 1f);
