@@ -119,6 +119,7 @@ public class AchievementsPanel : MonoBehaviour
 		
 		SoundManager.GetInstance.btnClick.Play();
 		
+		isOn = true;
 		myObj.gameObject.SetActive(true);
 
 		BackgroundImg.SetAlpha(0);
@@ -185,6 +186,7 @@ public class AchievementsPanel : MonoBehaviour
 	/// </summary>
 	public void AchievementsPanelOff()
 	{
+		isOn = false;
 		SoundManager.GetInstance.btnClick.Play();
 
 		BackgroundImg.DOFade(0, 0.15f).SetEase(Ease.InQuad);
