@@ -197,9 +197,9 @@ public class DictionaryPanel : MonoBehaviour
 
         int levelAddByGage = 0;
         for (int i = 0; i < levelUpValue; i++) {
-             // Fills are staggered 0.3 s apart even when basicTime is shorter; each completion
-             // resets the bar and tweens stats up one level.
-             expGageRtrf.DOSizeDelta(new Vector2(fullVar, 30), basicTime, false).SetDelay(0.3f * i).OnComplete(() => {
+             // Fills are staggered basicTime apart; each completion resets the bar and tweens
+             // stats up one level.
+             expGageRtrf.DOSizeDelta(new Vector2(fullVar, 30), basicTime, false).SetDelay(basicTime * i).OnComplete(() => {
                 expGageRtrf.sizeDelta = Vector2.up * 30;
                 SetInformationTextDirByLevel(heroData.Level - levelUpValue + levelAddByGage, heroData.Level - levelUpValue + levelAddByGage + 1, basicTime);
                 // Counter shared by all closures, so each callback handles the next level in
@@ -207,7 +207,7 @@ public class DictionaryPanel : MonoBehaviour
                 levelAddByGage++;
             });
         }
-             expGageRtrf.DOSizeDelta(new Vector2(afterPercentage * fullVar, 30), basicTime, false).SetDelay(0.3f * levelUpValue);
+             expGageRtrf.DOSizeDelta(new Vector2(afterPercentage * fullVar, 30), basicTime, false).SetDelay(basicTime * levelUpValue);
          
     }
 

@@ -127,8 +127,8 @@ public class ShopItemHeroAnimator : ShopItemAnim
         int LevelUpTextValue = 0;
         for (int i = 0; i < levelUpValue; i++)
         {
-            // Delays stay spaced 0.3s apart even when the step is shortened.
-            GageValue.DOScaleX(1, LevelAnimCount).SetDelay(0.3f * i).OnComplete(() =>
+            // Delays are spaced one step apart, so a shortened step shortens the spacing too.
+            GageValue.DOScaleX(1, LevelAnimCount).SetDelay(LevelAnimCount * i).OnComplete(() =>
             {
                 GageValue.localScale = new Vector3(0, 1, 1);
                 // The shared counter increments as each fill completes, so the text steps up one
@@ -138,7 +138,7 @@ public class ShopItemHeroAnimator : ShopItemAnim
             });
         }
         // With levelUpValue 0 this is the only tween and starts immediately.
-        GageValue.DOScaleX(afterPercentage, LevelAnimCount).SetDelay(0.3f * levelUpValue);
+        GageValue.DOScaleX(afterPercentage, LevelAnimCount).SetDelay(LevelAnimCount * levelUpValue);
     }
 
     public void SetLast()
