@@ -16,9 +16,9 @@ public class EventSystemAdjuster : MonoBehaviour
     {
         if (eventSystem != null)
         {
-            // At 400 dpi and 0.5 cm this gives (int)(0.5 * 400 / 5.08) = 39 pixels. If dpi is
+            // At 400 dpi and 0.5 cm this gives (int)(0.5 * 400 / 2.54) = 78 pixels. If dpi is
             // reported as 0, the threshold becomes 0.
-            eventSystem.pixelDragThreshold = (int)(dragThresholdCM * Screen.dpi / (inchToCm * 2));
+            eventSystem.pixelDragThreshold = (int)(dragThresholdCM * Screen.dpi / inchToCm);
         }
     }
 
