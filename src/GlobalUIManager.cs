@@ -210,6 +210,8 @@ public class GlobalUIManager : Singleton<GlobalUIManager> {
         TimerCoroutineOn = true;
         LoadingPanel.gameObject.SetActive(true);
 
+        if (LoadingPanelC != null)
+            StopCoroutine(LoadingPanelC);
         LoadingPanelC = StartCoroutine(LoadingPanelOnC());
 
     }
