@@ -19,6 +19,7 @@ public class TwinkleStar2 : MonoBehaviour
         isOriginPosition = false;
         myTrf.localScale = Vector2.zero;
         myTrf.DOKill();
+        CancelInvoke("DoTwinkle");
         Invoke("DoTwinkle", invokeTime);
     }
     void DoTwinkle()
@@ -26,8 +27,8 @@ public class TwinkleStar2 : MonoBehaviour
         // The x range is half the panel width minus a quarter of the star width. For a 400 panel
         // and 40 star that is (400-20)/2 = 190.
         var searchrange_x = (particlesInPanel.myTrf.sizeDelta.x - myTrf.sizeDelta.x / 2) / 2;
-        // The y range also subtracts the star's width, not its height.
-        var searchrange_y = (particlesInPanel.myTrf.sizeDelta.y - myTrf.sizeDelta.x / 2) / 2;
+        // The y range does the same with the panel and star heights.
+        var searchrange_y = (particlesInPanel.myTrf.sizeDelta.y - myTrf.sizeDelta.y / 2) / 2;
 
         var poss = new Vector2(UnityEngine.Random.Range(-searchrange_x, searchrange_x), UnityEngine.Random.Range(-searchrange_y, searchrange_y));
         myTrf.anchoredPosition = poss;

@@ -198,6 +198,7 @@ namespace UnityEngine {
 
         // ---- Invoke ----
         internal static void AddInvoke(MonoBehaviour target, string method, float delay) => invokes.Add((target, method, Time.time + delay));
+        internal static void CancelInvoke(MonoBehaviour target, string method) => invokes.RemoveAll(i => i.target == target && i.method == method);
         static void RunInvokes() {
             foreach (var inv in invokes.Where(i => Time.time >= i.due).ToList()) {
                 invokes.Remove(inv);
