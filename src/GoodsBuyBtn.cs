@@ -20,6 +20,7 @@ public class GoodsBuyBtn : MonoBehaviour
     [ShowIf("buyMoneyCategory", BuyMoneyCategory.Diamond)]
     public RectTransform btnTrf;
     private Vector2 originPosi;
+    private bool isOriginSaved;
     private PercentTracker tracker;
 
     public Text PriceText;
@@ -122,9 +123,10 @@ public class GoodsBuyBtn : MonoBehaviour
         }
         else
         {
-            if (originPosi == Vector2.zero)
+            if (!isOriginSaved)
             {
                 originPosi = btnTrf.anchoredPosition;
+                isOriginSaved = true;
             }
             btnTrf.DOKill(false);
             btnTrf.anchoredPosition = originPosi;
