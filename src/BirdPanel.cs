@@ -89,9 +89,8 @@ public class BirdPanel : MonoBehaviour
         ExpTexts.CheckPetOn();
         GoldTexts.CheckPetOn();
 
-        // && stops at the first non-zero row, so later rows keep the active state CheckPetOn gave
-        // them.
-        bool nothingText = HealignTexts.CheckNothing() && ExpTexts.CheckNothing() && GoldTexts.CheckNothing();
+        // & checks every row, so each zero row is hidden.
+        bool nothingText = HealignTexts.CheckNothing() & ExpTexts.CheckNothing() & GoldTexts.CheckNothing();
 
         // When all totals are zero, the panel is not shown.
         if (nothingText)
