@@ -16,6 +16,7 @@ public class GoldBuyButton : MonoBehaviour
     public RectTransform btnTrf;
 
     private Vector2 originPosi;
+    private bool isOriginSaved;
 
     private void Start()
     {
@@ -46,11 +47,11 @@ public class GoldBuyButton : MonoBehaviour
         }
         else
         {
-            // Zero means the resting position has not been captured yet, so the first failed click
-            // records it.
-            if (originPosi == Vector2.zero)
+            // The first failed click records the resting position.
+            if (!isOriginSaved)
             {
                 originPosi = btnTrf.anchoredPosition;
+                isOriginSaved = true;
             }
             // Stop any running shake and snap back first, so quick repeated clicks never start a
             // shake from an offset spot.

@@ -12,6 +12,7 @@ public class PetBuyButton : MonoBehaviour
     public LocaleTextChanger petNameText;
     public Text payText;
     Vector2 originPosi;
+    bool isOriginSaved;
     RectTransform btnTrf;
     public GameObject upgradeButton;
     /// <summary>
@@ -48,11 +49,11 @@ public class PetBuyButton : MonoBehaviour
         else
         {
             // The rest position is captured on the first failed tap only, so later shakes always
-            // return to the same spot; a real position of exactly zero gets captured again each
-            // time.
-            if (originPosi==Vector2.zero)
+            // return to the same spot.
+            if (!isOriginSaved)
             {
                 originPosi = btnTrf.anchoredPosition;
+                isOriginSaved = true;
             }
             // Kill the running shake and snap back before a new one so repeated taps don't drift
             // the button.

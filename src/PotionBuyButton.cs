@@ -7,6 +7,7 @@ public class PotionBuyButton : MonoBehaviour
     public Area targetArea;
     public RectTransform btnTrf;
     Vector2 originPosi;
+    bool isOriginSaved;
     void Awake()
     {
         if (btnTrf == null)
@@ -25,9 +26,10 @@ public class PotionBuyButton : MonoBehaviour
         else
         {
             // Captured on the first failed tap, before any shake has moved the button.
-            if (originPosi == Vector2.zero)
+            if (!isOriginSaved)
             {
                 originPosi = btnTrf.anchoredPosition;
+                isOriginSaved = true;
             }
             // Kill the running shake and snap back, so rapid failed taps never shift the rest
             // position.
