@@ -115,11 +115,11 @@ public class DataDictionary : Singleton<DataDictionary>
             levelRate = 1.35f * Mathf.Pow(1.2f, TargetLevel / 10);
         }
 
-        // Star counts above 4 are clamped to 3, which selects the 32 base entry rather than 40.
+        // Star counts above 4 are clamped to 4, which selects the last (40) base entry.
         // The count must be at least 1.
         if (myStarCount > exp_base.Length)
         {
-            myStarCount = exp_base.Length - 1;
+            myStarCount = exp_base.Length;
         }
         // Example: 1 star, level 3 gives 20*1.05 = 21.
         float value = exp_base[myStarCount - 1] * Mathf.Pow(1.05f, TargetLevel - 2) * levelRate;
