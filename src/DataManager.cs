@@ -251,14 +251,16 @@ public class DataManager : Singleton<DataManager> {
     public void SetTotalPower(bool isInstant = false) {
         if (isInstant) {
             int power = (int)GetTotalPower();
+            lastTotalPower = power;
             TotalPowerText.text = power.ToUnitString();
         }
         else {
             // The tween counts a local copy up from lastTotalPower to the new total over 0.3
-            // seconds, updating the text every step; lastTotalPower is never changed here, so
-            // every tween starts from 0.
+            // seconds, updating the text every step; lastTotalPower then holds the new total, so
+            // the next tween starts from it.
             int lastPower = lastTotalPower;
-            DOTween.To(() => lastPower, x => lastPower = x, (int)GetTotalPower(), 0.3f).OnUpdate(() => TotalPowerText.text = lastPower.ToUnitString()).OnComplete(() => TotalPowerText.text = lastPower.ToUnitString());
+            lastTotalPower = (int)GetTotalPower();
+            DOTween.To(() => lastPower, x => lastPower = x, lastTotalPower, 0.3f).OnUpdate(() => TotalPowerText.text = lastPower.ToUnitString()).OnComplete(() => TotalPowerText.text = lastPower.ToUnitString());
         }
     }
 
