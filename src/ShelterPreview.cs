@@ -120,8 +120,7 @@ public class ShelterPreview : MonoBehaviour, IPointerClickHandler, IBeginDragHan
     private void ReturnToOriginPosition()
     {
         myCol.enabled = false;
-        myTrf.DOLocalMove(startPosition, 0.3f);
-        myCol.enabled = true;
+        myTrf.DOLocalMove(startPosition, 0.3f).OnComplete(() => myCol.enabled = true);
     }
 
     #endregion
