@@ -572,7 +572,7 @@ public class Tutorial1 : MonoBehaviour
 
         Singleton<DataManager>.GetInstance.myHaveHeroes[1].myState = HeroRoomState.Waiting;
         Singleton<DataManager>.GetInstance.myHaveHeroes[1].SetHpFull();
-        Singleton<DataManager>.GetInstance.myHaveHeroes[0].Xposi = 1;
+        Singleton<DataManager>.GetInstance.myHaveHeroes[1].Xposi = 1;
         Singleton<DataManager>.GetInstance.myHaveHeroes[1].SaveAllData();
 
         var hero = AreaManager.GetInstance.myRoomHeroes[Singleton<DataManager>.GetInstance.myHaveHeroes[1].myUniqueHeroNumber].PopObject();
