@@ -320,11 +320,13 @@ public class Area : MonoBehaviour
         {
             timer -= Time.deltaTime;
 
-            // At zero the boost turns itself off, which also stops this coroutine.
+            // At zero the boost turns itself off and this coroutine ends, even when the first frame
+            // ends it before StartCoroutine has handed back its handle.
             if (timer <= 0)
             {
                 timer = 0;
                 RoomBurningOff();
+                yield break;
             }
             else if ((lateTime - timer) >= 1.0f)
             {
