@@ -221,6 +221,7 @@ public class HealDot : MonoBehaviour
 
     public void RoomJump(Vector3 startPosition, Vector3 endPosition,float healingValue, TweenCallback tweenCallback)
     {
+        myAnim.runtimeAnimatorController = healAnimCtrler;
         myObj.SetActive(true);
         myAnim.Play("Idle");
         myTrf.position = startPosition.GetV3Z0();
