@@ -264,9 +264,10 @@ public class Boss : MonoBehaviour
             if (timer <= 0)
             {
                 timer = 0;
-                // The coroutine stops itself here through StopCoroutine, so nothing after this
-                // call runs.
+                // The coroutine ends itself here, also when the first frame ends it before
+                // StartCoroutine has handed back its handle.
                 RoomBurningOff();
+                yield break;
             }
             else if (lateTime - timer >= 1)
             {
