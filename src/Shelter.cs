@@ -106,6 +106,7 @@ public class Shelter : MonoBehaviour
         this.gameObject.SetActive(true);
         myTrf.DOLocalMoveY(OnPositionY, 0.3f);
 
+        PreviewErase();
         PreviewInit();
         this.targetIndex = targetIndex;
         if(targetIndex != 0)
