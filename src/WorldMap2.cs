@@ -891,7 +891,7 @@ public class WorldMap2 : MonoBehaviour
             {
                 continue;
             }
-            if(bi.GoodBuff.CompareSame(bInfo1) && bi.GoodBuff.CompareSame(bInfo2))
+            if(bi.GoodBuff.CompareSame(bInfo1) && bi.BadBuff.CompareSame(bInfo2))
             {
                 continue;
             }
