@@ -503,6 +503,8 @@ public class WorldMap2 : MonoBehaviour
         isOn = true;
         Singleton<GlobalUIManager>.GetInstance.swipePanels.SwipePanelLockOn();
 
+        // A close still sliding out ends now, so its callback cannot clear the map built below.
+        myTrf.DOKill(true);
         gameObject.SetActive(true);
         SetWorldMap();
         SetPreviews();
