@@ -977,9 +977,9 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
                 HealDot anObject = Singleton<PoolingManager>.GetInstance.healDotPoolManager.PopObject();
                 anObject.MissileShoot(AreaManager.GetInstance.GYMArea.myPet.myTrf, this, DotType.Exp, () =>
                 {
-                    // The delayed pet EXP is the hospital pet's HP bonus applied to the EXP value,
+                    // The delayed pet EXP is the gym pet's EXP bonus applied to the EXP value,
                     // and at least 1 is shown. The raw float is what is added.
-                    float num1 = EXPValue * AreaManager.GetInstance.hospitalArea.GetHPBonusByPet();
+                    float num1 = EXPValue * AreaManager.GetInstance.GYMArea.GetExpBonusByPet();
                     int num2 = Mathf.FloorToInt(num1);
                     if (num2 < 1)
                     {

@@ -68,6 +68,19 @@ public class BaseRoomTests : GameTest {
     [Fact]
     public void ATappedBubblePaysItsRoomsFormula() {
         StartPastTutorial(17);
+        // the gym's pet is bought and its EXP bonus upgraded to 12% (the hospital pet's stays 10%)
+        var panel = Singleton<GlobalUIManager>.GetInstance.myUpgradePanel;
+        Data.Diamond.SetValue(300);
+        Data.Money.SetValue(1000);
+        panel.UpgradeUIOn(2);
+        Run(0.5f);
+        var gymPet = panel.transform.Find("GYMUpgradePanel/GYMPetButton").GetComponent<RoomUpgradeButton>();
+        gymPet.BuyPet();
+        gymPet.ClickUpgradeButton();
+        panel.UpgradeUIOff();
+        Run(2);
+        Assert.True(Rooms.GYMArea.myPet.myObj.activeSelf);
+        Assert.Equal(0.12f, Rooms.GYMArea.GetExpBonusByPet(), 3);
         HeroData miner = Data.myHaveHeroes[0], trainee = Data.myHaveHeroes[1];
         DragTo(miner.myRoomHero, Rooms.mineArea);
         DragTo(Send(1), Rooms.GYMArea);
@@ -77,11 +90,14 @@ public class BaseRoomTests : GameTest {
         Assert.Equal(money + gold, Data.Money.GetValue());
         Assert.False(miner.myRoomHero.mineMalpoong.isMalpoongOn);
         Assert.Equal(0f, miner.nowMinePercent);
-        // training efficiency 20 plus the 10% pet bonus of the gym: 22 EXP, short of level 2 (26 for two stars)
+        // training efficiency 20 plus the 12% pet bonus: 22 EXP, short of level 2 (26 for two stars);
+        // the pet's dot then adds 12% of it
         RunUntil(() => trainee.myRoomHero.trainingMalpoong.isMalpoongOn);
         Tap(trainee.myRoomHero);
         Assert.Equal(22f, trainee.nowExp);
         Assert.Equal(1, trainee.Level);
+        Run(2);
+        Assert.Equal(22f * 1.12f, trainee.nowExp, 3);
         AssertClean();
     }
 
