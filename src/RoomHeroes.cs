@@ -965,8 +965,7 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
         int EXPValue = Mathf.FloorToInt(AreaManager.GetInstance.GYMArea.GetTrainingEfficiency() * (1 + AreaManager.GetInstance.GYMArea.TrainingEfficiencyData.myBuffListInformation.GetBuffValue(tmpData.myFightType) + AreaManager.GetInstance.GYMArea.GetExpBonusByPet()));
         if (AreaManager.GetInstance.GYMArea.isBurningOn)
         {
-            // The gym burning bonus is scaled by the hospital's multiplier, not the gym's.
-            EXPValue = (int)((float)EXPValue * AreaManager.GetInstance.hospitalArea.multipleValue);
+            EXPValue = (int)((float)EXPValue * AreaManager.GetInstance.GYMArea.multipleValue);
         }
 
         // 펫 보너스 exp값 더해주는 PART
