@@ -47,9 +47,9 @@ public class RuneHaveData
     {
         RuneSlotNumber = Index;
 
-        // Unsaved keys read as 0, not -1, so a fresh slot loads as rune 0 on hero slot 0.
-        runeNumber = ObscuredPrefs.GetInt("MyHaveRuneInfo." + Index + ".RuneNumber");
-        heroSlotNumber = ObscuredPrefs.GetInt("MyHaveRuneInfo." + Index + ".RuneAmount");
+        // Unsaved keys read as -1, so a fresh slot loads empty and on no hero.
+        runeNumber = ObscuredPrefs.GetInt("MyHaveRuneInfo." + Index + ".RuneNumber", -1);
+        heroSlotNumber = ObscuredPrefs.GetInt("MyHaveRuneInfo." + Index + ".RuneAmount", -1);
 
 
     }
