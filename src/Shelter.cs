@@ -225,7 +225,10 @@ public class Shelter : MonoBehaviour
                 // Only heroes whose state is InDictionary get a preview; others keep their slot
                 // empty.
                 if (tHero.myState != HeroRoomState.InDictionary)
+                {
+                    Slider++;
                     continue;
+                }
                 ShelterPreview tmp = PreviewVisualAdd(myHaveHeroes[i]);
 
                 SetPreviewPosition(tmp, Slider);

@@ -206,11 +206,15 @@ public class BaseRoomTests : GameTest {
         Assert.Equal(0, ObscuredPrefs.GetInt("Shelter.1"));
         Restart();
         Assert.Equal(new[] { 1, 0 }, Rooms.myShelter.myHaveHeroes);
-        // a preview dragged up goes to the room in view
+        // a hero sent to a room from its information keeps its slot, and the next hero its cell
         shelter = Rooms.myShelter;
+        Send(1);
+        // a preview dragged up goes to the room in view
         shelter.ShelterPanelOn(3);
         Run(1);
-        var preview = shelter.shelterPreviews.First(p => p.mySlotNumber == 0);
+        var preview = Assert.Single(shelter.shelterPreviews);
+        Assert.Equal(0, preview.mySlotNumber);
+        Assert.Equal(new Vector3(-5.2f + 1.3f, -2.74f), preview.transform.localPosition);
         var start = Pointer(preview.transform.position);
         preview.OnPointerDown(start);
         preview.OnBeginDrag(start);
