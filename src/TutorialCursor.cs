@@ -44,8 +44,10 @@ public class TutorialCursor : MonoBehaviour
     {
         myObj.SetActive(true);
         myAnim.enabled = false;
-        // An earlier drag coroutine is not stopped, so calling this twice runs two loops on the
-        // same transform.
+        // An earlier drag loop and its tweens are stopped, so only one loop drives the cursor.
+        if (tmpCor != null) StopCoroutine(tmpCor);
+        myRen.DOKill();
+        myTrf.DOKill();
         tmpCor=StartCoroutine(DragCursorAnim( StartPosition, EndPosition));
     }
     /// <summary>
@@ -71,6 +73,9 @@ public class TutorialCursor : MonoBehaviour
     {
         myObj.SetActive(true);
         myAnim.enabled = false;
+        if (tmpCor != null) StopCoroutine(tmpCor);
+        myRen.DOKill();
+        myTrf.DOKill();
         tmpCor = StartCoroutine(DragCursorAnim(StartTrf, EndPosition));
     }
     IEnumerator DragCursorAnim(Transform StartTrf, Vector3 EndPosition)
