@@ -20,8 +20,9 @@ public class TutorialCursor : MonoBehaviour
     Coroutine tmpCor;
     public void TouchCursorOn(Vector3 targetPostion)
     {
-        // Tweens left over from drag mode are killed, and the alpha is restored because the drag
+        // The drag loop and its tweens are stopped, and the alpha is restored because the drag
         // loop fades it to 0.
+        if (tmpCor != null) StopCoroutine(tmpCor);
         myRen.DOKill();
         myTrf.DOKill();
         myRen.SetAlpha(1);
@@ -35,7 +36,7 @@ public class TutorialCursor : MonoBehaviour
     }
     private void OnDisable()
     {
-        // The drag loop runs forever, so it only ends here or when the object is deactivated.
+        // The drag loop runs forever, so it ends here, on a new drag or on touch mode.
         if (tmpCor != null) StopCoroutine(tmpCor);
     }
 

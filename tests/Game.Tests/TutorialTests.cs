@@ -48,12 +48,16 @@ public class TutorialTests : GameTest {
         Assert.Equal(cursor.downSprite, cursor.myRen.sprite);
         Run(1.5f);
         Assert.Equal(new Vector3(0, -5, 0), cursor.transform.position);
-        // a new drag replaces the running one
+        // a new drag replaces the running one, and the touch mode stops it
         cursor.DragCursorOn(new Vector3(3, 0, 0), new Vector3(3, 5, 0));
         Run(0.5f);
         Assert.Equal((new Vector3(3, 0, 0), 1f), (cursor.transform.position, cursor.myRen.color.a));
         Run(1.5f);
         Assert.Equal(new Vector3(3, 5, 0), cursor.transform.position);
+        cursor.TouchCursorOn(new Vector3(1, 2, 0));
+        Run(3);
+        Assert.Equal(new Vector3(1, 2, 0), cursor.transform.position);
+        Assert.Equal(1f, cursor.myRen.color.a);
         cursor.CursorOff();
         Assert.False(cursor.gameObject.activeSelf);
         Assert.Empty(Engine.Exceptions);
