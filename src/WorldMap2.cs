@@ -948,9 +948,8 @@ public class WorldMap2 : MonoBehaviour
     private void SetBuff(buffInfo buffInfo, int[] weightedArray, bool isGood)
     {
         int Weighted = MyExtensions.Weighted_random(weightedArray);
-        // Bad buffs look up the same keys as good ones, so they read rows from the first half,
-        // weighted by the second half's weights.
-        string stringWeighted = (Weighted + 1).ToString();
+        // Bad buffs read their rows from the second half, past the good buffs' rows.
+        string stringWeighted = (Weighted + 1 + (isGood ? 0 : weightedArray1.Length)).ToString();
         if(isGood)
         {
             buffInfo.buffValue = float.Parse(statBuffCsvImporter.GetValue(stringWeighted, "변동값(%)"))/100;

@@ -384,9 +384,11 @@ public class BattleTests : GameTest {
         UI.popUpPanel.LCB();
         Run(0.5f);
         Assert.NotEqual(bi.GoodBuff.fightType, bi.BadBuff.fightType);
-        var rows = new[] { (FightType.Warrior, 0.2f), (FightType.Ranger, 0.1f), (FightType.Tank, 0.25f) };
-        Assert.Contains((bi.GoodBuff.fightType, bi.GoodBuff.buffValue), rows);
-        Assert.Contains((bi.BadBuff.fightType, -bi.BadBuff.buffValue), rows);
+        // good buffs come from the table's first half (rows 1-3), bad ones from its second (rows 4-6)
+        var good = new[] { (FightType.Warrior, 0.2f), (FightType.Ranger, 0.1f), (FightType.Tank, 0.25f) };
+        var bad = new[] { (FightType.Warrior, 0.1f), (FightType.Ranger, 0.1f), (FightType.Tank, 0.2f) };
+        Assert.Contains((bi.GoodBuff.fightType, bi.GoodBuff.buffValue), good);
+        Assert.Contains((bi.BadBuff.fightType, -bi.BadBuff.buffValue), bad);
         Assert.Equal("+" + bi.GoodBuff.buffValue * 100 + "%", Map.statPmPanel.goodStatPmUnit.statValueText.text);
         Assert.Equal(bi.BadBuff.buffValue * 100 + "%", Map.statPmPanel.badStatPmUnit.statValueText.text);
         Assert.Empty(Engine.Exceptions);
