@@ -5,10 +5,10 @@ public class StageCursor : MonoBehaviour
     public Transform myTrf;
 
     /// <summary>
-    /// The target is not used; the cursor moves up 64 units from wherever it is on every call.
+    /// Places the cursor 64 units above the given stage icon.
     /// </summary>
     public void CursorOn(Transform TargetStageIcon)
     {
-        myTrf.position += Vector3.up * 64;
+        myTrf.position = TargetStageIcon.position + Vector3.up * 64;
     }
 }
