@@ -965,8 +965,7 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
         int EXPValue = Mathf.FloorToInt(AreaManager.GetInstance.GYMArea.GetTrainingEfficiency() * (1 + AreaManager.GetInstance.GYMArea.TrainingEfficiencyData.myBuffListInformation.GetBuffValue(tmpData.myFightType) + AreaManager.GetInstance.GYMArea.GetExpBonusByPet()));
         if (AreaManager.GetInstance.GYMArea.isBurningOn)
         {
-            // The gym burning bonus is scaled by the hospital's multiplier, not the gym's.
-            EXPValue = (int)((float)EXPValue * AreaManager.GetInstance.hospitalArea.multipleValue);
+            EXPValue = (int)((float)EXPValue * AreaManager.GetInstance.GYMArea.multipleValue);
         }
 
         // 펫 보너스 exp값 더해주는 PART
@@ -977,9 +976,9 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
                 HealDot anObject = Singleton<PoolingManager>.GetInstance.healDotPoolManager.PopObject();
                 anObject.MissileShoot(AreaManager.GetInstance.GYMArea.myPet.myTrf, this, DotType.Exp, () =>
                 {
-                    // The delayed pet EXP is the hospital pet's HP bonus applied to the EXP value,
+                    // The delayed pet EXP is the gym pet's EXP bonus applied to the EXP value,
                     // and at least 1 is shown. The raw float is what is added.
-                    float num1 = EXPValue * AreaManager.GetInstance.hospitalArea.GetHPBonusByPet();
+                    float num1 = EXPValue * AreaManager.GetInstance.GYMArea.GetExpBonusByPet();
                     int num2 = Mathf.FloorToInt(num1);
                     if (num2 < 1)
                     {

@@ -68,6 +68,19 @@ public class BaseRoomTests : GameTest {
     [Fact]
     public void ATappedBubblePaysItsRoomsFormula() {
         StartPastTutorial(17);
+        // the gym's pet is bought and its EXP bonus upgraded to 12% (the hospital pet's stays 10%)
+        var panel = Singleton<GlobalUIManager>.GetInstance.myUpgradePanel;
+        Data.Diamond.SetValue(300);
+        Data.Money.SetValue(1000);
+        panel.UpgradeUIOn(2);
+        Run(0.5f);
+        var gymPet = panel.transform.Find("GYMUpgradePanel/GYMPetButton").GetComponent<RoomUpgradeButton>();
+        gymPet.BuyPet();
+        gymPet.ClickUpgradeButton();
+        panel.UpgradeUIOff();
+        Run(2);
+        Assert.True(Rooms.GYMArea.myPet.myObj.activeSelf);
+        Assert.Equal(0.12f, Rooms.GYMArea.GetExpBonusByPet(), 3);
         HeroData miner = Data.myHaveHeroes[0], trainee = Data.myHaveHeroes[1];
         DragTo(miner.myRoomHero, Rooms.mineArea);
         DragTo(Send(1), Rooms.GYMArea);
@@ -77,11 +90,14 @@ public class BaseRoomTests : GameTest {
         Assert.Equal(money + gold, Data.Money.GetValue());
         Assert.False(miner.myRoomHero.mineMalpoong.isMalpoongOn);
         Assert.Equal(0f, miner.nowMinePercent);
-        // training efficiency 20 plus the 10% pet bonus of the gym: 22 EXP, short of level 2 (26 for two stars)
+        // training efficiency 20 plus the 12% pet bonus: 22 EXP, short of level 2 (26 for two stars);
+        // the pet's dot then adds 12% of it
         RunUntil(() => trainee.myRoomHero.trainingMalpoong.isMalpoongOn);
         Tap(trainee.myRoomHero);
         Assert.Equal(22f, trainee.nowExp);
         Assert.Equal(1, trainee.Level);
+        Run(2);
+        Assert.Equal(22f * 1.12f, trainee.nowExp, 3);
         AssertClean();
     }
 
@@ -190,11 +206,15 @@ public class BaseRoomTests : GameTest {
         Assert.Equal(0, ObscuredPrefs.GetInt("Shelter.1"));
         Restart();
         Assert.Equal(new[] { 1, 0 }, Rooms.myShelter.myHaveHeroes);
-        // a preview dragged up goes to the room in view
+        // a hero sent to a room from its information keeps its slot, and the next hero its cell
         shelter = Rooms.myShelter;
+        Send(1);
+        // a preview dragged up goes to the room in view
         shelter.ShelterPanelOn(3);
         Run(1);
-        var preview = shelter.shelterPreviews.First(p => p.mySlotNumber == 0);
+        var preview = Assert.Single(shelter.shelterPreviews);
+        Assert.Equal(0, preview.mySlotNumber);
+        Assert.Equal(new Vector3(-5.2f + 1.3f, -2.74f), preview.transform.localPosition);
         var start = Pointer(preview.transform.position);
         preview.OnPointerDown(start);
         preview.OnBeginDrag(start);
