@@ -225,6 +225,9 @@ public class BattleUnit : MonoBehaviour, System.IComparable<BattleUnit>
         myTrf.parent = null;
         myTrf.localScale = Vector3.one;
         SetDefault();
+        // Stopping the coroutines stops the timed buffs too, so they end here.
+        timeBuffEnd?.Invoke();
+        timeBuffEnd = null;
         StopAllCoroutines();
         gameObject.SetActive(false);
         HeroTrf.eulerAngles = Vector2.one;
@@ -1728,6 +1731,8 @@ public class BattleUnit : MonoBehaviour, System.IComparable<BattleUnit>
         this.HpPlus(healingValue);
     }
 
+    System.Action timeBuffEnd;
+
     public void TimeBuff(StatType statType, float buffValue, float time = 2f)
     {
         StartCoroutine(TimeBuffC(statType, buffValue, time));
@@ -1736,17 +1741,23 @@ public class BattleUnit : MonoBehaviour, System.IComparable<BattleUnit>
     IEnumerator TimeBuffC(StatType statType, float buffValue, float time = 2f)
     {
         myHeroData.buffStatInformations.BuffStatTypeDictionary[statType].AddIBuff(buffValue);
-        // The buff lasts 2 s longer than asked and ends early if the unit dies or the battle
-        // stops.
+        // The buff lasts 2 s longer than asked and ends early if the unit dies, the battle
+        // stops or the unit goes back to its pool.
         time += 2f;
         var tmpObj =PoolingManager.GetInstance.AttackBuffEffectPM.PopObject();
         tmpObj.myObj.SetActive(true);
         tmpObj.myTrf.position = this.myShadow.transform.position;
         tmpObj.myTrf.SetParent(this.myTrf);
+        System.Action end = () =>
+        {
+            tmpObj.DisableObject();
+            myHeroData.buffStatInformations.BuffStatTypeDictionary[statType].RemoveIBuff(buffValue);
+        };
+        timeBuffEnd += end;
         yield return new WaitTimerOrBoolFalse(time,
             () => myBattleState != HeroBattleState.Deading &&
                   BattleManager.GetInstance.nowBattleState == BattleState.Gaming);
-        tmpObj.DisableObject();
-        myHeroData.buffStatInformations.BuffStatTypeDictionary[statType].RemoveIBuff(buffValue);
+        timeBuffEnd -= end;
+        end();
     }
 }

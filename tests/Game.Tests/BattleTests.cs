@@ -513,8 +513,14 @@ public class BattleTests : GameTest {
         var warrior = Battle.HeroBattleUnits.BattleUnitList.Single(h => h.tmpData.myFightType == FightType.Warrior);
         Engine.RunUntil(() => warrior.myBattleState == HeroBattleState.CC, 10);
         Assert.Equal(HeroBattleState.CC, warrior.myBattleState);   // flung away
+        warrior.TimeBuff(StatType.AtkSpeed, 0.5f, 60);   // a timed buff runs as it falls
+        var effects = Singleton<PoolingManager>.GetInstance.AttackBuffEffectPM;
+        int free = effects.poolList.Count;
         warrior.myHeroData.nowHP = 1;
         Engine.RunUntil(() => Battle.MonsterBattleUnits.BattleUnitList.Count == 2, 20);
+        // the victim went back to its pool: its buff and the buff's effect went with it
+        Assert.Equal(0f, warrior.myHeroData.GetBuffValue(StatType.AtkSpeed));
+        Assert.Equal(free + 1, effects.poolList.Count);
         var ghost = Battle.MonsterBattleUnits.BattleUnitList.Single(u => u != boss);
         Assert.False(ghost.isPlayer);
         Assert.Equal(33, ghost.myHeroData.myUniqueHeroNumber);
