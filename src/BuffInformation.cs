@@ -313,17 +313,18 @@ public class BuffInformations2
     }
 
     /// <summary>
-    /// This overload reads buffFightType, while BuffInformations.GetBuffValue reads myFightType.
+    /// Sums buffs for the hero's own fight type, the All entry and its star level, as
+    /// BuffInformations.GetBuffValue does.
     /// </summary>
     public float GetBuffValue(HeroBasicData heroBasicData)
     {
         if (heroBasicData.PowerStarCount < 4)
         {
-            return GetBuffValue(heroBasicData.buffFightType) + GetBuffValue(heroBasicData.PowerStarCount);
+            return GetBuffValue(heroBasicData.myFightType) + GetBuffValue(heroBasicData.PowerStarCount);
         }
         else
         {
-            return GetBuffValue(heroBasicData.buffFightType) + GetBuffValue(4);
+            return GetBuffValue(heroBasicData.myFightType) + GetBuffValue(4);
         }
     }
 

@@ -194,4 +194,18 @@ public class UpgradeTests : GameTest {
         Assert.Equal(0.2f, AreaManager.GetInstance.mineArea.MineralValueData.myBuffListInformation.GetBuffValue(FightType.All), 3);
         Assert.Equal(0.1f, Singleton<BattleManager>.GetInstance.heroBuffInformations.GetBuffValue(FightType.Warrior, StatType.Atk), 3);
     }
+
+    [Fact]
+    public void ARoomItemForOneFightTypeBuffsThatTypesHeroesOnly() {
+        StartPastTutorial(2);   // a warrior and a ranger
+        Singleton<DataDictionary>.GetInstance.RoomItemDataDictionary[0].buffFightType = FightType.Ranger;   // the pickaxe for rangers
+        Data.Money.SetValue(10000);
+        Data.myBaseItemPassivePanel.itemPanelSlotList[0].Btn_Click();
+        Singleton<GlobalUIManager>.GetInstance.popUpPanel.LCB();
+        var mine = AreaManager.GetInstance.mineArea;
+        float stat = mine.myUpgradeData.GetStat(1);
+        Assert.Equal((int)stat, mine.GetMineralValue(Data.myHaveHeroes[0]));
+        Assert.Equal((int)(stat * 1.2f), mine.GetMineralValue(Data.myHaveHeroes[1]));
+        Assert.Empty(Engine.Exceptions);
+    }
 }
