@@ -13,11 +13,12 @@ public class HeadIconPoolManager : MonoBehaviour
         hip.HeadIconOn(bu);       
     }
     /// <summary>
-    /// Matches by sprite, so the first active icon showing this unit's face is released.
+    /// Matches by sprite, so the first active icon showing this unit's face is released; with no
+    /// such icon, none is.
     /// </summary>
     public void RemoveHeadIcon(BattleUnit bu)
     {
-        HeadIconPool hip = popList[0];
+        HeadIconPool hip = null;
         for (int i = 0, end = popList.Count; i < end; i++)
         {
             if (popList[i].myImg.sprite == popList[i].GetHeadIcon(bu))
@@ -27,7 +28,8 @@ public class HeadIconPoolManager : MonoBehaviour
                 break;
             }
         }
-        hip.DisableObject();
+        if (hip != null)
+            hip.DisableObject();
     }
     public void ClearHeadIcon()
     {
