@@ -130,7 +130,8 @@ public class HeroBasicData : ScriptableObject
     public float GetTotalStat()
     {
         // Total stat is HP + Attack × AttackSpeed + Defense. With the defaults, 7 + 7 × 1.5 + 7 =
-        // 24.5. Because AttackSpeed is a wait time, a slower attacker scores higher here.
+        // 24.5. In battle AttackSpeed scales the attack animation's speed
+        // (BattleUnit.SetAttackSpeed), so a faster attacker scores higher here.
         return HP + Attack * AttackSpeed + Defense;
     }
 }
