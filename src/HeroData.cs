@@ -235,11 +235,12 @@ public class HeroData : System.IComparable<HeroData>
 
         if (isDead == false)
         {
-            // Keeps the same missing HP across the level change; both calls run before Level++, so
-            // they use the same full HP and nowHP comes out unchanged.
+            // Keeps the same missing HP across the level change, against the next level's full
+            // HP.
             float HpAmountDiff = GetFullHp() - nowHP;
 
-            nowHP = GetFullHp() - HpAmountDiff;
+            nowHP = GetFullHp(Level + 1) - HpAmountDiff;
+            SaveNowHp();
         }
 
         Level++;

@@ -125,9 +125,9 @@ public class BaseRoomTests : GameTest {
         DragTo(Send(1), Rooms.GYMArea);
         Assert.False(Commander.burningTimeObj.activeSelf);
         Commander.RoomBurningOn(20);
-        float hp = trainee.nowHP;
+        float missing = trainee.GetFullHp() - trainee.nowHP;   // as a level-up keeps it
         Run(10);
-        Assert.Equal(hp, trainee.nowHP);
+        Assert.Equal(missing, trainee.GetFullHp() - trainee.nowHP);
         Assert.True(trainee.myRoomHero.myFlame.activeSelf);
         Assert.False(waiting.myRoomHero.myFlame.activeSelf);
         Assert.True(Commander.burningTimeObj.activeSelf);
@@ -135,7 +135,7 @@ public class BaseRoomTests : GameTest {
         Assert.False(Commander.isBurningOn);
         Assert.False(trainee.myRoomHero.myFlame.activeSelf);
         Run(5);
-        Assert.True(trainee.nowHP < hp);
+        Assert.True(trainee.GetFullHp() - trainee.nowHP > missing);
         AssertClean();
     }
 

@@ -80,6 +80,7 @@ public class CapsuleRuneTests : GameTest {
         var hero = Data.myHaveHeroes[1];
         Assert.Equal(1, Capsule.beforeLevel);
         Assert.True(hero.Level > 1);
+        Assert.Equal(hero.GetFullHp(), hero.nowHP);   // a hero at full HP stays full as its level rises
         Assert.True(Engine.RunUntil(() => Capsule.monsterGetPanel.gameObject.activeSelf, 10));
         Assert.False(locker.activeSelf);
         Capsule.monsterGetPanel.AfterGetTouch();
@@ -88,6 +89,8 @@ public class CapsuleRuneTests : GameTest {
         Assert.True(Capsule.capsuleTrf.gameObject.activeSelf); // the gold capsule, slid away for the draw, shows again
         Assert.Equal("Lv. " + hero.Level, Data.myDictionaryPanel.lvText.text);
         Assert.Empty(Engine.Exceptions);
+        Restart();
+        Assert.Equal(Data.myHaveHeroes[1].GetFullHp(), Data.myHaveHeroes[1].nowHP);   // and a restart keeps it
     }
 
     [Fact]
