@@ -101,9 +101,7 @@ public class LaserController : MonoBehaviour
 
                     if (targetBU.myHeroData.nowHP <= 0)
                     {
-                        // After a kill this always searches the hero list, whatever the isHeros
-                        // value.
-                        SearchTarget(Singleton<BattleManager>.GetInstance.HeroBattleUnits);
+                        SearchTarget(Singleton<BattleManager>.GetInstance.GetEnemyBattleUnitInformation(isHeros));
                     }
                 }
             }
