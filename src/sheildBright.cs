@@ -39,7 +39,10 @@ public class sheildBright : MonoBehaviour
         while (true)
         {
             if (sunset.myHeroData.nowHP == 0)
+            {
                 DisableObject();
+                yield break;
+            }
             //포물선형으로 움직이면서 타겟을 따라가게
             Vector3 center = (sunrise.position + sunset.HeroTrf.position) * 0.5F;
 

@@ -392,6 +392,22 @@ public class BattleTests : GameTest {
         Assert.Empty(Engine.Exceptions);
     }
 
+    [Fact]
+    public void AShieldShotAtAHeroWhoseHpRanOutShieldsNoneAndGoesBackToItsPoolOnce() {
+        StartWithFlight(1);
+        GoToBattle();
+        var hero = Battle.HeroBattleUnits.BattleUnitList.Single();
+        var pool = Singleton<PoolingManager>.GetInstance.sheildBrightPoolManager;
+        var shield = pool.PopObject();
+        hero.myHeroData.nowHP = 0;
+        shield.MissileShoot(hero.HeroTrf, hero);   // shot from beside the hero: it arrives at once
+        Run(0.1f);
+        Assert.Equal(0, hero.superShieldCount);
+        Assert.Single(pool.poolList, shield);
+        Assert.False(shield.myObj.activeSelf);
+        Assert.Empty(Engine.Exceptions);
+    }
+
     // ---- skills ----
 
     static readonly UnityEngine.EventSystems.PointerEventData Tap = new UnityEngine.EventSystems.PointerEventData(null);
