@@ -38,12 +38,11 @@ public class BloodRainSkillPool : AbsSkillPool
 
         tmpBattleInfo = Singleton<BattleManager>.GetInstance.MonsterBattleUnits;
 
-        // Base damage is 2% of full HP per tick; owning the item replaces it with 1 + buffValue of
-        // full HP.
+        // Base damage is 2% of full HP per tick; owning the item raises it by buffValue.
         float mul2 = 0.02f;
         if (Singleton<DataManager>.GetInstance.CheckBattleItemHave(mySKillItem))
         {
-            mul2 = 1 + mySKillItem.buffValue;
+            mul2 *= 1 + mySKillItem.buffValue;
         }
 
         // The sound loops for Value seconds, matching the number of damage ticks.

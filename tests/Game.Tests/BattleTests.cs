@@ -482,6 +482,26 @@ public class BattleTests : GameTest {
         Assert.Empty(Engine.Exceptions);
     }
 
+    [Fact]
+    public void BloodRainsItemRaisesItsShareOfFullHpATick() {
+        var icon = BattleWithSkill(7);
+        var dict = Singleton<DataDictionary>.GetInstance;
+        var item = ScriptableObject.CreateInstance<ItemData>();
+        item.myItemEnum = ItemEnum.SkillBuff;
+        item.buffValue = 0.5f;
+        dict.FieldItemDataDictionary = dict.FieldItemDataDictionary.Append(item).ToArray();
+        var rain = dict.skillInformations[7].mySkillPoolManager;
+        foreach (var p in rain.poolList.Append(rain.poolObject)) p.mySKillItem = item;
+        Data.AddFieldItem(dict.FieldItemDataDictionary.Length - 1);
+        var monsters = Battle.MonsterBattleUnits.BattleUnitList.ToList();
+        var before = monsters.Select(m => m.myHeroData.nowHP).ToList();
+        icon.OnPointerClick(Tap);
+        Run(1.1f);
+        // one tick: 2% of full HP, half as much again with the item
+        for (int i = 0; i < monsters.Count; i++) Assert.Equal(before[i] - monsters[i].myHeroData.GetFullHp() * 0.03f, monsters[i].myHeroData.nowHP, 2);
+        Assert.Empty(Engine.Exceptions);
+    }
+
     // ---- bosses: the boss world (Stage03) holds a phase a boss ----
 
     BattleUnit BossFight(int phase, int warrior = 1) {
