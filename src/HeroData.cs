@@ -329,14 +329,13 @@ public class HeroData : System.IComparable<HeroData>
 
     public float GetAtkSpeedStat()
     {
-        // Reads the hero table even when isMonster is true.
-        return Singleton<DataDictionary>.GetInstance.HeroDataDictionary[myUniqueHeroNumber].AttackSpeed;
+        return GetMyBasicData().AttackSpeed;
     }
 
     public float GetAtkSpeedStat(int Level)
     {
         // Level is ignored; attack speed does not scale with level here.
-        return Singleton<DataDictionary>.GetInstance.HeroDataDictionary[myUniqueHeroNumber].AttackSpeed;
+        return GetMyBasicData().AttackSpeed;
     }
 
 
