@@ -394,6 +394,22 @@ public class BattleTests : GameTest {
         Assert.Empty(Engine.Exceptions);
     }
 
+    [Fact]
+    public void AShieldShotAtAHeroWhoseHpRanOutShieldsNoneAndGoesBackToItsPoolOnce() {
+        StartWithFlight(1);
+        GoToBattle();
+        var hero = Battle.HeroBattleUnits.BattleUnitList.Single();
+        var pool = Singleton<PoolingManager>.GetInstance.sheildBrightPoolManager;
+        var shield = pool.PopObject();
+        hero.myHeroData.nowHP = 0;
+        shield.MissileShoot(hero.HeroTrf, hero);   // shot from beside the hero: it arrives at once
+        Run(0.1f);
+        Assert.Equal(0, hero.superShieldCount);
+        Assert.Single(pool.poolList, shield);
+        Assert.False(shield.myObj.activeSelf);
+        Assert.Empty(Engine.Exceptions);
+    }
+
     // ---- skills ----
 
     static readonly UnityEngine.EventSystems.PointerEventData Tap = new UnityEngine.EventSystems.PointerEventData(null);
@@ -468,6 +484,26 @@ public class BattleTests : GameTest {
         Assert.Empty(Engine.Exceptions);
     }
 
+    [Fact]
+    public void BloodRainsItemRaisesItsShareOfFullHpATick() {
+        var icon = BattleWithSkill(7);
+        var dict = Singleton<DataDictionary>.GetInstance;
+        var item = ScriptableObject.CreateInstance<ItemData>();
+        item.myItemEnum = ItemEnum.SkillBuff;
+        item.buffValue = 0.5f;
+        dict.FieldItemDataDictionary = dict.FieldItemDataDictionary.Append(item).ToArray();
+        var rain = dict.skillInformations[7].mySkillPoolManager;
+        foreach (var p in rain.poolList.Append(rain.poolObject)) p.mySKillItem = item;
+        Data.AddFieldItem(dict.FieldItemDataDictionary.Length - 1);
+        var monsters = Battle.MonsterBattleUnits.BattleUnitList.ToList();
+        var before = monsters.Select(m => m.myHeroData.nowHP).ToList();
+        icon.OnPointerClick(Tap);
+        Run(1.1f);
+        // one tick: 2% of full HP, half as much again with the item
+        for (int i = 0; i < monsters.Count; i++) Assert.Equal(before[i] - monsters[i].myHeroData.GetFullHp() * 0.03f, monsters[i].myHeroData.nowHP, 2);
+        Assert.Empty(Engine.Exceptions);
+    }
+
     // ---- bosses: the boss world (Stage03) holds a phase a boss ----
 
     BattleUnit BossFight(int phase, int warrior = 1) {
@@ -515,8 +551,14 @@ public class BattleTests : GameTest {
         var warrior = Battle.HeroBattleUnits.BattleUnitList.Single(h => h.tmpData.myFightType == FightType.Warrior);
         Engine.RunUntil(() => warrior.myBattleState == HeroBattleState.CC, 10);
         Assert.Equal(HeroBattleState.CC, warrior.myBattleState);   // flung away
+        warrior.TimeBuff(StatType.AtkSpeed, 0.5f, 60);   // a timed buff runs as it falls
+        var effects = Singleton<PoolingManager>.GetInstance.AttackBuffEffectPM;
+        int free = effects.poolList.Count;
         warrior.myHeroData.nowHP = 1;
         Engine.RunUntil(() => Battle.MonsterBattleUnits.BattleUnitList.Count == 2, 20);
+        // the victim went back to its pool: its buff and the buff's effect went with it
+        Assert.Equal(0f, warrior.myHeroData.GetBuffValue(StatType.AtkSpeed));
+        Assert.Equal(free + 1, effects.poolList.Count);
         var ghost = Battle.MonsterBattleUnits.BattleUnitList.Single(u => u != boss);
         Assert.False(ghost.isPlayer);
         Assert.Equal(33, ghost.myHeroData.myUniqueHeroNumber);
