@@ -39,11 +39,11 @@ public class SuperHitSkillPool : AbsSkillPool
         // hits each.
         int SkillCount = myPoolManager.GetBuCount();
 
-        // The multiplier is 3 by default and 1 + buffValue when the item is owned.
+        // The multiplier is 3 by default; owning the item scales it by 1 + buffValue.
         float BuffValue = 3;
         if (Singleton<DataManager>.GetInstance.CheckBattleItemHave(mySKillItem))
         {
-            BuffValue = 1 + mySKillItem.buffValue;
+            BuffValue *= 1 + mySKillItem.buffValue;
         }
 
         thunderSoundAsset.Play();
