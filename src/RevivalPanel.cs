@@ -42,11 +42,12 @@ public class RevivalPanel : MonoBehaviour
     {
 
         MySingleton<MopubCommunicator>.Instance.loadVideo();
-        // Only sound and a 60-second room burn happen on reward; no hero is healed here.
+        // On reward every hero is healed and revived, with sound and a 60-second room burn.
         MySingleton<MopubCommunicator>.Instance.showVideo(new MopubCallback(()=>
         {
             
             int max = Singleton<DataManager>.GetInstance.myHaveHeroes.Count;
+            DoHeallAll();
             Singleton<SoundManager>.GetInstance.healSound.Play();
             GlobalUIManager.GetInstance.boss.RoomBurningOn(60);
         }));
@@ -85,13 +86,15 @@ public class RevivalPanel : MonoBehaviour
         {
         var max = Singleton<DataManager>.GetInstance.myHaveHeroes.Count;
         Singleton<SoundManager>.GetInstance.healSound.Play();
-        // Every owned hero is refilled, and each needs a room hero, since HeroTrf and SetHPGage
-        // are used without checks.
+        // Every owned hero is refilled; only a hero placed in a room gets the particle and gauge.
         for (int i = 0; i < max; i++)
         {
-            Singleton<PoolingManager>.GetInstance.reviveParticlePoolManager.PopObject().ActiveObject(Singleton<DataManager>.GetInstance.myHaveHeroes[i].myRoomHero.HeroTrf);
             Singleton<DataManager>.GetInstance.myHaveHeroes[i].SetHpFull();
-            Singleton<DataManager>.GetInstance.myHaveHeroes[i].myRoomHero.SetHPGage();
+            if (Singleton<DataManager>.GetInstance.myHaveHeroes[i].myState != HeroRoomState.InDictionary)
+            {
+                Singleton<PoolingManager>.GetInstance.reviveParticlePoolManager.PopObject().ActiveObject(Singleton<DataManager>.GetInstance.myHaveHeroes[i].myRoomHero.HeroTrf);
+                Singleton<DataManager>.GetInstance.myHaveHeroes[i].myRoomHero.SetHPGage();
+            }
         }
         }));
 
@@ -99,15 +102,15 @@ public class RevivalPanel : MonoBehaviour
     }
     public void HealAllflightHero()
     {
-        // The count comes from the flight area but the heroes come from the front of myHaveHeroes,
-        // so the two lists must line up.
+        // The flight area holds slot numbers into myHaveHeroes.
         for (int i = AreaManager.GetInstance.flightArea.HaveHeroes.Count, k = 0; k < i; k++)
         {
-            Singleton<DataManager>.GetInstance.myHaveHeroes[k].SetHpFull();
-            if (Singleton<DataManager>.GetInstance.myHaveHeroes[k].myState != HeroRoomState.InDictionary)
+            int slot = AreaManager.GetInstance.flightArea.HaveHeroes[k];
+            Singleton<DataManager>.GetInstance.myHaveHeroes[slot].SetHpFull();
+            if (Singleton<DataManager>.GetInstance.myHaveHeroes[slot].myState != HeroRoomState.InDictionary)
             {
-                Singleton<PoolingManager>.GetInstance.reviveParticlePoolManager.PopObject().ActiveObject(Singleton<DataManager>.GetInstance.myHaveHeroes[k].myRoomHero.HeroTrf);
-                Singleton<DataManager>.GetInstance.myHaveHeroes[k].myRoomHero.SetHPGage();
+                Singleton<PoolingManager>.GetInstance.reviveParticlePoolManager.PopObject().ActiveObject(Singleton<DataManager>.GetInstance.myHaveHeroes[slot].myRoomHero.HeroTrf);
+                Singleton<DataManager>.GetInstance.myHaveHeroes[slot].myRoomHero.SetHPGage();
             }
         }
     }

@@ -344,16 +344,19 @@ public class BattleTests : GameTest {
     [Fact]
     public void HealAllOffersHealTheTeamThroughTheAdStandIn() {
         StartWithFlight(1, 2);
+        Data.AddHero(3);   // a hero still in the dictionary, with no room hero
         foreach (var h in Data.myHaveHeroes) { h.nowHP = 0; h.SetDead(); }
         Assert.True(AreaManager.GetInstance.flightArea.CheckTwoHeroDie());
         UI.revivalPanel.HealAllByAd();
         UI.popUpPanel.LCB();
         Run(1);
         Assert.All(Data.myHaveHeroes, h => Assert.Equal(h.GetFullHp(), h.nowHP));
+        foreach (var h in Data.myHaveHeroes) { h.nowHP = 0; h.SetDead(); }
         UI.revivalPanel.HealAllByYoutube();
         Assert.True(UI.revivalPanel.FireParticle.activeSelf);
         UI.popUpPanel.LCB();
         Run(1);
+        Assert.All(Data.myHaveHeroes, h => { Assert.Equal(h.GetFullHp(), h.nowHP); Assert.False(h.isDead); });
         Assert.Equal(1f, Time.timeScale);
         Assert.False(UI.revivalPanel.FireParticle.activeSelf);
         Assert.Empty(Engine.Exceptions);
@@ -361,7 +364,7 @@ public class BattleTests : GameTest {
 
     [Fact]
     public void BackAtTheBaseTheHospitalsFullHpRollMayRefillTheFlightTeam() {
-        StartWithFlight(1, 2);
+        StartWithFlight(2, 3);   // slot 0 stays in the dictionary: the flight room holds slots 1 and 2
         ObscuredPrefs.SetBool("Stage01.IsClear", true);   // the strong stage: the team gets hurt
         UnityEngine.Random.InitState(146);   // a seed whose roll falls under the hospital's full-HP chance (1% at level 1)
         GoToBattle();
@@ -370,6 +373,7 @@ public class BattleTests : GameTest {
         Battle.DoEscape();
         Run(4);
         Assert.Equal(RoomState.BaseRoom, Singleton<GameManager>.GetInstance.nowRoomState);
+        Assert.Equal(new[] { 1, 2 }, AreaManager.GetInstance.flightArea.HaveHeroes.OrderBy(i => i));
         Assert.All(Data.myHaveHeroes, h => Assert.Equal(h.GetFullHp(), h.nowHP));
         Assert.Empty(Engine.Exceptions);
     }
