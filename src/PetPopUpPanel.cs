@@ -18,8 +18,8 @@ public class PetPopUpPanel : MonoBehaviour
     {
         isOn = false;
         // The isOn check keeps a PanelOn call made during the shrink from being undone when the
-        // shrink finishes.
-        myTrf.DOScale(Vector2.one * 0.5f, 0.15f).OnComplete(() =>
+        // shrink finishes. Like the opening, it runs while the game is paused.
+        myTrf.DOScale(Vector2.one * 0.5f, 0.15f).SetUpdate(true).OnComplete(() =>
         {
             if (!isOn)
             {

@@ -52,6 +52,7 @@ public class PopUpPanel : MonoBehaviour
 
     public void PanelOn()
     {
+        isOn = true;
         myGameObject.SetActive(true);
         myTrf.localScale = Vector2.one * 0.5f;
         // SetUpdate(true) makes the tween ignore timeScale, so the popup still opens while the
@@ -63,8 +64,8 @@ public class PopUpPanel : MonoBehaviour
     {
         isOn = false;
         // isOn is checked on completion so a close animation does not hide the panel if it was
-        // meant to stay open by then.
-        myTrf.DOScale(Vector2.one * 0.5f, 0.15f).OnComplete(() => {
+        // meant to stay open by then. Like the opening, it runs while the game is paused.
+        myTrf.DOScale(Vector2.one * 0.5f, 0.15f).SetUpdate(true).OnComplete(() => {
             if(isOn==false)
             {
                 myGameObject.SetActive(false);
@@ -80,17 +81,17 @@ public class PopUpPanel : MonoBehaviour
         PanelOn();
     }
     /// <summary>
-    /// The callback runs before the close, so it may set up this same popup again.
+    /// The callback runs after the close starts, so it may set up this same popup again.
     /// </summary>
     public void LCB()
     {
-        leftBtn.DoInvoke();
         PanelOff();
+        leftBtn.DoInvoke();
     }
     public void RCB()
     {
-        rightBtn.DoInvoke();
         PanelOff();
+        rightBtn.DoInvoke();
     }
     public void ParticleObjectsOff()
     {

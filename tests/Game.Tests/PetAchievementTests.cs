@@ -49,6 +49,12 @@ public class PetAchievementTests : GameTest {
         popUp.PanelOn();
         Run(0.3f);
         Assert.True(popUp.myGameObject.activeSelf);
+        // while the game is paused it closes all the same
+        Time.timeScale = 0;
+        popUp.PanelOff();
+        Run(0.3f);
+        Assert.False(popUp.myGameObject.activeSelf);
+        Time.timeScale = 1;
         Assert.Empty(Engine.Exceptions);
     }
 

@@ -122,6 +122,25 @@ public class SettingsTests : GameTest {
         Run(0.2f);
         Assert.Equal(1, yes);
         Assert.False(popUp.gameObject.activeSelf);
+        // a callback may ask again, and a popup set up while the last one shrinks stays open
+        ui.SetPopUpPanel("Sell this?", () => ui.SetPopUpPanel("Heal all heroes?", () => yes++));
+        popUp.LCB();
+        Run(0.2f);
+        Assert.True(popUp.gameObject.activeSelf);
+        Assert.Equal("Heal all heroes?", popUp.TitleText.text);
+        popUp.RCB();
+        Run(0.05f);
+        ui.SetPopUpPanel("Sell this?", () => yes++);
+        Run(0.2f);
+        Assert.True(popUp.gameObject.activeSelf);
+        Assert.Equal(1f, popUp.myTrf.localScale.x, 3);
+        // while the game is paused it closes all the same
+        Time.timeScale = 0;
+        popUp.RCB();
+        Run(0.2f);
+        Assert.False(popUp.gameObject.activeSelf);
+        Time.timeScale = 1;
+        Assert.Equal(1, yes);
 
         var text = ui.myPopUpTextPoolManager.PopObject();
         text.UpText(Vector2.zero, "Not enough gold");
