@@ -41,8 +41,8 @@ public struct BirdText
     public void CheckPetOn()
     {
         bool isOn = DataDictionary.GetInstance.petInformations[PetNum].GetHave();
-        PetObj.SetActive(true);
-        TextPanelObj.SetActive(true);
+        PetObj.SetActive(isOn);
+        TextPanelObj.SetActive(isOn);
     }
 
     public bool CheckPetOn2()
@@ -101,10 +101,15 @@ public class BirdPanel : MonoBehaviour
 
         bool ShowCat = HealignTexts.CheckPetOn2() || ExpTexts.CheckPetOn2() || GoldTexts.CheckPetOn2();
 
-        PetPanelObj.SetActive(false);
-        HeroFightTextTrf.anchoredPosition = Vector2.up * 191f;
-        GetStatTrf.anchoredPosition = Vector2.up * -29f;
-        GetTextTrf.anchoredPosition = Vector2.up * -249f;
+        // With a pet owned the pet panel shows and the texts keep their place beside it; without
+        // one the texts move up into its room.
+        PetPanelObj.SetActive(ShowCat);
+        if (!ShowCat)
+        {
+            HeroFightTextTrf.anchoredPosition = Vector2.up * 191f;
+            GetStatTrf.anchoredPosition = Vector2.up * -29f;
+            GetTextTrf.anchoredPosition = Vector2.up * -249f;
+        }
 
         myObj.SetActive(true);
         // OffBirdPanel leaves the scale at 0.5, so reset it before showing.

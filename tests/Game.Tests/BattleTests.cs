@@ -311,6 +311,22 @@ public class BattleTests : GameTest {
         var bird = UI.birdPanel;
         Assert.True(bird.ExpTexts.Value > 0);
         Assert.True(bird.gameObject.activeSelf);
+        // no room pet owned: no row shows a pet, and the pet panel stays hidden
+        Assert.All(new[] { bird.HealignTexts, bird.ExpTexts, bird.GoldTexts }, t => Assert.False(t.PetObj.activeSelf));
+        Assert.False(bird.PetPanelObj.activeSelf);
+        Assert.Equal(191f, bird.HeroFightTextTrf.anchoredPosition.y);
+        // with the gym's pet, the exp row shows it beside the pet panel
+        bird.OffBirdPanel();
+        Singleton<DataDictionary>.GetInstance.GetPet(2);
+        GoToBattle();
+        Run(20);
+        Battle.DoEscape();
+        Run(4);
+        Assert.True(bird.gameObject.activeSelf);
+        Assert.True(bird.ExpTexts.PetObj.activeSelf);
+        Assert.False(bird.HealignTexts.PetObj.activeSelf);
+        Assert.False(bird.GoldTexts.PetObj.activeSelf);
+        Assert.True(bird.PetPanelObj.activeSelf);
         Assert.Empty(Engine.Exceptions);
     }
 
