@@ -19,6 +19,13 @@ public class RuneInformationUI : MonoBehaviour
     private RuneData runeData;
 
     private bool isOn = false;
+    private Vector3 homePosition;
+
+    void Awake()
+    {
+        // Where the panel sits in the scene, before an opening moves it to a slot.
+        homePosition = myTrf.position;
+    }
         
     public void SetRuneInformation(RuneData rd)
     {
@@ -97,7 +104,7 @@ public class RuneInformationUI : MonoBehaviour
         myTrf.localScale = Vector3.one * 0.5f;
         myTrf.DOScale(1, 0.15f);
         // Animates from the slot position back to where the panel started out.
-        myTrf.DOMove(transform.position, 0.15f);
+        myTrf.DOMove(homePosition, 0.15f);
         
         Singleton<SoundManager>.GetInstance.uiPopUpOpen.Play();
         

@@ -205,9 +205,12 @@ public class CapsuleRuneTests : GameTest {
         StartPastTutorial();
         OwnRunes(1, 3);
         var slots = RuneSlots.activeRuneSlotList;
+        var home = RuneInfo.myTrf.position;
         slots[0].Btn_Click();
         Run(0.5f);
         Assert.True(RuneInfo.gameObject.activeSelf);
+        Assert.Equal(home, RuneInfo.myTrf.position);   // out of the slot, back to its place
+        Assert.NotEqual(home, slots[0].myTrf.position);
         Assert.Equal("Rune of life", RuneInfo.RuneNameTxt.text);
         Assert.Equal("300", RuneInfo.RunePriceTxt.text);
         Assert.Equal("HP +10%", RuneInfo.RuneExplainTxt.text);
