@@ -164,7 +164,7 @@ public class InformationUI : MonoBehaviour {
 		int levelNum = beforeHeroData.Level;
 		int HpNum = (int) beforeHeroData.GetFullHp ();
 		int DefNum = (int) beforeHeroData.GetDefStat ();
-		int AtkNum = (int) beforeHeroData.GetAtkStat ();
+		float AtkNum = beforeHeroData.GetAtkStat ();
 		float AtkSpdNum = beforeHeroData.GetAtkSpeedStat ();
 		GageContentsTrf.sizeDelta = new Vector2 (fullGage * (beforeHeroData.nowExp / beforeHeroData.GetNeedExpValue ()), 30);
 		// The exp bar target comes from heroData, which by now is the new hero set in
@@ -177,8 +177,13 @@ public class InformationUI : MonoBehaviour {
 			HpText.text = HpNum.ToString ();
 		});
 
-		DOTween.To (() => AtkNum, x => AtkNum = x, (int) afterHeroData.GetAtkStat2 (), 0.3f).OnUpdate (() => {
-			AtkText.text = AtkNum.ToString ();
+		// Shown as SetInformationUI shows it: attack below 1 keeps one decimal.
+		DOTween.To (() => AtkNum, x => AtkNum = x, afterHeroData.GetAtkStat2 (), 0.3f).OnUpdate (() => {
+			if (AtkNum >= 1) {
+				AtkText.text = (int) AtkNum + "";
+			}else{
+				AtkText.text = string.Format("{0:0.#}", AtkNum);
+			}
 		});
 		DOTween.To (() => DefNum, x => DefNum = x, (int) afterHeroData.GetDefStat (), 0.3f).OnUpdate (() => {
 			DefText.text = DefNum.ToString ();
