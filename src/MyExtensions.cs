@@ -133,11 +133,9 @@ public static class MyExtensions {
     /// RectTransform의 Z 값을 수정함
     /// </summary>
     public static void SetZ(this RectTransform trf, float value) {
-        // The Z is read from the world position but written as anchoredPosition, so X and Y also
-        // take the world values.
         Vector3 tmp = trf.position;
         tmp.z = value;
-        trf.anchoredPosition = tmp;
+        trf.position = tmp;
     }
 
     public static void layoutRefresh(this HorizontalLayoutGroup layoutGroup) {
