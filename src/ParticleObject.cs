@@ -14,6 +14,7 @@ public class ParticleObject : MonoBehaviour
     public GameObject myObj;
     bool isParticlePlaying;
     bool isPlay;
+    bool isSized;
 
     [Button]
 
@@ -36,7 +37,11 @@ public class ParticleObject : MonoBehaviour
         {
             if(!myParticle.isPlaying)
             {
-                DisableObject();
+                // An effect started at a size goes back with its scale reset.
+                if (isSized)
+                    DisableObject(1f);
+                else
+                    DisableObject();
             }
             
         }
@@ -67,6 +72,7 @@ public class ParticleObject : MonoBehaviour
         isParticlePlaying = true;
         myTrf.position = Position;
         myTrf.localScale = Vector3.one * size;
+        isSized = true;
         myObj.SetActive(true);
         myParticle.Play();
         isPlay = true;
@@ -88,6 +94,7 @@ public class ParticleObject : MonoBehaviour
     {
         myTrf.SetParent(myPoolManager.transform);
         myTrf.localScale = Vector3.one;
+        isSized = false;
         isParticlePlaying = false;
         myObj.SetActive(false);
         myPoolManager.PushObject(this);
