@@ -282,12 +282,13 @@ public class Boss : MonoBehaviour
 
     IEnumerator BurningTimer()
     {
-        // An ad offer is started every 300 s, whether or not an earlier one is still running.
+        // An ad offer is started every 300 s, unless an earlier one is still running.
         var tmp = new WaitForSeconds(AdRequestGap);
         while (true)
         {
             yield return tmp;
-            adCor = StartCoroutine(AdRequestDo());
+            if (adCor == null)
+                adCor = StartCoroutine(AdRequestDo());
         }
     }
 
@@ -337,6 +338,7 @@ public class Boss : MonoBehaviour
         ADIconObj.SetActive(false);
 
         isAdTalkOn = false;
+        adCor = null;
     }
 
     public void OffAdRequest()
@@ -346,6 +348,7 @@ public class Boss : MonoBehaviour
         isAdTalkOn = false;
 
         if(adCor != null)StopCoroutine(adCor);
+        adCor = null;
     }
 
     public void AskSeeAd()
