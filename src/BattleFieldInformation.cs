@@ -15,7 +15,7 @@ public class BattleMonsterInformation : IComparable<BattleMonsterInformation>
 
     public int CompareTo(BattleMonsterInformation obj)
     {
-        if (obj.Level        > Level) { return -1; }
+        if (obj.Level > Level) { return -1; }
         else if (obj.Level < Level) { return  1; }
 
         return 0;

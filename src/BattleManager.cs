@@ -99,8 +99,7 @@ public class BattleManager : Singleton<BattleManager> {
     }
 
     void HealAll(float addPercentage) {
-        BattleUnitsInfo heroTeam;
-        heroTeam = Singleton<BattleManager>.GetInstance.HeroBattleUnits;
+        BattleUnitsInfo heroTeam = Singleton<BattleManager>.GetInstance.HeroBattleUnits;
         for (int i = 0, Max = heroTeam.BattleUnitList.Count; i < Max; i++) {
             AnimationParticlePool animationParticle = Singleton<PoolingManager>.GetInstance.HealingEffectPM.PopObject();
             animationParticle.myTrf.SetParent(heroTeam.BattleUnitList[i].myTrf);
@@ -121,11 +120,11 @@ public class BattleManager : Singleton<BattleManager> {
         // The effect lingers two seconds longer than the buff itself: with the default time of 2
         // the buff is removed after 2 seconds, and the effect objects disable after 4 seconds.
         for (int i = 0; i < HeroBattleUnits.BattleUnitList.Count; i++) {
-            GameObjectPool gameObject = Singleton<PoolingManager>.GetInstance.AttackBuffEffectPM.PopObject();
-            gameObject.myObj.SetActive(true);
-            gameObject.myTrf.position = HeroBattleUnits.BattleUnitList[i].myShadow.transform.position;
-            gameObject.myTrf.SetParent(HeroBattleUnits.BattleUnitList[i].myTrf);
-            gameObject.InvokeDisableObject(time + 2f);
+            GameObjectPool buffEffect = Singleton<PoolingManager>.GetInstance.AttackBuffEffectPM.PopObject();
+            buffEffect.myObj.SetActive(true);
+            buffEffect.myTrf.position = HeroBattleUnits.BattleUnitList[i].myShadow.transform.position;
+            buffEffect.myTrf.SetParent(HeroBattleUnits.BattleUnitList[i].myTrf);
+            buffEffect.InvokeDisableObject(time + 2f);
         }
         yield return new WaitForSeconds(time);
         heroBuffInformations.RemoveBuffInformation(fightType, statType, buffValue);

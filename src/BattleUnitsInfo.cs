@@ -45,27 +45,27 @@ public class BattleUnitsInfo
     /// </summary>
     public BattleUnit GetNearestUnit(Vector2 Position)
     {
-        BattleUnit tmpBattleUnit = null;
+        BattleUnit nearestUnit = null;
         for (int i = 0; i < BattleUnitList.Count; i++)
         {
             var Distance = Vector2.Distance(Position, BattleUnitList[i].myTrf.localPosition);
-            if (tmpBattleUnit == null)
+            if (nearestUnit == null)
             {
-                tmpBattleUnit = BattleUnitList[i];
-                tmpBattleUnit.tmpDistance = Distance;
+                nearestUnit = BattleUnitList[i];
+                nearestUnit.tmpDistance = Distance;
             }
             else
             {
                 // Strict comparison keeps the earlier unit on ties.
-                if (tmpBattleUnit.tmpDistance > Distance)
+                if (nearestUnit.tmpDistance > Distance)
                 {
-                    tmpBattleUnit = BattleUnitList[i];
-                    tmpBattleUnit.tmpDistance = Distance;
+                    nearestUnit = BattleUnitList[i];
+                    nearestUnit.tmpDistance = Distance;
                 }
             }
         }
 
-        return tmpBattleUnit;
+        return nearestUnit;
     }
 
     /// <summary>
@@ -75,31 +75,31 @@ public class BattleUnitsInfo
     /// </summary>
     public BattleUnit GetNearestUnit(Vector2 Position, float distance)
     {
-        BattleUnit tmpBattleUnit = null;
+        BattleUnit nearestUnit = null;
         for (int i = 0; i < BattleUnitList.Count; i++)
         {
-            var Distance = Vector2.Distance(Position, BattleUnitList[i].myTrf.localPosition) - BattleUnitList[i].hittableRadius;
+            var edgeDistance = Vector2.Distance(Position, BattleUnitList[i].myTrf.localPosition) - BattleUnitList[i].hittableRadius;
 
-            if (Distance <= distance)
+            if (edgeDistance <= distance)
             {
-                var tmpDistance = Vector2.Distance(Position, BattleUnitList[i].myTrf.localPosition);
-                if (tmpBattleUnit == null)
+                var centerDistance = Vector2.Distance(Position, BattleUnitList[i].myTrf.localPosition);
+                if (nearestUnit == null)
                 {
-                    tmpBattleUnit = BattleUnitList[i];
-                    tmpBattleUnit.tmpDistance = tmpDistance;
+                    nearestUnit = BattleUnitList[i];
+                    nearestUnit.tmpDistance = centerDistance;
                 }
                 else
                 {
-                    if (tmpBattleUnit.tmpDistance > tmpDistance)
+                    if (nearestUnit.tmpDistance > centerDistance)
                     {
-                        tmpBattleUnit = BattleUnitList[i];
-                        tmpBattleUnit.tmpDistance = tmpDistance;
+                        nearestUnit = BattleUnitList[i];
+                        nearestUnit.tmpDistance = centerDistance;
                     }
                 }
             }
         }
         
-        return tmpBattleUnit;
+        return nearestUnit;
     }
 
     public void PlayWinAnimation()
@@ -140,20 +140,20 @@ public class BattleUnitsInfo
     public BattleUnit GetFront(bool isHero = true)
     {
         if (BattleUnitList.Count == 0) return null;
-        int num = 0;
+        int frontIndex = 0;
         for (int i = 1; i < BattleUnitList.Count; i++)
         {
             if (isHero)
             {
-                if (BattleUnitList[i].myTrf.position.x > BattleUnitList[num].myTrf.position.x) num = i;
+                if (BattleUnitList[i].myTrf.position.x > BattleUnitList[frontIndex].myTrf.position.x) frontIndex = i;
             }
             else
             {
-                if (BattleUnitList[i].myTrf.position.x < BattleUnitList[num].myTrf.position.x) num = i;
+                if (BattleUnitList[i].myTrf.position.x < BattleUnitList[frontIndex].myTrf.position.x) frontIndex = i;
             }
         }
 
-        return BattleUnitList[num];
+        return BattleUnitList[frontIndex];
     }
 
     /// <summary>
@@ -163,13 +163,13 @@ public class BattleUnitsInfo
     public BattleUnit GetBack()
     {
         if (BattleUnitList.Count == 0) return null;
-        int num = 0;
+        int backIndex = 0;
         for (int i = 1; i < BattleUnitList.Count; i++)
         {
-            if (BattleUnitList[i].myTrf.position.x < BattleUnitList[num].myTrf.position.x) num = i;
+            if (BattleUnitList[i].myTrf.position.x < BattleUnitList[backIndex].myTrf.position.x) backIndex = i;
         }
 
-        return BattleUnitList[num];
+        return BattleUnitList[backIndex];
     }
 
     /// <summary>
@@ -200,13 +200,13 @@ public class BattleUnitsInfo
             return 0;
         }
 
-        float BaseHP = 0;
+        float totalNowHP = 0;
         for (int i = 0; i < BattleUnitList.Count; i++)
         {
-            BaseHP += BattleUnitList[i].myHeroData.nowHP;
+            totalNowHP += BattleUnitList[i].myHeroData.nowHP;
         }
         
-        return BaseHP / FullHP;
+        return totalNowHP / FullHP;
     }
 
     /// <summary>

@@ -423,9 +423,9 @@ public class HeroData : System.IComparable<HeroData>
             LevelUp();
             // Computed from the needExp fetched before LevelUp raised Level, so the surplus is
             // measured against the level just finished.
-            float aaValue = nowExp + addExpValue - needExp;
+            float surplusExp = nowExp + addExpValue - needExp;
             nowExp = 0;
-            AddExpPoint(aaValue);
+            AddExpPoint(surplusExp);
             // Only the level-up path saves experience; a gain that stays below the threshold is
             // kept in memory until a later save.
             SaveNowExp();
@@ -743,9 +743,9 @@ public class HeroData : System.IComparable<HeroData>
     }
 
     // 상성값을 가져옴, 게임매니저의 isBuff와 함께 버프량 체크
-    public float GetComparibilityValue(FightType statType)
+    public float GetComparibilityValue(FightType fightType)
     {
-        return CompatibilityInformations.BuffStatTypeDictionary[statType].GetBuffValue();
+        return CompatibilityInformations.BuffStatTypeDictionary[fightType].GetBuffValue();
     }
 
     //역룬 값을 가져옴.
