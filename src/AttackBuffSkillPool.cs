@@ -58,9 +58,9 @@ public class AttackBuffSkillPool : AbsSkillPool
         yield return new WaitForSeconds(3);
         // Effects are returned front-first and removed from genObjs so the list is empty for the
         // next cast.
-        int cnt3 = genObjs.Count;
+        int genObjCnt = genObjs.Count;
 
-        for (int i = 0; i< cnt3; i++)
+        for (int i = 0; i< genObjCnt; i++)
         {
             genObjs[0].DisableObject();
             genObjs.RemoveAt(0);

@@ -39,10 +39,10 @@ public class BloodRainSkillPool : AbsSkillPool
         tmpBattleInfo = Singleton<BattleManager>.GetInstance.MonsterBattleUnits;
 
         // Base damage is 2% of full HP per tick; owning the item raises it by buffValue.
-        float mul2 = 0.02f;
+        float damageRate = 0.02f;
         if (Singleton<DataManager>.GetInstance.CheckBattleItemHave(mySKillItem))
         {
-            mul2 *= 1 + mySKillItem.buffValue;
+            damageRate *= 1 + mySKillItem.buffValue;
         }
 
         // The sound loops for Value seconds, matching the number of damage ticks.
@@ -58,7 +58,7 @@ public class BloodRainSkillPool : AbsSkillPool
             BattleUnit[] tmpArray = tmpBattleInfo.BattleUnitList.ToArray();
             for (int a = 0; a < cnt; a++)
             {
-                tmpArray[a].GetDamage(tmpArray[a].myHeroData.GetFullHp() * mul2);
+                tmpArray[a].GetDamage(tmpArray[a].myHeroData.GetFullHp() * damageRate);
 
             }
         }

@@ -12,7 +12,7 @@ public class EarthQuakeSkillPool : AbsSkillPool
 {
     public GameObjectPoolManager[] randomRocks;
     private skillIcon tmpSkillIcon;
-    private Coroutine tmpC;
+    private Coroutine rockMakeCor;
 
     public AudioClip earthQuakeLoopClip;
 
@@ -36,7 +36,7 @@ public class EarthQuakeSkillPool : AbsSkillPool
     /// </summary>
     IEnumerator DoEarthQuake()
     {
-        tmpC = StartCoroutine(RockMake());
+        rockMakeCor = StartCoroutine(RockMake());
 
         // costDictionary is indexed by hero count minus one, so one hero reads entry 0; a count of
         // zero would index -1.
@@ -59,7 +59,7 @@ public class EarthQuakeSkillPool : AbsSkillPool
 
         // The icon is released only after the shake tween finishes, so the camera settles before
         // the skill can run again.
-        StopCoroutine(tmpC);
+        StopCoroutine(rockMakeCor);
         yield return tmpTween.WaitForCompletion();
 
         tmpSkillIcon.SetNotPlaying();

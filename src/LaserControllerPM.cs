@@ -13,8 +13,7 @@ public class LaserControllerPM :MonoBehaviour {
     public LaserController PopObject() {
         LaserController newObject;
         if (poolList.Count == 0) {
-            LaserController NewBullet = Instantiate(poolObject);
-            newObject = NewBullet;
+            newObject = Instantiate(poolObject);
         }
         else {
             newObject = poolList[0];

@@ -166,12 +166,12 @@ public class Missile : MonoBehaviour
 
 
 
-    const int MissileLayerMask = 10;
+    const int MissileLayer = 10;
     public void TrainingMissileShoot(bool isRight)
     {
         isBattleMode = false;
         // Layer 10 is the physics layer for training missiles.
-        gameObject.layer = MissileLayerMask;
+        gameObject.layer = MissileLayer;
         // Training shots always travel left in world space; only the sprite facing follows
         // isRight.
         myRB.velocity = speed * Vector2.left;

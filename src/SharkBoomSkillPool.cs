@@ -73,18 +73,18 @@ public class SharkBoomSkillPool : MonoBehaviour
             // bites where it is.
             if(Target.myBattleState != HeroBattleState.Deading)
             {
-                myRB.velocity = ((Vector3)Target.HeroTrf.position - transform.position).normalized * speed;
+                myRB.velocity = (Target.HeroTrf.position - transform.position).normalized * speed;
 
             }
             else
             {
-                BattleUnit targetTarget = Singleton<BattleManager>.GetInstance.MonsterBattleUnits.GetFront(false);
-                if(targetTarget == null)
+                BattleUnit newTarget = Singleton<BattleManager>.GetInstance.MonsterBattleUnits.GetFront(false);
+                if(newTarget == null)
                 {
                     DoBite();
                     yield break;
                 }
-                Target = targetTarget;
+                Target = newTarget;
             }
 
             if (Vector3.Distance(Target.HeroTrf.position, transform.position) <= Target.hittableRadius)

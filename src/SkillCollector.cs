@@ -13,7 +13,7 @@ public class SkillCollector : MonoBehaviour
     public AnimationParticlePoolManager buff36Particle;
 
     #region 변수
-    private Coroutine tmpC;
+    private Coroutine rockMakeCor;
     #endregion
 
     /// <summary>
@@ -64,7 +64,7 @@ public class SkillCollector : MonoBehaviour
     /// </summary>
     IEnumerator DoEarthQuake()
     {
-        tmpC = StartCoroutine(RockMake());
+        rockMakeCor = StartCoroutine(RockMake());
         float StunTime = 1.5f;
 
         BattleManager.GetInstance.MonsterBattleUnits.AllStun(StunTime);
@@ -74,7 +74,7 @@ public class SkillCollector : MonoBehaviour
 
         yield return new WaitForSeconds(StunTime);
         // RockMake loops forever; this stop is its only exit.
-        StopCoroutine(tmpC);
+        StopCoroutine(rockMakeCor);
 
         // Waits for the camera shake to finish so the coroutine ends only after the camera has
         // settled.

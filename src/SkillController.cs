@@ -229,7 +229,7 @@ public class SkillController : MonoBehaviour {
 
 		SpText.text = NowSpStat + "/" + FullSpStat;
 		// The bar width scales from 0 to 1071 with the ratio of current to full SP.
-		SpRtrf.DOSizeDelta(new Vector2(1071 * ((float)NowSpStat / (float)FullSpStat), 39), 0.2f).SetEase(Ease.Linear);
+		SpRtrf.DOSizeDelta(new Vector2(1071 * ((float)NowSpStat / FullSpStat), 39), 0.2f).SetEase(Ease.Linear);
 		
 		SetSpImages();
 

@@ -15,10 +15,10 @@ public class ThunderMaker : MonoBehaviour
     WaitForSeconds ws = new WaitForSeconds(2.5f);
     void OnEnable()
     {
-        StartCoroutine(cor());
+        StartCoroutine(CorThunder());
     }
 
-    IEnumerator cor()
+    IEnumerator CorThunder()
     {
         var waitBoolTrue = new WaitBoolTrue(()=>Singleton<BattleManager>.GetInstance.nowBattleState == BattleState.Gaming);
         while (true)

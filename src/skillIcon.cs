@@ -30,7 +30,7 @@ public class skillIcon : MonoBehaviour,IPointerClickHandler,IPointerDownHandler,
     public Text costText;
     public Image CoolDownImg;
     public bool isCool;
-    Coroutine cor;
+    Coroutine coolTimeCor;
     public void SetPlaying()
     {
         isPlaying = true;
@@ -141,16 +141,16 @@ public class skillIcon : MonoBehaviour,IPointerClickHandler,IPointerDownHandler,
     {
         CoolDownImg.gameObject.SetActive(true);
         isCool = true;
-        cor = StartCoroutine(CorCoolTime(fullTime));
+        coolTimeCor = StartCoroutine(CorCoolTime(fullTime));
     }
 
     void CoolTimeOff()
     {
         CoolDownImg.gameObject.SetActive(false);
         isCool = false;
-        if(cor != null)
+        if(coolTimeCor != null)
         {
-            StopCoroutine(cor);
+            StopCoroutine(coolTimeCor);
         }
 
     }
