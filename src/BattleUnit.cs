@@ -63,7 +63,7 @@ public class BattleUnit : MonoBehaviour, System.IComparable<BattleUnit>
     //공격당했을때 깜박이고나서의 딜레이 쿨타임.
     private bool coolDown;
 
-    private AbsParticlePool tmpFP;
+    private AbsParticlePool freezeParticle;
 
     private bool isFreeze;
 
@@ -670,9 +670,9 @@ public class BattleUnit : MonoBehaviour, System.IComparable<BattleUnit>
         if (!isFreeze)
         {
             isFreeze = true;
-            tmpFP = PoolingManager.GetInstance.freezeParticlePoolManager.PopObject();
-            tmpFP.DoPlay();
-            tmpFP.myTrf.position = myShadow.transform.position;
+            freezeParticle = PoolingManager.GetInstance.freezeParticlePoolManager.PopObject();
+            freezeParticle.DoPlay();
+            freezeParticle.myTrf.position = myShadow.transform.position;
             // SetOnFreeze and SetOnFreeze2 share one flag and one particle slot, so the two freeze
             // kinds never overlap.
             Invoke("SetOffFreeze", freezeTime);
@@ -686,9 +686,9 @@ public class BattleUnit : MonoBehaviour, System.IComparable<BattleUnit>
         if (!isFreeze)
         {
             isFreeze = true;
-            tmpFP = PoolingManager.GetInstance.freezeStoneParticlePoolManager.PopObject();
-            tmpFP.DoPlay();
-            tmpFP.myTrf.position = myShadow.transform.position;
+            freezeParticle = PoolingManager.GetInstance.freezeStoneParticlePoolManager.PopObject();
+            freezeParticle.DoPlay();
+            freezeParticle.myTrf.position = myShadow.transform.position;
             Invoke("SetOffFreeze", freezeTime);
             SetCC();
             SoundManager.GetInstance.BeStoneSound.Play();
@@ -816,10 +816,10 @@ public class BattleUnit : MonoBehaviour, System.IComparable<BattleUnit>
             superShield2Cors = new List<Coroutine>();
         }
 
-        superShield2Cors.Add(StartCoroutine(SuperShiel2dOff(shieldOnTime)));
+        superShield2Cors.Add(StartCoroutine(SuperShield2Off(shieldOnTime)));
     }
 
-    IEnumerator SuperShiel2dOff(float shieldOnTime)
+    IEnumerator SuperShield2Off(float shieldOnTime)
     {
         yield return new WaitForSeconds(shieldOnTime);
         superShield2Count--;
@@ -879,8 +879,8 @@ public class BattleUnit : MonoBehaviour, System.IComparable<BattleUnit>
 
     private void MeltFreeze()
     {
-        if (tmpFP != null)
-            tmpFP.DisableObject();
+        if (freezeParticle != null)
+            freezeParticle.DisableObject();
     }
 
     //0731 수정
@@ -1343,7 +1343,7 @@ public class BattleUnit : MonoBehaviour, System.IComparable<BattleUnit>
             myTrf.position += flyDir * Time.deltaTime;
 
             //월드맵 검증
-            if (GameManager.GetInstance.nowRoomState == default(RoomState))
+            if (GameManager.GetInstance.nowRoomState == RoomState.BaseRoom)
             {
                 PushToPoolManager();
                 break;
@@ -1501,8 +1501,7 @@ public class BattleUnit : MonoBehaviour, System.IComparable<BattleUnit>
                     }
                     else
                     {
-                        Vector3 vector3 = (AttackTarget.HeroTrf.position - HeroTrf.position);
-                        Vector3 directionNor = vector3.normalized;
+                        Vector3 directionNor = (AttackTarget.HeroTrf.position - HeroTrf.position).normalized;
                         float angel =
                             Vector2.Angle(Vector2.right, directionNor);
 
@@ -1516,12 +1515,12 @@ public class BattleUnit : MonoBehaviour, System.IComparable<BattleUnit>
                         float right = angel + 10f;
 
 
-                        Vector3 v31 = new Vector3(Mathf.Cos((float) (Mathf.PI / 180) * left),
-                            Mathf.Sin((float) (Mathf.PI / 180) * left));
-                        Vector3 v32 = new Vector3(Mathf.Cos((float) (Mathf.PI / 180) * right),
-                            Mathf.Sin((float) (Mathf.PI / 180) * right));
-                        PopMyMissile().BattleMissileShoot(this, v31);
-                        PopMyMissile().BattleMissileShoot(this, v32);
+                        Vector3 leftDirection = new Vector3(Mathf.Cos(Mathf.Deg2Rad * left),
+                            Mathf.Sin(Mathf.Deg2Rad * left));
+                        Vector3 rightDirection = new Vector3(Mathf.Cos(Mathf.Deg2Rad * right),
+                            Mathf.Sin(Mathf.Deg2Rad * right));
+                        PopMyMissile().BattleMissileShoot(this, leftDirection);
+                        PopMyMissile().BattleMissileShoot(this, rightDirection);
                     }
                 }
             }
@@ -1631,7 +1630,6 @@ public class BattleUnit : MonoBehaviour, System.IComparable<BattleUnit>
         ShadowOn();
         this.gameObject.SetActive(true);
         HeroTrf.gameObject.SetActive(true);
-        mySortingGroup.sortingLayerName= "UI+2";
         mySortingGroup.sortingLayerName = "UI+2";
         hpGage.OffGage();
         SetIdle(false);
@@ -1639,7 +1637,6 @@ public class BattleUnit : MonoBehaviour, System.IComparable<BattleUnit>
 
     public void SetDefault()
     {
-        mySortingGroup.sortingLayerName = "Default";
         mySortingGroup.sortingLayerName = "Default";
         HeroTrf.gameObject.SetActive(true);
         hpGage.OnGage();

@@ -17,8 +17,7 @@ public class TempWallPoolManager : MonoBehaviour
         TempWall tempWall;
         if (poolList.Count == 0)
         {
-            var go = Instantiate(poolObject);
-            tempWall = go.GetComponent<TempWall>();
+            tempWall = Instantiate(poolObject);
             tempWall.transform.SetParent(transform);
         }
         else
