@@ -13,8 +13,7 @@ public class AbsParticlePoolManager:MonoBehaviour {
         AbsParticlePool newObject;
         if (poolList.Count == 0) {
             // New copies are created without a parent and join the pool only when pushed back.
-            AbsParticlePool NewBullet = Instantiate(poolObject);
-            newObject = NewBullet;
+            newObject = Instantiate(poolObject);
         }
         else {
             newObject = poolList[0];

@@ -29,12 +29,12 @@ public class BattleGage : MonoBehaviour
     /// </summary>
     public void GageSet(float percent)
     {
-        CompleteGageTrf.DOSizeDelta(new Vector2(lengthFullValue * percent, 30),0.2f).SetEase(Ease.Linear).OnUpdate(new TweenCallback(()=> 
+        CompleteGageTrf.DOSizeDelta(new Vector2(lengthFullValue * percent, 30),0.2f).SetEase(Ease.Linear).OnUpdate(()=> 
         {
             // The cursor goes straight to the final x each frame rather than following the bar,
             // e.g. 35.5 + 585 = 620.5 for 0.5.
             CursorTrf.anchoredPosition = new Vector2(35.5f + (lengthFullValue * percent), 855f);
-        }));
+        });
     }
 
 }

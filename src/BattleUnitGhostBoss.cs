@@ -24,7 +24,7 @@ public class BattleUnitGhostBoss : BattleUnit
         StartCoroutine(CheckNear());
         // Set only once, because pooled units run Init again and would otherwise rebind the event.
         if (killEvent == null)
-            killEvent = new BattleUnitEvent(HeroToMine);
+            killEvent = HeroToMine;
 
     }
 
@@ -43,8 +43,8 @@ public class BattleUnitGhostBoss : BattleUnit
     public void HeroToMine(BattleUnit bu)
     {
         Vector3 tmpPos = myTrf.position;
-        Vector3 csPos = bu.myTrf.position;
-        tmpPos.y = csPos.y;
+        Vector3 heroPos = bu.myTrf.position;
+        tmpPos.y = heroPos.y;
         tmpPos.x -= 2f;
         var newGhost = Singleton<BattleManager>.GetInstance.MakeEnemy(bu.myHeroData.myUniqueHeroNumber,bu.myHeroData.Level,false);
         // The ghost starts at 10% of its full HP and half transparency.

@@ -25,12 +25,12 @@ public class BattleUnitGolemBoss : BattleUnit
     }
     void FreezeAll()
     {
-        var lib = Singleton<BattleManager>.GetInstance.HeroBattleUnits; 
-        for (int i = 0; i < lib.BattleUnitList.Count; i++)
+        var heroUnits = Singleton<BattleManager>.GetInstance.HeroBattleUnits; 
+        for (int i = 0; i < heroUnits.BattleUnitList.Count; i++)
         {
             // Rangers are exempt. Everyone else is frozen for 10 s.
-            if(lib.BattleUnitList[i].tmpData.myFightType!= FightType.Ranger)
-            lib.BattleUnitList[i].SetOnFreeze2(10f);
+            if(heroUnits.BattleUnitList[i].tmpData.myFightType!= FightType.Ranger)
+            heroUnits.BattleUnitList[i].SetOnFreeze2(10f);
         }
     }
     [Sirenix.OdinInspector.FoldoutGroup("CopyGroup")]

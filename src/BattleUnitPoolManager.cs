@@ -12,8 +12,7 @@ public class BattleUnitPoolManager : MonoBehaviour {
     public BattleUnit PopObject() {
         BattleUnit newObject;
         if (poolList.Count == 0) {
-            BattleUnit NewBullet = Instantiate(poolObject);
-            newObject = NewBullet;
+            newObject = Instantiate(poolObject);
         } else {
             newObject = poolList[0];
             poolList.RemoveAt(0);

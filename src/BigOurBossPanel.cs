@@ -122,17 +122,17 @@ public class BigOurBossPanel : MonoBehaviour
 
         dialogueText.text = string.Empty;
         bossAnim.Play("Speak");
-        int i = 0;
+        int lastLength = 0;
         // Speed-based at 16 characters per second, so a 48-character line types out in about 3
         // seconds.
         Tween tmp =
             dialogueText.DOText(TextValue, 16).SetSpeedBased().SetEase(Ease.Linear).OnUpdate(() =>
         {
-            // i holds the last seen length, so the sound plays once per new character rather than
-            // every frame. Spaces and line breaks stay silent.
-            if (i != dialogueText.text.Length)
+            // lastLength holds the last seen length, so the sound plays once per new character
+            // rather than every frame. Spaces and line breaks stay silent.
+            if (lastLength != dialogueText.text.Length)
             {
-                i = dialogueText.text.Length;
+                lastLength = dialogueText.text.Length;
                 if (dialogueText.text[dialogueText.text.Length - 1] != blank
                 && dialogueText.text[dialogueText.text.Length - 1] != lb)
                 {

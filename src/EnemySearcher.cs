@@ -12,12 +12,12 @@ public class EnemySearcher : MonoBehaviour
     /// </summary>
     public bool SearchAnotherEnemy()
     {
-        BattleUnit currentModelEnemyUnit = Singleton<BattleManager>.GetInstance.GetEnemyBattleUnitInformation(myBattleUnit.isPlayer).GetNearestUnit(myBattleUnit.myTrf.position, r);
-        if (currentModelEnemyUnit == null)
+        BattleUnit nearestEnemy = Singleton<BattleManager>.GetInstance.GetEnemyBattleUnitInformation(myBattleUnit.isPlayer).GetNearestUnit(myBattleUnit.myTrf.position, r);
+        if (nearestEnemy == null)
         {
             return false;
         }
-        myBattleUnit.DetectEenemy(currentModelEnemyUnit);
+        myBattleUnit.DetectEenemy(nearestEnemy);
         return true;
     }
     

@@ -24,18 +24,18 @@ public class HeroRange : MonoBehaviour
         }
     }
 
-    public void RemoveUnit(BattleUnit willAddUnit)
+    public void RemoveUnit(BattleUnit willRemoveUnit)
     {
         // Losing the current target while attacking makes the unit look for another.
         if (myBattleUnit.myBattleState == HeroBattleState.Attacking)
         {
-            if (myBattleUnit.AttackTarget == willAddUnit)
+            if (myBattleUnit.AttackTarget == willRemoveUnit)
             {
                 myBattleUnit.CheckEnemy();
             }
         }
 
-        battileUnitList.Remove(willAddUnit);
+        battileUnitList.Remove(willRemoveUnit);
     }
 
     public bool SearchAnotherEnemy()

@@ -54,10 +54,10 @@ public class ParticleObject : MonoBehaviour
         isPlay = true;
     }
      
-    public void ActiveObject(Vector3 Position, Transform parent = null, bool tmpBool = true)
+    public void ActiveObject(Vector3 Position, Transform parent = null, bool autoDisable = true)
     {
-        // Passing false for tmpBool leaves the effect running until disabled manually.
-        isParticlePlaying = tmpBool;
+        // Passing false for autoDisable leaves the effect running until disabled manually.
+        isParticlePlaying = autoDisable;
         if (parent != null)
         {
             myTrf.parent = parent;

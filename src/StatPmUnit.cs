@@ -67,29 +67,29 @@ public class StatPmUnit : MonoBehaviour
         ftImg.sprite = statPmPanel.fightTypeSpriteDictionary.GetValue(bi.fightType);
         ftImg.SetNativeSize();
         statImg.sprite = statPmPanel.statTypeStatInformationDictionary.GetValue(bi.statType).icon;
-        var st = statPmPanel.statTypeStatInformationDictionary.GetValue(bi.statType).text;
+        var statName = statPmPanel.statTypeStatInformationDictionary.GetValue(bi.statType).text;
         // Stat names shorter than three characters get a leading space so short and long labels
         // line up.
-        if (st.Length < 3)
+        if (statName.Length < 3)
         {
-            statText.text = " " + st;
+            statText.text = " " + statName;
         }
         else
         {
-            statText.text = st;
+            statText.text = statName;
         }
         
         // buffValue is a fraction, so 0.15 shows as "+15%" and -0.2 shows as "-20%". Zero counts
         // as positive and shows "+0%".
-        var a = bi.buffValue * 100f;
+        var percent = bi.buffValue * 100f;
 
-        if (a >= 0f)
+        if (percent >= 0f)
         {
-            statValueText.text = "+" + a.ToString() + "%";
+            statValueText.text = "+" + percent.ToString() + "%";
         }
         else
         {
-            statValueText.text = a.ToString() + "%";
+            statValueText.text = percent.ToString() + "%";
         }
 
         // Rebuilds the layout after the sprite and text sizes change, so the row spacing matches
