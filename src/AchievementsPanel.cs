@@ -27,7 +27,7 @@ public class AchievementsPanel : MonoBehaviour
 
 	private bool isRunning;
 
-	private Coroutine tmpCor;
+	private Coroutine activeSlowlyCor;
 
 	[FoldoutGroup("AchievementsSlots")] public AchievementsSlot[] achievementsSlots;
 	[FoldoutGroup("AchievementsSlots")] public AchievementsSlot goAchievementSlot;	
@@ -133,7 +133,7 @@ public class AchievementsPanel : MonoBehaviour
 		// The scroll content is reset near its origin each time the panel opens.
 		contentsRtrf.anchoredPosition = Vector2.left * 0.1f;
 		
-		tmpCor = StartCoroutine(ActiveSlowly());
+		activeSlowlyCor = StartCoroutine(ActiveSlowly());
 	}
 
 	/// <summary>
@@ -144,7 +144,7 @@ public class AchievementsPanel : MonoBehaviour
 	{
 		isRunning = true;
 		
-		var bts = 2;
+		var slotsPerFrame = 2;
 		
 		var tmpCnt = ActiveAchievementsSlotList.Count;
 		
@@ -152,7 +152,7 @@ public class AchievementsPanel : MonoBehaviour
 		{
 			ActiveAchievementsSlotList[i].myObj.SetActive(true);
 			
-			if((i + 1) % bts == 0)
+			if((i + 1) % slotsPerFrame == 0)
 			{
 				yield return null;
 			}
@@ -170,7 +170,7 @@ public class AchievementsPanel : MonoBehaviour
 	{
 		if (isRunning)
 		{
-			StopCoroutine(tmpCor);
+			StopCoroutine(activeSlowlyCor);
 		}
 		
 		var tmpCnt = ActiveAchievementsSlotList.Count;
@@ -366,19 +366,19 @@ public class AchievementsPanel : MonoBehaviour
 
 		for(int i =0; i < tmpCnt; i++)
 		{
-			var tmp = allAchievementsSlotList[i].GetComponentsInChildren<Transform>(true);
+			var children = allAchievementsSlotList[i].GetComponentsInChildren<Transform>(true);
 
-			var tmpCnt2 = tmp.Length;
+			var tmpCnt2 = children.Length;
 
 			for(int j = 0; j < tmpCnt2; j++)
 			{
-				if(tmp[j].name == "ClearImage")
+				if(children[j].name == "ClearImage")
 				{
-					tmp[j].gameObject.SetActive(false);
+					children[j].gameObject.SetActive(false);
 				}
 				else
 				{
-					tmp[j].gameObject.SetActive(true);
+					children[j].gameObject.SetActive(true);
 				}
 			}
 
@@ -429,7 +429,7 @@ public class AchievementInformation
 	/// </summary>
 	public float GetRatio()
 	{
-		return (float)GetCountValue() / (float)GetTargetCountValue();
+		return (float)GetCountValue() / GetTargetCountValue();
 	}
 
 	public void SetClear()
@@ -522,11 +522,7 @@ public class AchievementInformation
 	
 	public void AddCount()
 	{
-		var tmpCount = GetCountValue();
-
-		tmpCount++;
-		
-		SetCount(tmpCount);
+		SetCount(GetCountValue() + 1);
 	}
 	
 	

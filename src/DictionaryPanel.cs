@@ -41,14 +41,14 @@ public class DictionaryPanel : MonoBehaviour
 
     public HeroData heroData;
 
-    public int targetNumber = 0;
-
-    public GameObject[] Stars;
-    public RectTransform expGageRtrf;
     /// <summary>
     /// Tracks the previously selected slot so the next selection can tween from its stats; -1 means
     /// an unknown hero was shown and values are set without tweening.
     /// </summary>
+    public int targetNumber = 0;
+
+    public GameObject[] Stars;
+    public RectTransform expGageRtrf;
     private float lastExpValue;
     /// <summary>
     /// Width of a full experience bar; a bar at 40% experience is 0.4 * 338.5 = 135.4 wide.
@@ -134,13 +134,13 @@ public class DictionaryPanel : MonoBehaviour
         gameObject.SetActive(true);
 
         nameText.SetText(heroData.GetName());
-        var HeroClone = Singleton<DataDictionary>.GetInstance.HeroDataDictionary[heroData.myUniqueHeroNumber];
+        var basicData = Singleton<DataDictionary>.GetInstance.HeroDataDictionary[heroData.myUniqueHeroNumber];
 
-        SetStarCount(HeroClone.PowerStarCount);
-        heroAnimTrf.anchoredPosition = HeroClone.dSlotPivot;
+        SetStarCount(basicData.PowerStarCount);
+        heroAnimTrf.anchoredPosition = basicData.dSlotPivot;
         heroAnim.runtimeAnimatorController  = AreaManager.GetInstance.myRoomHeroes[heroData.myUniqueHeroNumber].poolObject.HeroAnimator.runtimeAnimatorController;
         heroImage.color = Color.white;
-        heroImage.sprite =  HeroClone.icon;
+        heroImage.sprite =  basicData.icon;
         heroImage.SetNativeSize();
 
         skillViews.SetSkillView(heroData.GetMyBasicData());
@@ -162,16 +162,16 @@ public class DictionaryPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// sc must not exceed Stars.Length or the second loop goes out of range.
+    /// starCount must not exceed Stars.Length or the second loop goes out of range.
     /// </summary>
-    private void SetStarCount(int sc)
+    private void SetStarCount(int starCount)
     {
         for (int i = 0; i < Stars.Length; i++)
         {
             Stars[i].SetActive(false);
         }
 
-        for (int i = 0; i < sc; i++)
+        for (int i = 0; i < starCount; i++)
         {
             Stars[i].SetActive(true);
         }
@@ -182,15 +182,15 @@ public class DictionaryPanel : MonoBehaviour
     /// s unless the total would pass 1 s; with 4 levels each step is 1 / 5 = 0.2 s.
     /// </summary>
     public void LevelGageDir(int levelUpValue, float afterPercentage) {
-        float mdur = 1;
+        float maxDuration = 1;
 
         float basicTime = 0.3f;
 
-        if ((levelUpValue + 1) * basicTime > mdur) {
-            basicTime = mdur / (levelUpValue + 1);
+        if ((levelUpValue + 1) * basicTime > maxDuration) {
+            basicTime = maxDuration / (levelUpValue + 1);
             // Touch input stays locked for the whole animation so the selection cannot change
             // while callbacks still use heroData.
-            Singleton<GlobalUIManager>.GetInstance.TouchLockerOn(mdur);
+            Singleton<GlobalUIManager>.GetInstance.TouchLockerOn(maxDuration);
         } else {
             Singleton<GlobalUIManager>.GetInstance.TouchLockerOn((levelUpValue + 1) * basicTime);
         }
@@ -216,34 +216,34 @@ public class DictionaryPanel : MonoBehaviour
     /// </summary>
     public void SetInformationTextDir(int beforeNumber, int afterNumber)
     {
-        var HeroClone = Singleton<DataManager>.GetInstance.myHaveHeroes[afterNumber];
+        var afterHero = Singleton<DataManager>.GetInstance.myHaveHeroes[afterNumber];
         if (beforeNumber == -1) {
-            lvText.text = "Lv. " + HeroClone.Level;
-            HpText.text = ((int)HeroClone.GetFullHp()).ToString();
-            AtkText.text = ((int)HeroClone.GetAtkStat2()).ToString();
-            DefText.text = ((int)HeroClone.GetDefStat()).ToString();
-            AtkSpeedText.text = HeroClone.GetAtkSpeedStat().ToString();
-            expGageRtrf.sizeDelta = new Vector2(fullVar * (HeroClone.nowExp / HeroClone.GetNeedExpValue()), 30);
+            lvText.text = "Lv. " + afterHero.Level;
+            HpText.text = ((int)afterHero.GetFullHp()).ToString();
+            AtkText.text = ((int)afterHero.GetAtkStat2()).ToString();
+            DefText.text = ((int)afterHero.GetDefStat()).ToString();
+            AtkSpeedText.text = afterHero.GetAtkSpeedStat().ToString();
+            expGageRtrf.sizeDelta = new Vector2(fullVar * (afterHero.nowExp / afterHero.GetNeedExpValue()), 30);
             return;
         }
 
-        var BeforeHeroClone = Singleton<DataManager>.GetInstance.myHaveHeroes[beforeNumber];
+        var beforeHero = Singleton<DataManager>.GetInstance.myHaveHeroes[beforeNumber];
         heroImage.color = Color.white;
-        int levelNum = BeforeHeroClone.Level;
-        int HpNum = (int)BeforeHeroClone.GetFullHp();
-        float AtkNum = BeforeHeroClone.GetAtkStat2();
-        int DefNum = (int)BeforeHeroClone.GetDefStat();
-        float SpeedNum = BeforeHeroClone.GetAtkSpeedStat();
-        expGageRtrf.sizeDelta = new Vector2(fullVar * (BeforeHeroClone.nowExp / BeforeHeroClone.GetNeedExpValue()), 30);
+        int levelNum = beforeHero.Level;
+        int HpNum = (int)beforeHero.GetFullHp();
+        float AtkNum = beforeHero.GetAtkStat2();
+        int DefNum = (int)beforeHero.GetDefStat();
+        float SpeedNum = beforeHero.GetAtkSpeedStat();
+        expGageRtrf.sizeDelta = new Vector2(fullVar * (beforeHero.nowExp / beforeHero.GetNeedExpValue()), 30);
 
-        expGageRtrf.DOSizeDelta(new Vector2(fullVar * (HeroClone.nowExp / HeroClone.GetNeedExpValue()), 30), 0.3f, false);
-        DOTween.To(() => levelNum, x => levelNum = x, HeroClone.Level, 0.3f).OnUpdate(() => {
+        expGageRtrf.DOSizeDelta(new Vector2(fullVar * (afterHero.nowExp / afterHero.GetNeedExpValue()), 30), 0.3f, false);
+        DOTween.To(() => levelNum, x => levelNum = x, afterHero.Level, 0.3f).OnUpdate(() => {
             lvText.text = "Lv. " + levelNum;
         });
-        DOTween.To(() => HpNum, x => HpNum = x, (int)HeroClone.GetFullHp(), 0.3f).OnUpdate(() => {
+        DOTween.To(() => HpNum, x => HpNum = x, (int)afterHero.GetFullHp(), 0.3f).OnUpdate(() => {
             HpText.text = HpNum.ToString();
         });
-        DOTween.To(() => AtkNum, x => AtkNum = x, HeroClone.GetAtkStat2(), 0.3f).OnUpdate(() => {
+        DOTween.To(() => AtkNum, x => AtkNum = x, afterHero.GetAtkStat2(), 0.3f).OnUpdate(() => {
             // Values of 1 and above show as whole numbers; smaller ones keep up to two decimals so
             // they don't round to 0.
             if (AtkNum >= 1)
@@ -254,10 +254,10 @@ public class DictionaryPanel : MonoBehaviour
                 AtkText.text = string.Format("{0:0.##}", AtkNum);
             }
         });
-        DOTween.To(() => DefNum, x => DefNum = x, (int)HeroClone.GetDefStat(), 0.3f).OnUpdate(() => {
+        DOTween.To(() => DefNum, x => DefNum = x, (int)afterHero.GetDefStat(), 0.3f).OnUpdate(() => {
             DefText.text = DefNum.ToString();
         });
-        DOTween.To(() => SpeedNum, x => SpeedNum = x, HeroClone.GetAtkSpeedStat(), 0.3f).OnUpdate(() => {
+        DOTween.To(() => SpeedNum, x => SpeedNum = x, afterHero.GetAtkSpeedStat(), 0.3f).OnUpdate(() => {
             AtkSpeedText.text  = string.Format("{0:0.#}",SpeedNum);
         });
     }
@@ -308,19 +308,19 @@ public class DictionaryPanel : MonoBehaviour
         AtkText.text = "???";
         DefText.text = "???";
         AtkSpeedText.text = "???";
-        var HeroClone = Singleton<DataDictionary>.GetInstance.HeroDataDictionary[dicNum];
+        var basicData = Singleton<DataDictionary>.GetInstance.HeroDataDictionary[dicNum];
 
-        SetStarCount(HeroClone.PowerStarCount);
-        heroAnimTrf.anchoredPosition = HeroClone.dSlotPivot;
+        SetStarCount(basicData.PowerStarCount);
+        heroAnimTrf.anchoredPosition = basicData.dSlotPivot;
         heroAnim.runtimeAnimatorController  = AreaManager.GetInstance.myRoomHeroes[dicNum].poolObject.HeroAnimator.runtimeAnimatorController;
         heroImage.color = Color.black;
-        heroImage.sprite =  HeroClone.icon;
+        heroImage.sprite =  basicData.icon;
         heroImage.SetNativeSize();
 
-        skillViews.SetSkillView(HeroClone);
-        passiveViews.SetPassiveView(HeroClone);
+        skillViews.SetSkillView(basicData);
+        passiveViews.SetPassiveView(basicData);
 
-        fightTypeIcon.sprite = Singleton<DataDictionary>.GetInstance.fightTypeSprites[(int)HeroClone.myFightType];
+        fightTypeIcon.sprite = Singleton<DataDictionary>.GetInstance.fightTypeSprites[(int)basicData.myFightType];
         fightTypeIcon.SetNativeSize();
 
         targetNumber = -1;

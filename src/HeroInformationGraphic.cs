@@ -50,12 +50,12 @@ public class HeroInformationGraphic : MonoBehaviour
     public void FadeOn(bool isRight, HeroData heroData)
     {
         SetOn(heroData);
-        Vector3 targetV3;
+        Vector3 startV3;
         if (isRight)
-            targetV3 = Vector3.up * 180 + Vector3.left * 360;
+            startV3 = Vector3.up * 180 + Vector3.left * 360;
         else
-            targetV3 = Vector3.up * 180 + Vector3.right * 360;
-        myTrf.localPosition = targetV3;
+            startV3 = Vector3.up * 180 + Vector3.right * 360;
+        myTrf.localPosition = startV3;
         myTrf.DOLocalMove(Vector3.up * 180, 0.3f);
         // Alpha is zeroed first so the fade always starts from transparent, even on a reused
         // object.

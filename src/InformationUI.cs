@@ -18,7 +18,7 @@ public class InformationUI : MonoBehaviour {
 	public Image BackGroundImage;
 	public HeroInformationGraphicPoolManager targetGrahicPoolManager;
 	public HeroInformationGraphic targetGrahic;
-	bool tmpBool;
+	bool openedInTheRoom;
 	/// <summary>
 	/// Width in UI units of a full experience bar; the fill width is this times the exp ratio, so
 	/// 30 of 60 exp gives 392.5.
@@ -48,7 +48,7 @@ public class InformationUI : MonoBehaviour {
 		tmpCol.a = 0;
 		BackGroundImage.color = tmpCol;
 		BackGroundImage.DOFade (0.7f, 0.3f);
-		tmpBool = inTheRoom;
+		openedInTheRoom = inTheRoom;
 		if (inTheRoom) {
 
 			if (heroData.myState == HeroRoomState.InDictionary) {
@@ -89,7 +89,7 @@ public class InformationUI : MonoBehaviour {
 		UnitInformationPanelTrf.DOScale (Vector3.zero, 0.3f);
 		// Uses the origin choice made at open time, even if the hero's room state changed while
 		// the panel was open.
-		if (tmpBool) {
+		if (openedInTheRoom) {
 			Vector3 targetPosi;
 
 			if (heroData.myState == HeroRoomState.InDictionary) {
@@ -188,7 +188,7 @@ public class InformationUI : MonoBehaviour {
 		DOTween.To (() => DefNum, x => DefNum = x, (int) afterHeroData.GetDefStat (), 0.3f).OnUpdate (() => {
 			DefText.text = DefNum.ToString ();
 		});
-		DOTween.To (() => AtkSpdNum, x => AtkSpdNum = x, (float) afterHeroData.GetAtkSpeedStat (), 0.3f).OnUpdate (() => {
+		DOTween.To (() => AtkSpdNum, x => AtkSpdNum = x, afterHeroData.GetAtkSpeedStat (), 0.3f).OnUpdate (() => {
 			AttackSpeedText.text = string.Format("{0:0.#}" ,AtkSpdNum);
 		});
 	}
@@ -200,36 +200,36 @@ public class InformationUI : MonoBehaviour {
 
 		Singleton<SoundManager>.GetInstance.displaySwapSound.Play ();
 		// Keep the old index, since SetInformationUI overwrites targetNumber.
-		int tmpNumber = targetNumber;
-		int targetNumber2;
+		int beforeNumber = targetNumber;
+		int afterNumber;
 		if ((targetNumber - 1) >= 0) {
-			targetNumber2 = (targetNumber - 1);
+			afterNumber = (targetNumber - 1);
 		} else {
-			targetNumber2 = Singleton<DataManager>.GetInstance.myHaveHeroes.Count - 1;
+			afterNumber = Singleton<DataManager>.GetInstance.myHaveHeroes.Count - 1;
 		}
 		targetGrahic.FadeOff (false);
 		targetGrahic = targetGrahicPoolManager.PopObject ();
-		SetInformationUI (targetNumber2);
-		targetGrahic.FadeOn (false, Singleton<DataManager>.GetInstance.myHaveHeroes[targetNumber2]);
-		SetInformationTextDir (tmpNumber, targetNumber2);
+		SetInformationUI (afterNumber);
+		targetGrahic.FadeOn (false, Singleton<DataManager>.GetInstance.myHaveHeroes[afterNumber]);
+		SetInformationTextDir (beforeNumber, afterNumber);
 	}
 	/// <summary>
 	/// Steps to the next hero, wrapping from the last index back to 0.
 	/// </summary>
 	public void ClickRightButton () {
 		Singleton<SoundManager>.GetInstance.displaySwapSound.Play ();
-		int tmpNumber = targetNumber;
-		int targetNumber2;
+		int beforeNumber = targetNumber;
+		int afterNumber;
 		if ((targetNumber + 1) <= Singleton<DataManager>.GetInstance.myHaveHeroes.Count - 1) {
-			targetNumber2 = (targetNumber + 1);
+			afterNumber = (targetNumber + 1);
 		} else {
-			targetNumber2 = 0;
+			afterNumber = 0;
 		}
 		targetGrahic.FadeOff (true);
 		targetGrahic = targetGrahicPoolManager.PopObject ();
-		SetInformationUI (targetNumber2);
-		targetGrahic.FadeOn (true, Singleton<DataManager>.GetInstance.myHaveHeroes[targetNumber2]);
-		SetInformationTextDir (tmpNumber, targetNumber2);
+		SetInformationUI (afterNumber);
+		targetGrahic.FadeOn (true, Singleton<DataManager>.GetInstance.myHaveHeroes[afterNumber]);
+		SetInformationTextDir (beforeNumber, afterNumber);
 	}
 
 	/// <summary>

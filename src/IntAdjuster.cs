@@ -26,11 +26,11 @@ public class intAdjuster
     /// </summary>
     public bool PlusValue(int plusValue, bool textChange = true) // plusvalue값을 이용해서 값을 바꿔줍니다.
     {
-        int targetValue = GetValue();
+        int currentValue = GetValue();
 
         // Adding very large values can overflow int and wrap to a negative sum, which this check
         // then rejects.
-        if(targetValue + plusValue >= 0)
+        if(currentValue + plusValue >= 0)
         {
             SetValue(GetValue() + plusValue, textChange);
             return true;

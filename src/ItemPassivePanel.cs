@@ -56,7 +56,7 @@ public class ItemPassivePanel : MonoBehaviour {
     }
 
     [Button]
-    public void Happy () {
+    public void DestroySkillIcons () {
         for (int i = 0,count = itemPanelSlotList.Count; i < count; i++) {
             DestroyImmediate( itemPanelSlotList[i].skillIcon.gameObject);
         }

@@ -19,16 +19,16 @@ public class LevelText : MonoBehaviour
     /// Turns itself on each time, because pooled objects come back inactive. Only the UGUI path
     /// resets the scale to one.
     /// </summary>
-    public void SetText(string v)
+    public void SetText(string stringValue)
     {
         gameObject.SetActive(true);
         if (useUgui)
         {
-            myText.text = v;
+            myText.text = stringValue;
             myTrf.localScale = Vector3.one;
         }
         else
-            myTMPro.text = v;
+            myTMPro.text = stringValue;
     }
 
     /// <summary>

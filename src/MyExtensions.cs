@@ -95,29 +95,29 @@ public static class MyExtensions {
     /// <summary>
     /// Text 컴포넌트의 모든 색에서 알파 값만 수정함
     /// </summary>
-    public static void SetAlpha(this Text tmpImage, float value) {
+    public static void SetAlpha(this Text tmpText, float value) {
         Color tmpColor;
-        tmpColor = tmpImage.color;
+        tmpColor = tmpText.color;
         tmpColor.a = value;
-        tmpImage.color = tmpColor;
+        tmpText.color = tmpColor;
     }
 
     /// <summary>
     /// SpriteRenderer 컴포넌트의 모든 색에서 알파 값만 수정함
     /// </summary>
-    public static void SetAlpha(this SpriteRenderer tmpImage, float value) {
+    public static void SetAlpha(this SpriteRenderer tmpRenderer, float value) {
         Color tmpColor;
-        tmpColor = tmpImage.color;
+        tmpColor = tmpRenderer.color;
         tmpColor.a = value;
-        tmpImage.color = tmpColor;
+        tmpRenderer.color = tmpColor;
     }
 
     /// <summary>
     /// Vector3의 Z 값을 0으로 고정함
     /// </summary>
-    public static Vector3 GetV3Z0(this Vector3 tmpImage) {
-        tmpImage.z = 0;
-        return tmpImage;
+    public static Vector3 GetV3Z0(this Vector3 tmpVector) {
+        tmpVector.z = 0;
+        return tmpVector;
     }
 
     /// <summary>
