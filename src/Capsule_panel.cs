@@ -53,21 +53,21 @@ public class CapsulePanel : MonoBehaviour
     /// </summary>
     int GetNowTargetMoney()
     {
-        int moneyValue = TargetMoneySaver.GetValue();
+        int purchaseCount = TargetMoneySaver.GetValue();
         float powBase=1.5f;
-        if (moneyValue/10>=3)
+        if (purchaseCount/10>=3)
         {
             powBase = 1.2f;
         }
-        else if (moneyValue / 10 >= 2)
+        else if (purchaseCount / 10 >= 2)
         {
             powBase = 1.3f;
         }
-        else if (moneyValue / 10 >= 1)
+        else if (purchaseCount / 10 >= 1)
         {
             powBase = 1.4f;
         }
-        float powVal = 400f * Mathf.Pow(powBase, moneyValue);
+        float powVal = 400f * Mathf.Pow(powBase, purchaseCount);
         return Mathf.FloorToInt(powVal);
     }
 
@@ -152,8 +152,9 @@ public class CapsulePanel : MonoBehaviour
             //도출한 성수로 몬스터 번호를 무작위로 계산함..
             if (starPower == 0)
             {
-                // Upper bound 33 is exclusive, so gold never yields number 33 or above.
-                newHeroNumber = Random.Range(starInfosByGold[starPower].StarStartN, 33);
+                // Upper bound FourStarStartN (33) is exclusive, so gold never yields number 33 or
+                // above.
+                newHeroNumber = Random.Range(starInfosByGold[starPower].StarStartN, FourStarStartN);
             }
             else
             {
@@ -216,17 +217,17 @@ public class CapsulePanel : MonoBehaviour
         isOverlap = DataManager.GetInstance.AddHero(uniqueNumber);
         if (isOverlap == true)
         {
-            int slotCount = 0;
-            for (; slotCount < DataManager.GetInstance.myHaveHeroes.Count; slotCount++)
+            int slotIndex = 0;
+            for (; slotIndex < DataManager.GetInstance.myHaveHeroes.Count; slotIndex++)
             {
-                if (DataManager.GetInstance.myHaveHeroes[slotCount].myUniqueHeroNumber == uniqueNumber)
+                if (DataManager.GetInstance.myHaveHeroes[slotIndex].myUniqueHeroNumber == uniqueNumber)
                 {
                     break;
                 }
             }
-            // If no slot matches, slotCount equals the list count and the lookup below goes out of
+            // If no slot matches, slotIndex equals the list count and the lookup below goes out of
             // range, so AddHero must have registered the number.
-            lastHaveNumber = slotCount;
+            lastHaveNumber = slotIndex;
 
             float lastExpPointPlus = DataDictionary.GetInstance.GetStarCountOverlapExp(DataManager.GetInstance.myHaveHeroes[lastHaveNumber].GetMyBasicData().PowerStarCount);
             AddExp(lastHaveNumber, lastExpPointPlus);
@@ -283,7 +284,7 @@ public class CapsulePanel : MonoBehaviour
         GlobalUIManager.GetInstance.TouchLockerOff();
         FadeCutton.gameObject.SetActive(true);
         FadeCutton.color = Color.white;
-        FadeCutton.DOFade(0, 1).SetEase(Ease.InQuad).OnComplete(new TweenCallback(()=> FadeCutton.gameObject.SetActive(false)));
+        FadeCutton.DOFade(0, 1).SetEase(Ease.InQuad).OnComplete(()=> FadeCutton.gameObject.SetActive(false));
         // The sprite resets to frame 0 and the capsule is hidden, so the next opening starts
         // closed once Restore reshows it.
         capsuleRen.sprite = capsuleSprites[0];
@@ -314,7 +315,7 @@ public class CapsulePanel : MonoBehaviour
         GlobalUIManager.GetInstance.TouchLockerOff();
         FadeCutton.gameObject.SetActive(true);
         FadeCutton.color = Color.white;
-        FadeCutton.DOFade(0, 1).SetEase(Ease.InQuad).OnComplete(new TweenCallback(() => FadeCutton.gameObject.SetActive(false)));
+        FadeCutton.DOFade(0, 1).SetEase(Ease.InQuad).OnComplete(() => FadeCutton.gameObject.SetActive(false));
         capsuleRenByDiamond.sprite = capsuleSpritesByDiamond[0];
         capsuleRenByDiamond.gameObject.SetActive(false);
         monsterGetPanel.SetGetMonseterInformation(getHeroNumber);

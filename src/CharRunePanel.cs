@@ -60,13 +60,13 @@ public class CharRunePanel : MonoBehaviour
         heroDictionaryPanel.myTrf.DOAnchorPosX(0, 0.3f);
         // The rune panel is disabled only after its slide finishes, and only if the hero panel is
         // still selected. A quick switch back therefore leaves it visible.
-        runeDictinaryPanel.myTrf.DOAnchorPosX(1242, 0.3f).OnComplete(new TweenCallback(()=> 
+        runeDictinaryPanel.myTrf.DOAnchorPosX(1242, 0.3f).OnComplete(()=> 
         {
             if (isHeroPanel == true)
             { 
                 runeDictinaryPanel.myTrf.gameObject.SetActive(false);
             }
-        }));
+        });
         if (withSound)
         {
             SoundManager.GetInstance.displaySwapSound.Play();
@@ -86,13 +86,13 @@ public class CharRunePanel : MonoBehaviour
         runeDictinaryPanel.myTrf.DOAnchorPosX(0, 0.3f);
         // Mirror of the hero switch: the hero panel slides to -1242 and is hidden only when the
         // rune panel is still chosen on completion.
-        heroDictionaryPanel.myTrf.DOAnchorPosX(-1242, 0.3f).OnComplete(new TweenCallback(() => 
+        heroDictionaryPanel.myTrf.DOAnchorPosX(-1242, 0.3f).OnComplete(() => 
         {
             if (isHeroPanel == false)
             { 
                 heroDictionaryPanel.myTrf.gameObject.SetActive(false);
             }
-        }));
+        });
         if (withSound)
         {
             SoundManager.GetInstance.displaySwapSound.Play();

@@ -138,31 +138,31 @@ public class DiaDailyBox : MonoBehaviour
         }
 
         targetIndexs = new List<int>();
-        var currentModelCount = 0;
+        var heroPackCount = 0;
 
         while (targetIndexs.Count < 3)
         {
             int currentIndex = MyExtensions.Weighted_random(percents);
-            bool reset = true;
+            bool canAdd = true;
             for (int i = 0; i < targetIndexs.Count; i++)
             {
                 // i == 0 인건 리롤했을 케이스없이 따로 처리한 것으로 사용하라는 뜻
                 if (currentIndex != 0 && currentIndex == targetIndexs[i])
                 {
-                    reset = false;
+                    canAdd = false;
                 }
             }
 
-            if (reset)
+            if (canAdd)
             {
                 if (currentIndex == 0)
                 {
                     // Limiting hero packs to the owned hero count lets MakeHeroPack give each hero
                     // slot a different hero.
-                    if (currentModelCount < DataManager.GetInstance.myHaveHeroes.Count)
+                    if (heroPackCount < DataManager.GetInstance.myHaveHeroes.Count)
                     {
                         targetIndexs.Add(currentIndex);
-                        currentModelCount++;
+                        heroPackCount++;
                     }
                 }
                 else
@@ -213,10 +213,10 @@ public class DiaDailyBox : MonoBehaviour
             {
                 liveBtns[i].myGoodsInformation.value = ObscuredPrefs.GetInt("shop.dolor.dailyBox." + i + "slotNumber");
                 liveBtns[i].myGoodsInformation.value2 = ObscuredPrefs.GetInt("shop.dolor.dailyBox." + i + "exp");
-                var currentModelIdolMemberInformation = DataManager.GetInstance.myHaveHeroes[liveBtns[i].myGoodsInformation.value].GetMyBasicData();
-                liveBtns[i].PetRen.sprite = currentModelIdolMemberInformation.icon;
+                var heroBasicData = DataManager.GetInstance.myHaveHeroes[liveBtns[i].myGoodsInformation.value].GetMyBasicData();
+                liveBtns[i].PetRen.sprite = heroBasicData.icon;
                 liveBtns[i].PetRen.SetNativeSize();
-                liveBtns[i].GoodsText.text = LocaleManager.GetInstance.GetValue(currentModelIdolMemberInformation.HeroNameKey) + " " + LocaleManager.GetInstance.GetValue("Shop.FText.Exp");
+                liveBtns[i].GoodsText.text = LocaleManager.GetInstance.GetValue(heroBasicData.HeroNameKey) + " " + LocaleManager.GetInstance.GetValue("Shop.FText.Exp");
                 liveBtns[i].ExpText.text = "EXP +" + liveBtns[i].myGoodsInformation.value2;
                 // Price is experience times 1.3, truncated; for example 1000 gives 1300 and 333
                 // gives 432.

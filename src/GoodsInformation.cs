@@ -91,16 +91,16 @@ public class GoodsInformation : ScriptableObject
         // A duplicate hero becomes experience, scaled by the owned copy's star count.
         if (isOverlap)
         {
-            int findInteger=0;
-            // This assumes a match exists. If none is found, findInteger equals Count and the
+            int slotIndex=0;
+            // This assumes a match exists. If none is found, slotIndex equals Count and the
             // index below throws.
-            for (; findInteger < Singleton<DataManager>.GetInstance.myHaveHeroes.Count; findInteger++)
+            for (; slotIndex < Singleton<DataManager>.GetInstance.myHaveHeroes.Count; slotIndex++)
             {
-                if (Singleton<DataManager>.GetInstance.myHaveHeroes[findInteger].myUniqueHeroNumber == uniqueNumber)
+                if (Singleton<DataManager>.GetInstance.myHaveHeroes[slotIndex].myUniqueHeroNumber == uniqueNumber)
                     break;
             }
-            float plusExpForOverlap = Singleton<DataDictionary>.GetInstance.GetStarCountOverlapExp(Singleton<DataManager>.GetInstance.myHaveHeroes[findInteger].GetMyBasicData().PowerStarCount);
-            AddExp(findInteger, plusExpForOverlap);
+            float plusExpForOverlap = Singleton<DataDictionary>.GetInstance.GetStarCountOverlapExp(Singleton<DataManager>.GetInstance.myHaveHeroes[slotIndex].GetMyBasicData().PowerStarCount);
+            AddExp(slotIndex, plusExpForOverlap);
         }
         else
         {

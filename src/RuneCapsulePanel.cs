@@ -136,14 +136,14 @@ public class RuneCapsulePanel : MonoBehaviour
         }
     }
     
-    IEnumerator GetNewRuneAnimation(int getHeroNumber)
+    IEnumerator GetNewRuneAnimation(int runeNumber)
     {
         // Input stays locked from the button drop until the rune panel is shown.
         GlobalUIManager.GetInstance.TouchLockerOn();
 
-        Tween fuckin = buttonTrf.DOAnchorPosY(-1200, 0.5f);
+        Tween dropTween = buttonTrf.DOAnchorPosY(-1200, 0.5f);
 
-        yield return fuckin.WaitForCompletion();
+        yield return dropTween.WaitForCompletion();
         
         
         // Starts at 1 because sprite 0 is the closed capsule restored afterwards; tikSounds needs
@@ -169,7 +169,7 @@ public class RuneCapsulePanel : MonoBehaviour
         capsuleRen.sprite = capsuleSprites[0];
         // The capsule stays hidden until Restore is called after the reward is collected.
         capsuleRen.gameObject.SetActive(false);
-        runeGetPanel.SetRuneInformation(getHeroNumber);
+        runeGetPanel.SetRuneInformation(runeNumber);
         
         GlobalUIManager.GetInstance.TouchLockerOff();
 

@@ -32,9 +32,9 @@ public class RuneGetPanel : MonoBehaviour
         
         targetNum = number;
 
-        RuneData tmpHeroData = Singleton<DataDictionary>.GetInstance.RuneDataDictionary[number];
-        myRen.sprite = tmpHeroData.icon;
-        heroNameText.text = LocaleManager.GetInstance.GetValue(tmpHeroData.RuneNameKey);
+        RuneData tmpRuneData = Singleton<DataDictionary>.GetInstance.RuneDataDictionary[number];
+        myRen.sprite = tmpRuneData.icon;
+        heroNameText.text = LocaleManager.GetInstance.GetValue(tmpRuneData.RuneNameKey);
         
         myRen.SetNativeSize();
 

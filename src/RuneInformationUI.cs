@@ -14,7 +14,7 @@ public class RuneInformationUI : MonoBehaviour
     public Text RuneExplainTxt;
     public GameObject EquipButtonObj;
 
-    private Vector3 sp;
+    private Vector3 slotPosition;
     private RuneSlot targetSlot;
     private RuneData runeData;
 
@@ -98,8 +98,8 @@ public class RuneInformationUI : MonoBehaviour
         
         SetRuneInformation(runeData);
         
-        sp = satrtPosition;
-        myTrf.position = sp;
+        slotPosition = satrtPosition;
+        myTrf.position = slotPosition;
         
         myTrf.localScale = Vector3.one * 0.5f;
         myTrf.DOScale(1, 0.15f);
@@ -118,7 +118,7 @@ public class RuneInformationUI : MonoBehaviour
         
         if (goToSlot)
         {
-            myTrf.DOMove(sp, 0.15f).SetEase(Ease.InQuad);
+            myTrf.DOMove(slotPosition, 0.15f).SetEase(Ease.InQuad);
         }
         myTrf.DOScale(Vector2.one * 0.5f, 0.15f).SetEase(Ease.InQuad).OnComplete(() =>
         {

@@ -48,8 +48,7 @@ public class RuneSlotsPanel : MonoBehaviour
         RuneSlot tempObject;
         if (poolList.Count == 0)
         {
-            RuneSlot obj = GameObject.Instantiate(poolObject, contentsTrf);
-            tempObject = obj;
+            tempObject = GameObject.Instantiate(poolObject, contentsTrf);
         }
         else
         {

@@ -118,17 +118,17 @@ public class ShopItemHeroAnimator : ShopItemAnim
     /// </summary>
     public void LevelGageAnimation(int levelUpValue,float afterPercentage)
     {
-        float time = 1;
-        float LevelAnimCount = 0.3f;
-        if ((levelUpValue+1)*LevelAnimCount> time)
+        float maxTotalTime = 1;
+        float LevelAnimDur = 0.3f;
+        if ((levelUpValue+1)*LevelAnimDur> maxTotalTime)
         {
-            LevelAnimCount = time / (levelUpValue + 1);
+            LevelAnimDur = maxTotalTime / (levelUpValue + 1);
         }
         int LevelUpTextValue = 0;
         for (int i = 0; i < levelUpValue; i++)
         {
             // Delays are spaced one step apart, so a shortened step shortens the spacing too.
-            GageValue.DOScaleX(1, LevelAnimCount).SetDelay(LevelAnimCount * i).OnComplete(() =>
+            GageValue.DOScaleX(1, LevelAnimDur).SetDelay(LevelAnimDur * i).OnComplete(() =>
             {
                 GageValue.localScale = new Vector3(0, 1, 1);
                 // The shared counter increments as each fill completes, so the text steps up one
@@ -138,7 +138,7 @@ public class ShopItemHeroAnimator : ShopItemAnim
             });
         }
         // With levelUpValue 0 this is the only tween and starts immediately.
-        GageValue.DOScaleX(afterPercentage, LevelAnimCount).SetDelay(LevelAnimCount * levelUpValue);
+        GageValue.DOScaleX(afterPercentage, LevelAnimDur).SetDelay(LevelAnimDur * levelUpValue);
     }
 
     public void SetLast()
