@@ -70,12 +70,12 @@ public class DiamondParticle : MonoBehaviour
     }
     public void FlyTo(Transform targetTransform)
     {
-        Vector3 newTargetTrf = targetTransform.position;
-        newTargetTrf.z = 0;
+        Vector3 targetPosition = targetTransform.position;
+        targetPosition.z = 0;
 
         // Speed-based: flySpeed is units per second, so far gems take longer rather than arriving
         // together.
-        myTrf.DOMove(newTargetTrf, flySpeed).SetSpeedBased().SetEase(Ease.Linear).OnComplete(() => {
+        myTrf.DOMove(targetPosition, flySpeed).SetSpeedBased().SetEase(Ease.Linear).OnComplete(() => {
 
             DisableObject();
             myPoolManager.PumpTrf.SizeUp();

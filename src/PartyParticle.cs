@@ -44,7 +44,7 @@ public class PartyParticle : MonoBehaviour
 			myTrf.anchoredPosition += FallDir * FallSpeed * moreSpeed * Time.deltaTime;
 			// Recycled once 50 units below minus half the panel height, matching the spawn margin
 			// in MakeFalling.
-			if (myTrf.anchoredPosition.y < 0f - (myPoolManager.myTrf.sizeDelta.y / 2f + 50f))
+			if (myTrf.anchoredPosition.y < -(myPoolManager.myTrf.sizeDelta.y / 2f + 50f))
 			{
 				DisableObject();
 			}

@@ -52,9 +52,9 @@ public class PartyParticlePoolManager : MonoBehaviour
 	{
 		// 21 pieces are scattered over the panel at start, so it isn't empty while the first
 		// falling ones arrive.
-		for (int num = 21, i = 0; i < num; i++)
+		for (int count = 21, i = 0; i < count; i++)
 		{
-			PopObject().DirSet(RandomColors[Random.Range(0, RandomColors.Length)], new Vector3(Random.Range((0f - myTrf.sizeDelta.x) / 2f, myTrf.sizeDelta.x), Random.Range((0f - myTrf.sizeDelta.y) / 2f, myTrf.sizeDelta.y / 2f), 0f));
+			PopObject().DirSet(RandomColors[Random.Range(0, RandomColors.Length)], new Vector3(Random.Range(-myTrf.sizeDelta.x / 2f, myTrf.sizeDelta.x), Random.Range(-myTrf.sizeDelta.y / 2f, myTrf.sizeDelta.y / 2f), 0f));
 		}
 	}
 
@@ -69,7 +69,7 @@ public class PartyParticlePoolManager : MonoBehaviour
 				yield return shopPanelActive;
 			}
 			// Spawns 50 units above half the panel height, one piece every 0.2 s.
-			PopObject().DirSet(RandomColors[Random.Range(0, RandomColors.Length)], new Vector3(Random.Range((0f - myTrf.sizeDelta.x) / 2f, myTrf.sizeDelta.x), myTrf.sizeDelta.y / 2f + 50f, 0f));
+			PopObject().DirSet(RandomColors[Random.Range(0, RandomColors.Length)], new Vector3(Random.Range(-myTrf.sizeDelta.x / 2f, myTrf.sizeDelta.x), myTrf.sizeDelta.y / 2f + 50f, 0f));
 			yield return ws;
 		}
 	}

@@ -64,7 +64,7 @@ public class PopUpText : MonoBehaviour
     {
         // Pushed back to the pool before being hidden, so the pool gets it back once the tween
         // completes.
-        myPoolManager.PushObject((this));
+        myPoolManager.PushObject(this);
         myObj.SetActive(false);
     }
 }

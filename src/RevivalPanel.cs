@@ -24,14 +24,14 @@ public class RevivalPanel : MonoBehaviour
                 Singleton<PoolingManager>.GetInstance.reviveParticlePoolManager.PopObject().ActiveObject(Singleton<DataManager>.GetInstance.myHaveHeroes[i].myRoomHero.HeroTrf);
                 // HP is read before the refill, so a hero at 0 HP restarts its area action
                 // afterwards.
-                float value = Singleton<DataManager>.GetInstance.myHaveHeroes[i].nowHP;
+                float hpBeforeRefill = Singleton<DataManager>.GetInstance.myHaveHeroes[i].nowHP;
                 Singleton<DataManager>.GetInstance.myHaveHeroes[i].SetHpFull();
                 Singleton<DataManager>.GetInstance.myHaveHeroes[i].myRoomHero.SetHPGage();
                 if (Singleton<DataManager>.GetInstance.myHaveHeroes[i].isDead)
                 {
                     Singleton<DataManager>.GetInstance.myHaveHeroes[i].myRoomHero.SetDeadOff();
                 }
-                if (value == 0)
+                if (hpBeforeRefill == 0)
                 {
                     Singleton<DataManager>.GetInstance.myHaveHeroes[i].myRoomHero.StartAreaAction2();
                 }
@@ -45,8 +45,6 @@ public class RevivalPanel : MonoBehaviour
         // On reward every hero is healed and revived, with sound and a 60-second room burn.
         MySingleton<MopubCommunicator>.Instance.showVideo(new MopubCallback(()=>
         {
-            
-            int max = Singleton<DataManager>.GetInstance.myHaveHeroes.Count;
             DoHeallAll();
             Singleton<SoundManager>.GetInstance.healSound.Play();
             GlobalUIManager.GetInstance.boss.RoomBurningOn(60);
@@ -103,9 +101,9 @@ public class RevivalPanel : MonoBehaviour
     public void HealAllflightHero()
     {
         // The flight area holds slot numbers into myHaveHeroes.
-        for (int i = AreaManager.GetInstance.flightArea.HaveHeroes.Count, k = 0; k < i; k++)
+        for (int count = AreaManager.GetInstance.flightArea.HaveHeroes.Count, i = 0; i < count; i++)
         {
-            int slot = AreaManager.GetInstance.flightArea.HaveHeroes[k];
+            int slot = AreaManager.GetInstance.flightArea.HaveHeroes[i];
             Singleton<DataManager>.GetInstance.myHaveHeroes[slot].SetHpFull();
             if (Singleton<DataManager>.GetInstance.myHaveHeroes[slot].myState != HeroRoomState.InDictionary)
             {
@@ -114,8 +112,8 @@ public class RevivalPanel : MonoBehaviour
             }
         }
     }
-    public void ChangeStatByAD(System.Action tmp)
+    public void ChangeStatByAD(System.Action onAccept)
     {
-        GlobalUIManager.GetInstance.SetPopUpPanel(Singleton<LocaleManager>.GetInstance.GetValue("UI.PopUpButton.BattleStatChange"), tmp, adSprite, null);
+        GlobalUIManager.GetInstance.SetPopUpPanel(Singleton<LocaleManager>.GetInstance.GetValue("UI.PopUpButton.BattleStatChange"), onAccept, adSprite, null);
     }
 }

@@ -30,8 +30,7 @@ public class TwinkleStar2 : MonoBehaviour
         // The y range does the same with the panel and star heights.
         var searchrange_y = (particlesInPanel.myTrf.sizeDelta.y - myTrf.sizeDelta.y / 2) / 2;
 
-        var poss = new Vector2(UnityEngine.Random.Range(-searchrange_x, searchrange_x), UnityEngine.Random.Range(-searchrange_y, searchrange_y));
-        myTrf.anchoredPosition = poss;
+        myTrf.anchoredPosition = new Vector2(UnityEngine.Random.Range(-searchrange_x, searchrange_x), UnityEngine.Random.Range(-searchrange_y, searchrange_y));
         // OnComplete calls DoTwinkle again, so the loop lasts until DOKill or destruction.
         myTrf.DOScale(1f, 0.3f).SetDelay(0.2f).OnComplete(() => { myTrf.DOScale(0f, 0.3f).SetEase(Ease.InQuad).OnComplete(DoTwinkle); });
     }

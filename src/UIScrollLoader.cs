@@ -30,30 +30,29 @@ public class UIScrollLoader : MonoBehaviour
         myTrf = GetComponent<RectTransform>();
 
         //로딩될 오브젝트들 가져옴
-        RectTransform[] copyTrf = GetComponentsInChildren<RectTransform>(true);
+        RectTransform[] childTrfs = GetComponentsInChildren<RectTransform>(true);
         List<RectTransform> tmpRectTrfs = new List<RectTransform>();
-        for (int i = 0; i < copyTrf.Length; i++)
+        for (int i = 0; i < childTrfs.Length; i++)
         {
-            bool isMatch = true;
+            bool isManaged = true;
             for (int j = 0; j < exceptionObjs.Length; j++)
             {
-                if (exceptionObjs[j] == copyTrf[i].gameObject)
+                if (exceptionObjs[j] == childTrfs[i].gameObject)
                 {
-                    isMatch = false;
+                    isManaged = false;
                 }
             }
             // Only direct children that are not listed in exceptionObjs are managed.
-            if (isMatch && copyTrf[i].parent == transform)
-                tmpRectTrfs.Add(copyTrf[i]);
+            if (isManaged && childTrfs[i].parent == transform)
+                tmpRectTrfs.Add(childTrfs[i]);
         }
 
         //오브젝트 초기화
         Objects = new ScrollLoaderObject[tmpRectTrfs.Count];
         for (int i = 0; i < Objects.Length; i++)
         {
-            // ScrollLoaderObject elements are assigned in place, which assumes a reference type.
-            // If it were a struct, the array elements would be default values and the assignments
-            // would still land.
+            // ScrollLoaderObject is a struct, so the array already holds default elements and the
+            // fields are assigned in place.
             Objects[i].myIndex = i;
             Objects[i].myTrf = tmpRectTrfs[i];
             Objects[i].myObject = tmpRectTrfs[i].gameObject;
@@ -93,7 +92,7 @@ public class UIScrollLoader : MonoBehaviour
         {visibleBottomCheck = true;}
 
         //위 Top,Bottom 체킹을 바탕으로 현재 상태를 만족시킨다면 활성화를 시키고 아니면 껐다가 켰다가 작업을 진행함
-        if (visibleTopCheck && visibleBottomCheck != false)
+        if (visibleTopCheck && visibleBottomCheck)
         {
             // activeSelf is checked first, so SetActive is called only on a state change rather
             // than every frame.

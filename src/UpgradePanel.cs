@@ -152,13 +152,13 @@ public class UpgradePanel : MonoBehaviour
     }
     public void SetNextTarget()
     {
-        RoomUpgradePanelMaker tmp = UpgradePanels[targetIndex];
+        RoomUpgradePanelMaker oldPanel = UpgradePanels[targetIndex];
         // The old card is hidden after sliding out only if it is no longer the current target,
         // since a fast second move may bring it back.
-        tmp.myTrf.DOAnchorPosX(1242, CameraMoveDur).OnComplete(() =>
+        oldPanel.myTrf.DOAnchorPosX(1242, CameraMoveDur).OnComplete(() =>
         {
-            if (UpgradePanels[targetIndex] != tmp)
-                tmp.gameObject.SetActive(false);
+            if (UpgradePanels[targetIndex] != oldPanel)
+                oldPanel.gameObject.SetActive(false);
         });
         int before = targetIndex;
         // Wraps from the last room to the first; the index runs over TargetAreas, so UpgradePanels
@@ -182,12 +182,12 @@ public class UpgradePanel : MonoBehaviour
 
     public void SetBeforeTarget()
     {
-        RoomUpgradePanelMaker tmp = UpgradePanels[targetIndex];
-        tmp.myTrf.DOAnchorPosX(-1242, CameraMoveDur).OnComplete(() =>
+        RoomUpgradePanelMaker oldPanel = UpgradePanels[targetIndex];
+        oldPanel.myTrf.DOAnchorPosX(-1242, CameraMoveDur).OnComplete(() =>
         {
 
-            if (UpgradePanels[targetIndex] != tmp)
-                tmp.gameObject.SetActive(false);
+            if (UpgradePanels[targetIndex] != oldPanel)
+                oldPanel.gameObject.SetActive(false);
         });
         int before = targetIndex;
         // Wraps from the first room to the last.

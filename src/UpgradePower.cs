@@ -19,8 +19,7 @@ public class UpgradePower
 
     public void GetManualValues(List<Dictionary<string, object>> data)
     {
-        int count = data.Count;
-        ManualArray = new float[count];
+        ManualArray = new float[data.Count];
         for (int i = 0; i < data.Count; i++)
         {
             ManualArray[i] = float.Parse(data[i]["Power"].ToString());
