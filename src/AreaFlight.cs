@@ -49,16 +49,16 @@ public class AreaFlight : Area
 
     public int CanFightHeroCount()
     {
-        int returnInt = 0;
+        int canFightCount = 0;
 
         for (int i = 0; i < HaveHeroes.Count; i++)
         {
             if (Singleton<DataManager>.GetInstance.myHaveHeroes[HaveHeroes[i]].isDead == false)
             {
-                returnInt++;
+                canFightCount++;
             }
         }
-        return returnInt;
+        return canFightCount;
     }
 
     /// <summary>
@@ -68,7 +68,7 @@ public class AreaFlight : Area
     public bool CheckTwoHeroDie()
     {
         int Count;
-        int tmpInt = 0;
+        int deadCount = 0;
         Count = HaveHeroes.Count;
         if (HaveHeroes.Count > 1)
         {
@@ -76,11 +76,11 @@ public class AreaFlight : Area
             {
                 if (Singleton<DataManager>.GetInstance.myHaveHeroes[HaveHeroes[i]].nowHP == 0)
                 {
-                    tmpInt++;
+                    deadCount++;
                 }
             }
         }
-        if (tmpInt > 1)
+        if (deadCount > 1)
         {
             return true;
         }

@@ -51,9 +51,9 @@ public class AreaHospital : Area
 
         // Keeps overwriting targetHero, so the result is the last listed hero below full HP, or
         // null when everyone is full or the room is empty.
-        for (int i = HaveHeroes.Count, j = 0; j < i; j++)
+        for (int count = HaveHeroes.Count, i = 0; i < count; i++)
         {
-            HeroData heroData = Singleton<DataManager>.GetInstance.myHaveHeroes[HaveHeroes[j]];
+            HeroData heroData = Singleton<DataManager>.GetInstance.myHaveHeroes[HaveHeroes[i]];
             if (heroData.nowHP < heroData.GetFullHp())
             {
                 targetHero = heroData.myRoomHero;

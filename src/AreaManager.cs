@@ -31,19 +31,19 @@ public class AreaManager : MonoBehaviour
 
     public GameObject BaseRoom;
 
-    public void muteAll(string value)
+    public void muteAll(string reason)
     {
         for (int i = 0; i < myAreas.Length; i++)
         {
-            myAreas[i].DoMute(value);
+            myAreas[i].DoMute(reason);
         }
     }
 
-    public void unmuteAll(string value)
+    public void unmuteAll(string reason)
     {
         for (int i = 0; i < myAreas.Length; i++)
         {
-            myAreas[i].DoUnmute(value);
+            myAreas[i].DoUnmute(reason);
         }
     }
 
@@ -123,20 +123,20 @@ public class AreaManager : MonoBehaviour
     /// <summary>
     /// Picks the area nearest in Y. The &gt;= means a tie goes to the later area in the array.
     /// </summary>
-    public Area GetTargetArea2(float compareY)
+    public Area GetNearestArea(float compareY)
     {
-        Area temp = myAreas[0];
-        float distance = temp.GetYDistance(compareY);
+        Area nearestArea = myAreas[0];
+        float distance = nearestArea.GetYDistance(compareY);
 
         for (int i = 1; i < myAreas.Length; i++)
         {
             if (distance >= myAreas[i].GetYDistance(compareY))
             {
-                temp = myAreas[i];
-                distance = temp.GetYDistance(compareY);
+                nearestArea = myAreas[i];
+                distance = nearestArea.GetYDistance(compareY);
             }
         }
-        return temp;
+        return nearestArea;
     }
 
     /// <summary>
@@ -150,18 +150,18 @@ public class AreaManager : MonoBehaviour
         Singleton<DataManager>.GetInstance.Money.PlusValueTextChange(MoneyAmount);
     }
 
-    public void GetExpAnimation(Vector3 addPosition, int MoneyAmount)
+    public void GetExpAnimation(Vector3 addPosition, int expAmount)
     {
         GoldText myGoldText = myExpText.PopObject();
         myGoldText.myTrf.position = addPosition;
-        myGoldText.TextUpAnimation(MoneyAmount);
+        myGoldText.TextUpAnimation(expAmount);
     }
 
-    public void GetHpAnimation(Vector3 addPosition, int MoneyAmount)
+    public void GetHpAnimation(Vector3 addPosition, int hpAmount)
     {
         GoldText myGoldText = myHPUpText.PopObject();
         myGoldText.myTrf.position = addPosition;
-        myGoldText.TextUpAnimation(MoneyAmount);
+        myGoldText.TextUpAnimation(hpAmount);
     }
 
 

@@ -51,8 +51,8 @@ public class AreaUpgradeData : ScriptableObject
             if (PriceBalance[i].balanceCalculateType == BalanceCalculateType.Manual)
             {
                 Debug.Log(name + "/" + PriceBalance[i].Name);
-                List<Dictionary<string, object>> returnValue = CSVReader.Read(name + "/" + PriceBalance[i].Name);
-                PriceBalance[i].GetManualValues(returnValue);
+                List<Dictionary<string, object>> rows = CSVReader.Read(name + "/" + PriceBalance[i].Name);
+                PriceBalance[i].GetManualValues(rows);
             }
         }
 
@@ -63,8 +63,8 @@ public class AreaUpgradeData : ScriptableObject
             if (PowerBalance[i].balanceCalculateType == BalanceCalculateType.Manual)
             {
                 Debug.Log(name + "/" + PowerBalance[i].Name);
-                List<Dictionary<string, object>> returnValue = CSVReader.Read(name + "/" + PowerBalance[i].Name);
-                PowerBalance[i].GetManualValues(returnValue);
+                List<Dictionary<string, object>> rows = CSVReader.Read(name + "/" + PowerBalance[i].Name);
+                PowerBalance[i].GetManualValues(rows);
             }
         }
     }
@@ -170,12 +170,12 @@ public class AreaUpgradeData : ScriptableObject
     /// </summary>
     public float GetAverageLevel()
     {
-        float returnValue = 0;
+        float levelSum = 0;
         float allCount = PriceBalance.Count;
         for (int i = 0; i < PriceBalance.Count; i++)
         {
-            returnValue += GetUpgradeLevel(PriceBalance[i].Name);
+            levelSum += GetUpgradeLevel(PriceBalance[i].Name);
         }
-        return returnValue / allCount;
+        return levelSum / allCount;
     }
 }

@@ -45,7 +45,7 @@ public class HealDot : MonoBehaviour
         return false;
     }
 
-    public void Jump(Vector3 startPosition , BattleUnit bu , float dam)
+    public void Jump(Vector3 startPosition , BattleUnit bu , float healValue)
     {
         myAnim.runtimeAnimatorController = healAnimCtrler;
         myObj.SetActive(true);
@@ -64,7 +64,7 @@ public class HealDot : MonoBehaviour
         // each axis.
         myTrf.DOJump(jumpArrivePosition, jumpPower, 1, durationValue).SetRelative().SetEase(Ease.Linear).OnComplete(() =>
           {
-              StartCoroutine(GoForHeal(bu , dam));
+              StartCoroutine(GoForHeal(bu , healValue));
           });
     }
     /// <summary>
@@ -189,7 +189,7 @@ public class HealDot : MonoBehaviour
         }
     }
 
-    IEnumerator GoForHeal(BattleUnit bu , float dam) {
+    IEnumerator GoForHeal(BattleUnit bu , float healValue) {
 
         while (true)
         {
@@ -201,7 +201,7 @@ public class HealDot : MonoBehaviour
 
             if (DoFollowPosition(bu.HeroTrf.position))
             {
-                bu.HpPlus(dam);
+                bu.HpPlus(healValue);
 
                 miniHealSoundAsset.Play();
                 myAnim.Play("Particle");

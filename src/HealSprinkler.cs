@@ -9,13 +9,13 @@ public class HealSprinkler : MonoBehaviour
     public OneShotSoundAsset healSound;
     private void OnEnable()
     {
-        StartCoroutine(cor());
+        StartCoroutine(BattleTriggerCor());
     }
     /// <summary>
     /// Waits for the Gaming state, then 2 seconds, then checks again, so a state change during the
     /// wait holds the trigger back.
     /// </summary>
-    private IEnumerator cor()
+    private IEnumerator BattleTriggerCor()
     {
         WaitBoolTrue waitBoolCondition = new WaitBoolTrue(() => Singleton<BattleManager>.GetInstance.nowBattleState == BattleState.Gaming);
         while (true)
@@ -33,8 +33,8 @@ public class HealSprinkler : MonoBehaviour
         int maxValue = Singleton<BattleManager>.GetInstance.HeroBattleUnits.BattleUnitList.Count;
         if (maxValue > 0)
         {
-            int bedBrokenHero = Random.Range(0, maxValue);
-            BattleUnit bu = Singleton<BattleManager>.GetInstance.HeroBattleUnits.BattleUnitList[bedBrokenHero];
+            int heroIndex = Random.Range(0, maxValue);
+            BattleUnit bu = Singleton<BattleManager>.GetInstance.HeroBattleUnits.BattleUnitList[heroIndex];
             Singleton<PoolingManager>.GetInstance.healDotPoolManager.PopObject().MissileShoot(myBattlePet.myTrf, bu);
         }
     }

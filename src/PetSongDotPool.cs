@@ -33,10 +33,10 @@ public class PetSongDotPool : MonoBehaviour
         while (true)
         {
             // Target is read every frame so the arc follows a moving hero.
-            Vector3 EndStartPosi = rh.HeroTrf.position;
+            Vector3 EndPosition = rh.HeroTrf.position;
 
             // Control point is the midpoint lifted 3 units, giving a quadratic Bézier arc.
-            Vector3 TopPosition = StartPosition + ((EndStartPosi - StartPosition) / 2) + Vector3.up * 3;
+            Vector3 TopPosition = StartPosition + ((EndPosition - StartPosition) / 2) + Vector3.up * 3;
 
             timer += Time.deltaTime;
 

@@ -33,7 +33,7 @@ public class RevivalPanel : MonoBehaviour
                 }
                 if (hpBeforeRefill == 0)
                 {
-                    Singleton<DataManager>.GetInstance.myHaveHeroes[i].myRoomHero.StartAreaAction2();
+                    Singleton<DataManager>.GetInstance.myHaveHeroes[i].myRoomHero.StartAreaActionInPlace();
                 }
             }
         }

@@ -5,7 +5,6 @@ using DG.Tweening;
 using UnityEngine.EventSystems;
 using TMPro;
 using UnityEngine.UI;
-using UnityEngine;
 using Sirenix.OdinInspector;
 
 public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IPointerDownHandler
@@ -175,8 +174,7 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
 
     public void LoadRoomRandomPosi()
     {
-        float num = Random.Range(AreaManager.GetInstance.minRoomPosition.x, AreaManager.GetInstance.maxRoomPosition.x);
-        myHeroData.Xposi = num;
+        myHeroData.Xposi = Random.Range(AreaManager.GetInstance.minRoomPosition.x, AreaManager.GetInstance.maxRoomPosition.x);
         myHeroData.SaveXPosi();
         myTrf.position = new Vector2(myHeroData.Xposi, AreaManager.GetInstance.myAreas[(int)myHeroData.myState].groundNeedYValue);
     }
@@ -318,8 +316,8 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
     {
         HeroAnimator.SetInteger("State", 1);
         float usableSandBagPositionX = AreaManager.GetInstance.GYMArea.GetUsableSandBagPositionX(myHeroHaveDataNumber);
-        // Faces right only when the sandbag is to the right; SetInTraining2 resets to left when
-        // the walk ends.
+        // Faces right only when the sandbag is to the right; SetInTrainingAtSandBag resets to left
+        // when the walk ends.
         if (usableSandBagPositionX > base.transform.position.x)
         {
             SetRight();
@@ -329,7 +327,7 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
         XmoveTween = base.transform.DOMoveX(usableSandBagPositionX, Singleton<GlobalUIManager>.GetInstance.boss.isBurningOn ? 12 : 6, false).SetSpeedBased().SetEase(Ease.Linear)
             .OnComplete(delegate
             {
-                SetInTraining2();
+                SetInTrainingAtSandBag();
             });
 
         if (Singleton<GlobalUIManager>.GetInstance.boss.isBurningOn)
@@ -339,7 +337,7 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
         Singleton<GlobalUIManager>.GetInstance.boss.RoomTalkOn(AreaManager.GetInstance.GYMArea);
     }
 
-    public void SetInTraining2()
+    public void SetInTrainingAtSandBag()
     {
         trainingGage.OnGage();
         expGage.OnGage();
@@ -367,17 +365,17 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
             {
                 // Work costs a fifth of the mineral value in HP, capped at a fifth of full HP.
                 // Example: value 50 costs 10 HP. The int division truncates: value 7 costs 1 HP.
-                int num = AreaManager.GetInstance.mineArea.GetMineralValue(myHeroData);
+                int mineralValue = AreaManager.GetInstance.mineArea.GetMineralValue(myHeroData);
                 if (AreaManager.GetInstance.mineArea.isBurningOn)
                 {
-                    num = (int)((float)num * AreaManager.GetInstance.mineArea.multipleValue);
+                    mineralValue = (int)(mineralValue * AreaManager.GetInstance.mineArea.multipleValue);
                 }
                 float amount;
-                if (myHeroData.GetFullHp() >= num)
+                if (myHeroData.GetFullHp() >= mineralValue)
                 {
                     // Integer division happens before the conversion to float, so the fraction is
                     // dropped.
-                    amount = -num / 5;
+                    amount = -mineralValue / 5;
                 }
                 else
                 {
@@ -486,9 +484,8 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
 
     public void AreaFall()
     {
-        // The drop area is chosen only by height. A null result means the hero was released
-        // outside every room.
-        Area targetArea = AreaManager.GetInstance.GetTargetArea2(base.transform.position.y);
+        // The drop area is the one nearest in height.
+        Area targetArea = AreaManager.GetInstance.GetNearestArea(base.transform.position.y);
         // Turned back on here because SetFlyingState disables the collider during the drag.
         GetComponent<Collider2D>().enabled = true;
         // The old slot is freed first so moving within the same room does not count against its
@@ -567,7 +564,7 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
     /// Same as StartAreaAction, but training skips the walk to the sandbag and the boss room talk.
     /// Used when the hero is already at its spot.
     /// </summary>
-    public void StartAreaAction2()
+    public void StartAreaActionInPlace()
     {
         SetLayerDefault();
         ShadowOn();
@@ -586,7 +583,7 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
         }
         else if (myHeroData.myState == HeroRoomState.Training)
         {
-            SetInTraining2();
+            SetInTrainingAtSandBag();
         }
         myHeroData.SaveMyState();
     }
@@ -750,7 +747,7 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
         int value = AreaManager.GetInstance.GYMArea.GetTrainingEfficiency();
         if (AreaManager.GetInstance.GYMArea.isBurningOn)
         {
-            value = (int)((float)value * AreaManager.GetInstance.GYMArea.multipleValue);
+            value = (int)(value * AreaManager.GetInstance.GYMArea.multipleValue);
         }
         float amount;
         if (myHeroData.GetFullHp() >= value)
@@ -861,28 +858,28 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
 
     public void GetMinePoint()
     {
-        int num = AreaManager.GetInstance.mineArea.GetMineralValue(myHeroData);
+        int goldValue = AreaManager.GetInstance.mineArea.GetMineralValue(myHeroData);
         if (AreaManager.GetInstance.mineArea.isBurningOn)
         {
-            num = (int)((float)num * AreaManager.GetInstance.mineArea.multipleValue);
+            goldValue = (int)(goldValue * AreaManager.GetInstance.mineArea.multipleValue);
         }
         // The payout is capped at full HP, using the same cap as the mining cost.
-        if ((float)myHeroData.GetFullHp() < num)
+        if (myHeroData.GetFullHp() < goldValue)
         {
-            num = (int)myHeroData.GetFullHp();
+            goldValue = (int)myHeroData.GetFullHp();
         }
         if (myHeroData.lastMalPoongState == mineMalpoongState.Silver)
         {
             // Silver multiplies by its value times 1.5 and gold by its value times 2.25. Example:
             // 100 with a value of 1 gives 150 or 225. Diamond and bronze are paid unmodified.
-            num = (int)((float)num * AreaManager.GetInstance.mineArea.GetSilverValueValue(myHeroData) * 1.5f);
+            goldValue = (int)(goldValue * AreaManager.GetInstance.mineArea.GetSilverValueValue(myHeroData) * 1.5f);
         }
         else if (myHeroData.lastMalPoongState == mineMalpoongState.Gold)
         {
-            num = (int)((float)num * AreaManager.GetInstance.mineArea.GetGoldValueValue(myHeroData) * 2.25f);
+            goldValue = (int)(goldValue * AreaManager.GetInstance.mineArea.GetGoldValueValue(myHeroData) * 2.25f);
         }
 
-        AreaManager.GetInstance.GetMoneyAnimation(mineMalpoong.transform.position, num);
+        AreaManager.GetInstance.GetMoneyAnimation(mineMalpoong.transform.position, goldValue);
 
         if (AreaManager.GetInstance.mineArea.myPet.myObj.activeSelf)
         {
@@ -890,13 +887,13 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
             {
                 // The pet bonus is at least 1 gold whenever the pet bonus is positive, and it
                 // arrives when the dot hits.
-                int bonousMoneyValue = Mathf.FloorToInt(num * AreaManager.GetInstance.mineArea.GetGoldBonusByPet());
+                int bonousMoneyValue = Mathf.FloorToInt(goldValue * AreaManager.GetInstance.mineArea.GetGoldBonusByPet());
                 if(bonousMoneyValue <= 1)
                 {
                     bonousMoneyValue = 1;
                 }
-                HealDot anObject = Singleton<PoolingManager>.GetInstance.healDotPoolManager.PopObject();
-                anObject.MissileShoot(AreaManager.GetInstance.mineArea.myPet.myTrf, this, DotType.Gold, () =>
+                HealDot petDot = Singleton<PoolingManager>.GetInstance.healDotPoolManager.PopObject();
+                petDot.MissileShoot(AreaManager.GetInstance.mineArea.myPet.myTrf, this, DotType.Gold, () =>
                 {
                     AreaManager.GetInstance.GetMoneyAnimation(mineMalpoong.transform.position, bonousMoneyValue);
                 });
@@ -904,8 +901,8 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
         }
         // The diamond roll is independent of the gold payout. In the lobby the diamond is shown as
         // a particle; elsewhere it is credited at once.
-        float num2 = Random.Range(0f, 1f);
-        if (num2 <= AreaManager.GetInstance.mineArea.GetDiaLuckValue(myHeroData))
+        float diamondRoll = Random.Range(0f, 1f);
+        if (diamondRoll <= AreaManager.GetInstance.mineArea.GetDiaLuckValue(myHeroData))
         {
             if (Singleton<GameManager>.GetInstance.nowRoomState == RoomState.BaseRoom)
             {
@@ -924,7 +921,7 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
         SetMineGage();
         if (Singleton<GameManager>.GetInstance.nowRoomState == RoomState.BattleRoom)
         {
-            Singleton<GlobalUIManager>.GetInstance.birdPanel.GoldTexts.PlusValue(num);
+            Singleton<GlobalUIManager>.GetInstance.birdPanel.GoldTexts.PlusValue(goldValue);
         }
     }
 
@@ -965,7 +962,7 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
         int EXPValue = Mathf.FloorToInt(AreaManager.GetInstance.GYMArea.GetTrainingEfficiency() * (1 + AreaManager.GetInstance.GYMArea.TrainingEfficiencyData.myBuffListInformation.GetBuffValue(tmpData.myFightType) + AreaManager.GetInstance.GYMArea.GetExpBonusByPet()));
         if (AreaManager.GetInstance.GYMArea.isBurningOn)
         {
-            EXPValue = (int)((float)EXPValue * AreaManager.GetInstance.GYMArea.multipleValue);
+            EXPValue = (int)(EXPValue * AreaManager.GetInstance.GYMArea.multipleValue);
         }
 
         // 펫 보너스 exp값 더해주는 PART
@@ -973,26 +970,26 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
         {
             if(AreaManager.GetInstance.GYMArea.GetExpBonusByPet() > 0)
             {
-                HealDot anObject = Singleton<PoolingManager>.GetInstance.healDotPoolManager.PopObject();
-                anObject.MissileShoot(AreaManager.GetInstance.GYMArea.myPet.myTrf, this, DotType.Exp, () =>
+                HealDot petDot = Singleton<PoolingManager>.GetInstance.healDotPoolManager.PopObject();
+                petDot.MissileShoot(AreaManager.GetInstance.GYMArea.myPet.myTrf, this, DotType.Exp, () =>
                 {
                     // The delayed pet EXP is the gym pet's EXP bonus applied to the EXP value,
                     // and at least 1 is shown. The raw float is what is added.
-                    float num1 = EXPValue * AreaManager.GetInstance.GYMArea.GetExpBonusByPet();
-                    int num2 = Mathf.FloorToInt(num1);
-                    if (num2 < 1)
+                    float petExp = EXPValue * AreaManager.GetInstance.GYMArea.GetExpBonusByPet();
+                    int shownPetExp = Mathf.FloorToInt(petExp);
+                    if (shownPetExp < 1)
                     {
-                        num2 = 1;
+                        shownPetExp = 1;
                     }
-                    AreaManager.GetInstance.GetExpAnimation(trainingMalpoong.transform.position, num2);
+                    AreaManager.GetInstance.GetExpAnimation(trainingMalpoong.transform.position, shownPetExp);
                     // The pet EXP can cause its own level-up with its own bonus roll, separate
                     // from the main one.
-                    if (myHeroData.AddExpPoint(num1))
+                    if (myHeroData.AddExpPoint(petExp))
                     {
                         bool isCritical = false;
                         float bonusLevelUpPercentage = AreaManager.GetInstance.GYMArea.GetBonusLevelUpPercentage();
-                        float num3 = Random.Range(0f, 1f);
-                        if (num3 < bonusLevelUpPercentage)
+                        float levelUpRoll = Random.Range(0f, 1f);
+                        if (levelUpRoll < bonusLevelUpPercentage)
                         {
                             isCritical = true;
                         }
@@ -1016,10 +1013,10 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
             // 펫 보너스 레벨업 확률을 더해주는 파트
             float bonusLevelUpPercentage_Training = AreaManager.GetInstance.GYMArea.GetBonusLevelUpPercentage();
             // 펫 보너스 레벨업 확률을 더해주는 파트
-            float var = Random.Range(0f, 1f);
+            float levelUpRoll = Random.Range(0f, 1f);
             // A roll below the bonus chance grants an extra LevelUp on top of the one AddExpPoint
             // already reported.
-            if (var < bonusLevelUpPercentage_Training)
+            if (levelUpRoll < bonusLevelUpPercentage_Training)
             {
                 isLevelUpCritical = true;
             }
@@ -1071,12 +1068,12 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
     public void GetHealingPoint()
     {
         // Heal = resilience x (1 + fight-type buff), floored, then scaled by burning.
-        int GetHpValue = Mathf.FloorToInt(AreaManager.GetInstance.hospitalArea.GetResilience(myHeroData)
+        int hpValue = Mathf.FloorToInt(AreaManager.GetInstance.hospitalArea.GetResilience(myHeroData)
             * (1 + AreaManager.GetInstance.hospitalArea.ResilienceBuffData.myBuffListInformation.GetBuffValue(tmpData.myFightType))); // 모드버프 참조
 
         if (AreaManager.GetInstance.hospitalArea.isBurningOn)
         {
-            GetHpValue = (int)((float)GetHpValue * AreaManager.GetInstance.hospitalArea.multipleValue);
+            hpValue = (int)(hpValue * AreaManager.GetInstance.hospitalArea.multipleValue);
         }
 
         // 펫이 힐을 돌려주는 파트
@@ -1084,17 +1081,17 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
         {
             if (AreaManager.GetInstance.hospitalArea.GetHPBonusByPet() > 0)
             {
-                HealDot anObject = Singleton<PoolingManager>.GetInstance.healDotPoolManager.PopObject();
-                anObject.MissileShoot(AreaManager.GetInstance.hospitalArea.myPet.myTrf, this, DotType.Heal, () =>
+                HealDot petDot = Singleton<PoolingManager>.GetInstance.healDotPoolManager.PopObject();
+                petDot.MissileShoot(AreaManager.GetInstance.hospitalArea.myPet.myTrf, this, DotType.Heal, () =>
                 {
                     // The pet heal is floored and can be 0, unlike the gold and EXP pet bonuses,
                     // which have a minimum of 1.
-                    HpPlus(Mathf.FloorToInt(GetHpValue * AreaManager.GetInstance.hospitalArea.GetHPBonusByPet()));
+                    HpPlus(Mathf.FloorToInt(hpValue * AreaManager.GetInstance.hospitalArea.GetHPBonusByPet()));
                 });
             }
         }
         // 펫 파트 끝
-        HpPlus(GetHpValue);
+        HpPlus(hpValue);
 
 
         healingMalpoong.OffMalpoong();
@@ -1104,7 +1101,7 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
         SetHealingGage();
         if (Singleton<GameManager>.GetInstance.nowRoomState == RoomState.BattleRoom)
         {
-            Singleton<GlobalUIManager>.GetInstance.birdPanel.HealignTexts.PlusValue(GetHpValue);
+            Singleton<GlobalUIManager>.GetInstance.birdPanel.HealignTexts.PlusValue(hpValue);
         }
     }
 
@@ -1201,47 +1198,44 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
         {
             // pivotPosition keeps the offset between the grab point and the hero's pivot, so the
             // hero does not jump to the finger.
-            Vector3 vector = Camera.main.ScreenToWorldPoint(eventData.position) + pivotPosition;
-            Vector3 vector2 = this.myTrf.position;
+            Vector3 dragPosition = Camera.main.ScreenToWorldPoint(eventData.position) + pivotPosition;
             // Keeps the hero's own depth; ScreenToWorldPoint returns the camera's z.
-            vector.z = vector2.z;
+            dragPosition.z = this.myTrf.position.z;
 
-            if (vector.x > AreaManager.GetInstance.maxRoomPosition.x)
+            if (dragPosition.x > AreaManager.GetInstance.maxRoomPosition.x)
             {
-                vector.x = AreaManager.GetInstance.maxRoomPosition.x;
+                dragPosition.x = AreaManager.GetInstance.maxRoomPosition.x;
             }
-            else if (vector.x < AreaManager.GetInstance.minRoomPosition.x)
+            else if (dragPosition.x < AreaManager.GetInstance.minRoomPosition.x)
             {
-                vector.x = AreaManager.GetInstance.minRoomPosition.x;
+                dragPosition.x = AreaManager.GetInstance.minRoomPosition.x;
             }
             // The vertical limits are stored relative to the camera, so the main camera's y is
             // added to keep the hero on screen after scrolling.
-            if (vector.y > AreaManager.GetInstance.maxRoomPosition.y + Singleton<GlobalUIManager>.GetInstance.mainCamTrf.position.y)
+            if (dragPosition.y > AreaManager.GetInstance.maxRoomPosition.y + Singleton<GlobalUIManager>.GetInstance.mainCamTrf.position.y)
             {
-                vector.y = AreaManager.GetInstance.maxRoomPosition.y + Singleton<GlobalUIManager>.GetInstance.mainCamTrf.position.y;
+                dragPosition.y = AreaManager.GetInstance.maxRoomPosition.y + Singleton<GlobalUIManager>.GetInstance.mainCamTrf.position.y;
             }
-            else if (vector.y < AreaManager.GetInstance.minRoomPosition.y + Singleton<GlobalUIManager>.GetInstance.mainCamTrf.position.y)
+            else if (dragPosition.y < AreaManager.GetInstance.minRoomPosition.y + Singleton<GlobalUIManager>.GetInstance.mainCamTrf.position.y)
             {
-                vector.y = AreaManager.GetInstance.minRoomPosition.y + Singleton<GlobalUIManager>.GetInstance.mainCamTrf.position.y;
+                dragPosition.y = AreaManager.GetInstance.minRoomPosition.y + Singleton<GlobalUIManager>.GetInstance.mainCamTrf.position.y;
             }
-            this.myTrf.position = vector;
+            this.myTrf.position = dragPosition;
 
             if (AreaManager.GetInstance.myShelter.isOn)
             {
                 if (inToShelterOn)
                 {
-                    Vector3 vector3 = this.myTrf.position;
                     // While the shelter view is open, the shelter zone is the band up to 2.5 units
                     // above the camera's y. Entering and leaving it toggles the door bubble.
-                    if (vector3.y - Singleton<GlobalUIManager>.GetInstance.mainCamTrf.position.y > 2.5)
+                    if (this.myTrf.position.y - Singleton<GlobalUIManager>.GetInstance.mainCamTrf.position.y > 2.5)
                     {
                         DoIntheShelterModeOff();
                     }
                 }
                 else
                 {
-                    Vector3 vector4 = this.myTrf.position;
-                    if (vector4.y - Singleton<GlobalUIManager>.GetInstance.mainCamTrf.position.y <= 2.5)
+                    if (this.myTrf.position.y - Singleton<GlobalUIManager>.GetInstance.mainCamTrf.position.y <= 2.5)
                     {
                         DoIntheShelterModeOn();
                     }
@@ -1420,11 +1414,11 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
         changeTargetRoomHeroInformation.targetArea = targetArea;
         EraseTargetAreaInformation();
         eraseRoomFunctions();
-        Vector3 vector = lastPosition;
+        Vector3 returnPosition = lastPosition;
         // Uses the area just given to the other hero, which is this hero's old area, so
         // lastPosition lands on that floor.
-        vector.y = changeTargetRoomHeroInformation.targetArea.groundNeedYValue;
-        changeTargetRoomHeroInformation.lastPosition = vector;
+        returnPosition.y = changeTargetRoomHeroInformation.targetArea.groundNeedYValue;
+        changeTargetRoomHeroInformation.lastPosition = returnPosition;
         changeTargetRoomHeroInformation.ReturnToOriginPosition();
         // This hero is placed at the other hero's spot, and AreaFall then picks the area from that
         // y and claims a slot there.
@@ -1504,8 +1498,8 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
             // never restarts the five-second fever timer.
             if (!isFeverModeOn)
             {
-                float num = Random.Range(0f, 1f);
-                if (num <= AreaManager.GetInstance.mineArea.GetMineFerverPercentage(myHeroData))
+                float feverRoll = Random.Range(0f, 1f);
+                if (feverRoll <= AreaManager.GetInstance.mineArea.GetMineFerverPercentage(myHeroData))
                 {
                     Singleton<GameManager>.GetInstance.achievementsPanel.minningFeverAchievementSlot.TrackingWithHeroData(myHeroData);
                     FeverModeOn();
@@ -1524,8 +1518,8 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
             GetTrainingPoint();
             if (!isFeverModeOn)
             {
-                float num2 = Random.Range(0f, 1f);
-                if (num2 <= AreaManager.GetInstance.GYMArea.GetFeverPercentage(tmpData.myFightType))
+                float feverRoll = Random.Range(0f, 1f);
+                if (feverRoll <= AreaManager.GetInstance.GYMArea.GetFeverPercentage(tmpData.myFightType))
                 {
                     Singleton<GameManager>.GetInstance.achievementsPanel.trainingFeverAchievementSlot.TrackingWithHeroData(myHeroData);
                     FeverModeOn();
@@ -1544,8 +1538,8 @@ public class RoomHeroes : MonoBehaviour, IPointerClickHandler, IBeginDragHandler
             GetHealingPoint();
             if (!isFeverModeOn)
             {
-                float num3 = Random.Range(0f, 1f);
-                if (num3 <= AreaManager.GetInstance.hospitalArea.GetFeverPecentage(myHeroData))
+                float feverRoll = Random.Range(0f, 1f);
+                if (feverRoll <= AreaManager.GetInstance.hospitalArea.GetFeverPecentage(myHeroData))
                 {
                     Singleton<GameManager>.GetInstance.achievementsPanel.hospitalFeverAchievementSlot.TrackingWithHeroData(myHeroData);
                     FeverModeOn();

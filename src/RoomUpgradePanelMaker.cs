@@ -131,11 +131,11 @@ public class RoomUpgradePanelMaker : MonoBehaviour
                     TotalLevelGage.fillAmount = 0;
                     TotalLevelGage.DOFillAmount((float) GetGiveGold() / (float) myArea.myUpgradeData.GetNeedLevelUpGold(GetLevel() + 1), 0.1f).SetEase(Ease.Linear);
                     
-                    ParticleObject tmpDiaObj = Singleton<PoolingManager>.GetInstance.expParticlePoolManager.PopObject();
-                    tmpDiaObj.ActiveObject();
+                    ParticleObject expParticle = Singleton<PoolingManager>.GetInstance.expParticlePoolManager.PopObject();
+                    expParticle.ActiveObject();
                     Vector3 upEffectPos = GlobalUIManager.GetInstance.mainCamTrf.position + new Vector3(5.847f, 2.47f);
                     upEffectPos.z = 0;
-                    tmpDiaObj.myTrf.position = upEffectPos;
+                    expParticle.myTrf.position = upEffectPos;
                     
                     
                     // Gem reward is 20 per level gained, so a multi-level jump pays for every
@@ -169,11 +169,11 @@ public class RoomUpgradePanelMaker : MonoBehaviour
                     TotalLevelGage.fillAmount = 0;
                     
                  
-                    ParticleObject tmpDiaObj = Singleton<PoolingManager>.GetInstance.expParticlePoolManager.PopObject();
-                    tmpDiaObj.ActiveObject();
+                    ParticleObject expParticle = Singleton<PoolingManager>.GetInstance.expParticlePoolManager.PopObject();
+                    expParticle.ActiveObject();
                     Vector3 upEffectPos = GlobalUIManager.GetInstance.mainCamTrf.position + new Vector3(5.847f, 2.47f);
                     upEffectPos.z = 0;
-                    tmpDiaObj.myTrf.position = upEffectPos;
+                    expParticle.myTrf.position = upEffectPos;
                 }
             });
         }

@@ -164,19 +164,19 @@ public class Shelter : MonoBehaviour
         ShelterOffUnMute();
     }
 
-    void SetRoomTargetFromBottom(int i)
+    void SetRoomTargetFromBottom(int roomIndex)
     {
-        targetIndex = i;
-        Area tmp = AreaManager.GetInstance.myAreas[i];
+        targetIndex = roomIndex;
+        Area targetArea = AreaManager.GetInstance.myAreas[roomIndex];
 
-        float tmpFloat = tmp.myTrf.position.y - AreaParentTrf.position.y;
-        GlobalUIManager.GetInstance.mainCamTrf.DOMoveY(tmpFloat - TargetRoomYPoistion, CameraMoveDur);
+        float roomY = targetArea.myTrf.position.y - AreaParentTrf.position.y;
+        GlobalUIManager.GetInstance.mainCamTrf.DOMoveY(roomY - TargetRoomYPoistion, CameraMoveDur);
 
         // Converts the camera shift into a viewport fraction and scales it by 2208 so the UI texts
         // follow the rooms.
-        Vector3 tmpV3 = Camera.main.WorldToViewportPoint(Vector3.zero) - 
-            Camera.main.WorldToViewportPoint(Vector3.up * (tmpFloat - TargetRoomYPoistion));
-        textsTrf.DOAnchorPosY(tmpV3.y * 2208f, CameraMoveDur);
+        Vector3 viewportShift = Camera.main.WorldToViewportPoint(Vector3.zero) - 
+            Camera.main.WorldToViewportPoint(Vector3.up * (roomY - TargetRoomYPoistion));
+        textsTrf.DOAnchorPosY(viewportShift.y * 2208f, CameraMoveDur);
     }
     void ReturnRoomPosition()
     {
@@ -211,13 +211,13 @@ public class Shelter : MonoBehaviour
 
     #region 쉼터 미리보기 관련
     /// <summary>
-    /// Slider counts every slot, including gaps and skipped heroes, so each hero keeps its grid
+    /// slotIndex counts every slot, including gaps and skipped heroes, so each hero keeps its grid
     /// cell.
     /// </summary>
     public void PreviewInit()
     {
         int n = myHaveHeroes.Count;
-        int Slider = 0;
+        int slotIndex = 0;
         for (int i = 0; i < n; i++)
         {
             if (myHaveHeroes[i] != -1)
@@ -227,14 +227,14 @@ public class Shelter : MonoBehaviour
                 // empty.
                 if (tHero.myState != HeroRoomState.InDictionary)
                 {
-                    Slider++;
+                    slotIndex++;
                     continue;
                 }
                 ShelterPreview tmp = PreviewVisualAdd(myHaveHeroes[i]);
 
-                SetPreviewPosition(tmp, Slider);
+                SetPreviewPosition(tmp, slotIndex);
             }
-            Slider++;
+            slotIndex++;
         }
     }
     /// <summary>

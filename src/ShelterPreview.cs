@@ -59,8 +59,7 @@ public class ShelterPreview : MonoBehaviour, IPointerClickHandler, IBeginDragHan
     {
         Vector3 tmp = Camera.main.ScreenToWorldPoint(eventData.position) +
             pivotPosition;
-        Vector3 tmpMy = myTrf.position;
-        tmp.z = tmpMy.z;
+        tmp.z = myTrf.position.z;
 
         if (tmp.x > AreaManager.GetInstance.maxRoomPosition.x)
         {
@@ -138,19 +137,19 @@ public class ShelterPreview : MonoBehaviour, IPointerClickHandler, IBeginDragHan
     {
         // Sends the hero to the room the shelter is currently aimed at; a full room shows a
         // message and snaps the preview back.
-        Area tmp = AreaManager.GetInstance.myAreas[myPoolManager.targetIndex];
+        Area targetArea = AreaManager.GetInstance.myAreas[myPoolManager.targetIndex];
         // 방이 꽉차있다면
-        if (tmp.CheckFull())
+        if (targetArea.CheckFull())
         {
             PopUpText tmpText = GlobalUIManager.GetInstance.myPopUpTextPoolManager.PopObject();
-            tmpText.UpText(tmp.myTrf.position, LocaleManager.GetInstance.GetValue("System.PopUpMessage.RoomFull"));
+            tmpText.UpText(targetArea.myTrf.position, LocaleManager.GetInstance.GetValue("System.PopUpMessage.RoomFull"));
 
             ReturnToOriginPosition();
         }
         else
         {
             HeroData myHero = DataManager.GetInstance.myHaveHeroes[mySlotNumber];
-            myHero.myState = tmp.inthisAreaHeroState;
+            myHero.myState = targetArea.inthisAreaHeroState;
             myHero.SaveMyState();
 
             RoomHeroes myRoomHero = AreaManager.GetInstance.myRoomHeroes[myHero.myUniqueHeroNumber].PopObject();
