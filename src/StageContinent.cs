@@ -112,15 +112,15 @@ public class StageContinent : MonoBehaviour
     {
         if (stagePhases[GetTargetPhaseNumber()].CheckClearAll())
         {
-            int tempPhaseNumber = GetTargetPhaseNumber() + 1;
+            int nextPhaseNumber = GetTargetPhaseNumber() + 1;
             // Example: with 3 phases, clearing phase 2 gives 3, which equals Length.
-            if (tempPhaseNumber == stagePhases.Length)
+            if (nextPhaseNumber == stagePhases.Length)
             {
                 StageSelectPanel.getInstance.PlusTargetContientNumber();
             }
             else
             {
-                SetTargetPhaseNumber(tempPhaseNumber);
+                SetTargetPhaseNumber(nextPhaseNumber);
             }
             Init();
         }

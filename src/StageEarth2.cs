@@ -66,15 +66,15 @@ public class StageEarth2 : MonoBehaviour
     /// </summary>
     public bool GetClear()
     {
-        return CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetBool((name + ".IsClear"));
+        return CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetBool(name + ".IsClear");
     }
     public void SetClear()
     {
-        CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetBool((name + ".IsClear"), true);
+        CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetBool(name + ".IsClear", true);
     }
     public int GetStageTargetIndex()
     {
-        return CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt((name + ".PhaseTargetIndex"));
+        return CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(name + ".PhaseTargetIndex");
     }
     /// <summary>
     /// Reaching the phase count marks the stage cleared and leaves the saved index at the last
@@ -88,7 +88,7 @@ public class StageEarth2 : MonoBehaviour
             return;
         }
 
-        CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt((name + ".PhaseTargetIndex"), index);
+        CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(name + ".PhaseTargetIndex", index);
     }
     public BattleFieldInformation GetBattleFieldInformation()
     {

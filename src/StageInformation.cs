@@ -46,17 +46,17 @@ public class StageInformation : MonoBehaviour
     /// <summary>
     /// targetEarth must be set before SetMonsterPreviewPosition, which reads it.
     /// </summary>
-    public void OpenStageInformationPanel(StageEarth inf)
+    public void OpenStageInformationPanel(StageEarth stageEarth)
     {
-        targetEarth = inf;
+        targetEarth = stageEarth;
         gameObject.SetActive(true);
         SetHeroPrieviewPosition();
         SetMonsterPreviewPosition();
         // Fee is total monster level × 10, less summed fractional discounts. Example: level 12
         // gives 120; discounts 0.1 + 0.15 give 120 − 30 = 90.
-        feeValue = inf.myStageInformation.StageInformations[inf.GetTargetIndex()].GetMonstetTotalLevel() * 10;
-        AreaFlight tempArea = AreaManager.GetInstance.flightArea;
-        feeValue = Mathf.RoundToInt(feeValue - feeValue * (tempArea.GetOilCostDiscount(1) + tempArea.OilDisCountBuffData.myBuffListInformation.GetBuffValue(FightType.All)));
+        feeValue = stageEarth.myStageInformation.StageInformations[stageEarth.GetTargetIndex()].GetMonstetTotalLevel() * 10;
+        AreaFlight flightArea = AreaManager.GetInstance.flightArea;
+        feeValue = Mathf.RoundToInt(feeValue - feeValue * (flightArea.GetOilCostDiscount(1) + flightArea.OilDisCountBuffData.myBuffListInformation.GetBuffValue(FightType.All)));
         SetFeeText(feeValue);
     }
     /// <summary>

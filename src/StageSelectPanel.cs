@@ -38,8 +38,8 @@ public class StageSelectPanel : MonoBehaviour
     /// </summary>
     public void PlusTargetContientNumber()
     {
-        int temp = GetTargetContientNumber() + 1;
-        if (temp < stageContients.Length)
+        int nextNumber = GetTargetContientNumber() + 1;
+        if (nextNumber < stageContients.Length)
         {
             SetTargetContientNumber(GetTargetContientNumber() + 1);
             Init();
@@ -54,12 +54,12 @@ public class StageSelectPanel : MonoBehaviour
     /// </summary>
     public void Init()
     {
-        int tempInt = GetTargetContientNumber();
-        for (int i = 0; i < tempInt + 1; i++)
+        int targetNumber = GetTargetContientNumber();
+        for (int i = 0; i < targetNumber + 1; i++)
         {
             stageContients[i].myIslandView.DoIslandActive();
         }
-        for (int i = tempInt + 1; i < stageContients.Length; i++)
+        for (int i = targetNumber + 1; i < stageContients.Length; i++)
         {
             stageContients[i].myIslandView.DoIslandDisable();
         }

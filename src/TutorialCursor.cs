@@ -17,12 +17,12 @@ public class TutorialCursor : MonoBehaviour
     public Sprite upSprite;
     public Sprite downSprite;
     
-    Coroutine tmpCor;
+    Coroutine dragCor;
     public void TouchCursorOn(Vector3 targetPostion)
     {
         // The drag loop and its tweens are stopped, and the alpha is restored because the drag
         // loop fades it to 0.
-        if (tmpCor != null) StopCoroutine(tmpCor);
+        if (dragCor != null) StopCoroutine(dragCor);
         myRen.DOKill();
         myTrf.DOKill();
         myRen.SetAlpha(1);
@@ -37,7 +37,7 @@ public class TutorialCursor : MonoBehaviour
     private void OnDisable()
     {
         // The drag loop runs forever, so it ends here, on a new drag or on touch mode.
-        if (tmpCor != null) StopCoroutine(tmpCor);
+        if (dragCor != null) StopCoroutine(dragCor);
     }
 
     //드래그 모드
@@ -46,10 +46,10 @@ public class TutorialCursor : MonoBehaviour
         myObj.SetActive(true);
         myAnim.enabled = false;
         // An earlier drag loop and its tweens are stopped, so only one loop drives the cursor.
-        if (tmpCor != null) StopCoroutine(tmpCor);
+        if (dragCor != null) StopCoroutine(dragCor);
         myRen.DOKill();
         myTrf.DOKill();
-        tmpCor=StartCoroutine(DragCursorAnim( StartPosition, EndPosition));
+        dragCor=StartCoroutine(DragCursorAnim( StartPosition, EndPosition));
     }
     /// <summary>
     /// Each cycle runs 0.3 s up, 0.5 s pressed, a 1 s move and a 0.5 s fade, 2.3 s in all, then
@@ -74,10 +74,10 @@ public class TutorialCursor : MonoBehaviour
     {
         myObj.SetActive(true);
         myAnim.enabled = false;
-        if (tmpCor != null) StopCoroutine(tmpCor);
+        if (dragCor != null) StopCoroutine(dragCor);
         myRen.DOKill();
         myTrf.DOKill();
-        tmpCor = StartCoroutine(DragCursorAnim(StartTrf, EndPosition));
+        dragCor = StartCoroutine(DragCursorAnim(StartTrf, EndPosition));
     }
     IEnumerator DragCursorAnim(Transform StartTrf, Vector3 EndPosition)
     {

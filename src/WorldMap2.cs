@@ -113,16 +113,16 @@ public class PositionSetter2
             bmi = SI.StageInformations[SI.StageInformations.Count-1].BattleMonsters[SI.StageInformations[SI.StageInformations.Count-1].BattleMonsters.Count-1];
         }
         
-        BattleUnit bu2 = Singleton<BattleManager>.GetInstance.MonsterBattleUnitViews[bmi.monsterData.myUniqueNumber].PopObject();
+        BattleUnit bossUnit = Singleton<BattleManager>.GetInstance.MonsterBattleUnitViews[bmi.monsterData.myUniqueNumber].PopObject();
 
-        bu2.SetPreview();
-        bu2.myHeroData.Level = bmi.Level;
+        bossUnit.SetPreview();
+        bossUnit.myHeroData.Level = bmi.Level;
         // The boss always gets its own column, placed after all the regular columns.
         PreviewClassLists.Add(new PreviewClass());
         PreviewClassLists[PreviewClassLists.Count - 1].battleUnitLists = new List<BattleUnit>();
-        PreviewClassLists[PreviewClassLists.Count - 1].battleUnitLists.Add(bu2);
+        PreviewClassLists[PreviewClassLists.Count - 1].battleUnitLists.Add(bossUnit);
         // Added to battleUnitList as well so clearing, fading and level texts cover the boss too.
-        battleUnitList.Add(bu2);//그림쑤닷!
+        battleUnitList.Add(bossUnit);//그림쑤닷!
 
 
         //위치 세팅
@@ -134,30 +134,30 @@ public class PositionSetter2
     }
 
     /// <summary>
-    /// Hero overload: SI holds indexes into myHaveHeroes; dead heroes are skipped, so the grid can
-    /// hold fewer units than SI has entries.
+    /// Hero overload: heroIndexes holds indexes into myHaveHeroes; dead heroes are skipped, so the
+    /// grid can hold fewer units than heroIndexes has entries.
     /// </summary>
-    public void ArraySetting(List<int> SI)
+    public void ArraySetting(List<int> heroIndexes)
     {
         PreviewClassLists.Clear();
 
         //오브젝트 생성
-        for (int i = 0; i < SI.Count; i++)
+        for (int i = 0; i < heroIndexes.Count; i++)
         {
 
-            int target = Singleton<DataManager>.GetInstance.myHaveHeroes[SI[i]].myUniqueHeroNumber;
-            if (Singleton<DataManager>.GetInstance.myHaveHeroes[SI[i]].isDead)
+            int target = Singleton<DataManager>.GetInstance.myHaveHeroes[heroIndexes[i]].myUniqueHeroNumber;
+            if (Singleton<DataManager>.GetInstance.myHaveHeroes[heroIndexes[i]].isDead)
             {
                 continue;
             }
             BattleUnit bu = Singleton<BattleManager>.GetInstance.HeroBattileUnitViews[target].PopObject();
-            bu.myHeroData = Singleton<DataManager>.GetInstance.myHaveHeroes[SI[i]];
-            int num = Singleton<DataDictionary>.GetInstance.HeroDataDictionary[bu.myHeroData.myUniqueHeroNumber].mySkillNumber;
+            bu.myHeroData = Singleton<DataManager>.GetInstance.myHaveHeroes[heroIndexes[i]];
+            int skillNumber = Singleton<DataDictionary>.GetInstance.HeroDataDictionary[bu.myHeroData.myUniqueHeroNumber].mySkillNumber;
             // One skill icon per distinct skill number, so heroes sharing a skill don't add a
             // duplicate icon.
-            if(Singleton<GlobalUIManager>.GetInstance.stageSelectMap.skillIconPoolManager.CheckOverlap(num) == false)
+            if(Singleton<GlobalUIManager>.GetInstance.stageSelectMap.skillIconPoolManager.CheckOverlap(skillNumber) == false)
             {
-                Singleton<GlobalUIManager>.GetInstance.stageSelectMap.skillIconPoolManager.PopObject().SkillIconSetting(num);
+                Singleton<GlobalUIManager>.GetInstance.stageSelectMap.skillIconPoolManager.PopObject().SkillIconSetting(skillNumber);
             }
             bu.SetPreview();
             battleUnitList.Add(bu);//그림쑤닷!
@@ -377,9 +377,8 @@ public class PositionSetter2
         for (int i = 0; i < buList.Count; i++)
         {
             PmIcon temp = pmIconPM.PopObject();
-            bool doCondition = false;
 
-            temp.SetPmIcon(buList[i].myTrf, doCondition);
+            temp.SetPmIcon(buList[i].myTrf, false);
             temp.myImg.SetAlpha(0);
             temp.myObj.SetActive(true);
             PmIconList.Add(temp);
