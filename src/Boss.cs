@@ -116,7 +116,7 @@ public class Boss : MonoBehaviour
 
     IEnumerator AnyTalkTimer()
     {
-        var tmpSecnonds = new WaitForSeconds(AnyTalkGap);
+        var talkGapWait = new WaitForSeconds(AnyTalkGap);
         // The first idle talk comes after half the gap (30 s), then one every 60 s.
         yield return new WaitForSeconds(AnyTalkGap / 2);
 
@@ -124,7 +124,7 @@ public class Boss : MonoBehaviour
         {
 
             AnyTalkOn();
-            yield return tmpSecnonds;
+            yield return talkGapWait;
         }
     }
 
@@ -132,13 +132,13 @@ public class Boss : MonoBehaviour
     {
         // Range with an int max excludes Count, so the index is valid; an empty list makes the
         // lookup throw.
-        int count = UnityEngine.Random.Range(0, commanderTalks.Count);
+        int talkIndex = UnityEngine.Random.Range(0, commanderTalks.Count);
 
         if (CheckCantTalk()) return;
         if (CheckTalkTimeGap()) return;
 
         SetLastTalkTime();
-        DoTalk(Singleton<LocaleManager>.GetInstance.GetValue( commanderTalks[count] ));
+        DoTalk(Singleton<LocaleManager>.GetInstance.GetValue( commanderTalks[talkIndex] ));
     }
 
 
@@ -171,8 +171,8 @@ public class Boss : MonoBehaviour
         if (heroBasicData.commanderTalks.Count == 0) return;
         SetLastTalkTime();
 
-        int tmpInt = UnityEngine.Random.Range(0, heroBasicData.commanderTalks.Count);
-        DoTalk(Singleton<LocaleManager>.GetInstance.GetValue( heroBasicData.commanderTalks[tmpInt]));
+        int talkIndex = UnityEngine.Random.Range(0, heroBasicData.commanderTalks.Count);
+        DoTalk(Singleton<LocaleManager>.GetInstance.GetValue( heroBasicData.commanderTalks[talkIndex]));
     }
 
     public void RoomTalkOn(Area area)
@@ -183,8 +183,8 @@ public class Boss : MonoBehaviour
 
         SetLastTalkTime();
 
-        int tmpInt = UnityEngine.Random.Range(0, area.commanderTalks.Count);
-        DoTalk(Singleton<LocaleManager>.GetInstance.GetValue( area.commanderTalks[tmpInt]));
+        int talkIndex = UnityEngine.Random.Range(0, area.commanderTalks.Count);
+        DoTalk(Singleton<LocaleManager>.GetInstance.GetValue( area.commanderTalks[talkIndex]));
     }
 
 
@@ -283,10 +283,10 @@ public class Boss : MonoBehaviour
     IEnumerator BurningTimer()
     {
         // An ad offer is started every 300 s, unless an earlier one is still running.
-        var tmp = new WaitForSeconds(AdRequestGap);
+        var adRequestWait = new WaitForSeconds(AdRequestGap);
         while (true)
         {
-            yield return tmp;
+            yield return adRequestWait;
             if (adCor == null)
                 adCor = StartCoroutine(AdRequestDo());
         }

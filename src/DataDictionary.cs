@@ -69,19 +69,19 @@ public class DataDictionary : Singleton<DataDictionary>
     
     public Color GetTargetColor(int myLevel)
     {
-        int a = 0;
+        int colorIndex = 0;
 
         // Takes the last entry whose targetLevel is at or below myLevel; the table must be sorted
         // by targetLevel, and index 0 is the fallback.
         for (int i = 1; i < levelColorInformations.Length; i++)
         {
             if (levelColorInformations[i].targetLevel <= myLevel)
-                a = i;
+                colorIndex = i;
             else
                 break;
         }
 
-        return levelColorInformations[a].colorValue;
+        return levelColorInformations[colorIndex].colorValue;
     }
 
     float waeponDamage = 60;

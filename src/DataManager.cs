@@ -328,16 +328,15 @@ public class DataManager : Singleton<DataManager> {
     /// <summary>
     /// The rune is added and saved first, and SetNewRune runs after.
     /// </summary>
-    public void AddRune(int r) {
+    public void AddRune(int runeNumber) {
         RuneHaveData runeHaveData = new RuneHaveData();
         AddRune(runeHaveData);
-        runeHaveData.SetNewRune(r);
+        runeHaveData.SetNewRune(runeNumber);
     }
 
     public void DebugTimeScaleChange() {
         // int.Parse means only whole-number scales are accepted; a decimal input throws.
-        float tmp = int.Parse(myInputField2.text);
-        Time.timeScale = tmp;
+        Time.timeScale = int.Parse(myInputField2.text);
     }
 
     public void DebugAddRune() {

@@ -210,9 +210,9 @@ public class GameManager : Singleton<GameManager> {
     }
 
     public void DoInforToRuneChangePanelAni(int sNum) {
-        StartCoroutine(holo(sNum));
+        StartCoroutine(InforToRuneChangePanelAniCor(sNum));
     }
-    IEnumerator holo(int sNum) {
+    IEnumerator InforToRuneChangePanelAniCor(int sNum) {
         charRunePanel.SetRunePanel(true);
         runeDictionaryPanel.SetStatViewPanel(false);
         informationUI.CloseInformationWithDir();

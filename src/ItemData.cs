@@ -64,12 +64,12 @@ public class ItemData : ScriptableObject, System.IComparable
             return 1;
         }
 
-        ItemData a = obj as ItemData;
-        if (this.price > a.price)
+        ItemData other = obj as ItemData;
+        if (this.price > other.price)
         {
             return 1;
         }
-        else if (this.price < a.price)
+        else if (this.price < other.price)
         {
             return -1;
         }

@@ -27,16 +27,17 @@ public class LocaleManager : Singleton<LocaleManager>
   public FontInformation englishFontInformation;
 
   /// <summary>
-  /// Appends badOn if the last Hangul syllable has a final consonant, else badOff. Syllables run
-  /// from 0xAC00 to 0xD7A3, and (code - 0xAC00) % 28 is the final index, so 0xAC00 gives 0 and
-  /// badOff. A non-Hangul ending returns name unchanged. An empty name throws.
+  /// Appends withJongsung if the last Hangul syllable has a final consonant, else
+  /// withoutJongsung. Syllables run from 0xAC00 to 0xD7A3, and (code - 0xAC00) % 28 is the final
+  /// index, so 0xAC00 gives 0 and withoutJongsung. A non-Hangul ending returns name unchanged. An
+  /// empty name throws.
   /// </summary>
-  public static string getComleteWordByJongsung(string name, string badOn, string badOff)
+  public static string getComleteWordByJongsung(string name, string withJongsung, string withoutJongsung)
   {
-    char succTail = name[name.Length - 1];
+    char lastChar = name[name.Length - 1];
 
-    if (succTail < 0xAC00 || succTail > 0xD7A3) return name;
-    string ParticleJongsung = ((succTail - 0xAC00) % 28 > 0) ? (badOn) : badOff;
+    if (lastChar < 0xAC00 || lastChar > 0xD7A3) return name;
+    string ParticleJongsung = ((lastChar - 0xAC00) % 28 > 0) ? (withJongsung) : withoutJongsung;
     return name + ParticleJongsung;
   }
 

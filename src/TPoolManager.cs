@@ -14,21 +14,21 @@ public class TPoolManager<t> : MonoBehaviour where t : MonoBehaviour
     /// </summary>
     public t PopObject()
     {
-        t t;
+        t pooled;
         if (poolList.Count > 0) //잉여개체가 있으면
         {
-            t = poolList[0];
+            pooled = poolList[0];
             poolList.RemoveAt(0);
         }
         else //잉여개체가 부족하면
         {
-            t = Instantiate(sample);
+            pooled = Instantiate(sample);
         }
-        return t;
+        return pooled;
     }
 
-    public void PushObject(t sheildBright)
+    public void PushObject(t pushedObject)
     {
-        poolList.Add(sheildBright);
+        poolList.Add(pushedObject);
     }
 }

@@ -16,9 +16,9 @@ public struct IntSaver {
     bool isInit;
     int nowValue;
 
-    public IntSaver(string saveName, int v = 0, bool isInit = false, int Value = 0) {
+    public IntSaver(string saveName, int defaultValue = 0, bool isInit = false, int Value = 0) {
         this.SaveName = saveName;
-        this.DeafaultValue = v;
+        this.DeafaultValue = defaultValue;
         this.isInit = isInit;
         this.nowValue = Value;
     }
@@ -67,9 +67,9 @@ public struct FloatSaver {
     bool isInit;
     float nowValue;
 
-    public FloatSaver(string saveName, float dv = 0, bool isInit = false, float Value = 0) {
+    public FloatSaver(string saveName, float defaultValue = 0, bool isInit = false, float Value = 0) {
         this.SaveName = saveName;
-        this.DeafaultValue = dv;
+        this.DeafaultValue = defaultValue;
         this.isInit = isInit;
         this.nowValue = Value;
     }
@@ -109,9 +109,9 @@ public struct BoolSaver {
     bool isInit;
     bool nowValue;
 
-    public BoolSaver(string name, bool deVal = false, bool isInit = false, bool Value = false) {
+    public BoolSaver(string name, bool defaultValue = false, bool isInit = false, bool Value = false) {
         this.SaveName = name;
-        this.DeafaultValue = deVal;
+        this.DeafaultValue = defaultValue;
         this.isInit = isInit;
         this.nowValue = Value;
     }
