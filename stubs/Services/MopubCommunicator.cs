@@ -18,9 +18,9 @@ public class MopubCommunicator : MySingleton<MopubCommunicator> {
             Time.timeScale = 1f;
             VideosWatched++;
             if (callback == null) return;
-            var ps = callback.GetType().GetMethod("Invoke").GetParameters();
+            var parameters = callback.GetType().GetMethod("Invoke").GetParameters();
             // A result callback (one bool) is told the video was watched.
-            callback.DynamicInvoke(ps.Length == 1 && ps[0].ParameterType == typeof(bool) ? new object[] { true } : null);
+            callback.DynamicInvoke(parameters.Length == 1 && parameters[0].ParameterType == typeof(bool) ? new object[] { true } : null);
         });
     }
 }

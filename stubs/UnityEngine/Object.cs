@@ -51,7 +51,7 @@ namespace UnityEngine {
                 copy = Cloner.CopyTree(srcGo, map);
                 copy.name = srcGo.name + "(Clone)";
                 foreach (var kv in map.ToList())
-                    if (kv.Key is Component c && !(c is Transform)) Cloner.CopyFields(c, kv.Value, map, true);
+                    if (kv.Key is Component c && !(c is Transform)) Cloner.CopyFields(c, kv.Value, map);
                 copy.transform.SetParent(parent, false);
             }
             finally { Engine.loading--; }
@@ -70,7 +70,7 @@ namespace UnityEngine {
             go.SetActiveRaw(src.activeSelf);
             go.tag = src.tag; go.layer = src.layer;
             map[src] = go; map[src.transform] = go.transform;
-            CopyFields(src.transform, go.transform, map, false);
+            CopyFields(src.transform, go.transform, map);
             foreach (var c in src.components)
                 if (!(c is Transform) && !c.destroyed) map[c] = go.AddComponent(c.GetType());
             foreach (var child in src.transform.children.ToList())
@@ -80,7 +80,7 @@ namespace UnityEngine {
 
         internal static ScriptableObject CloneAsset(ScriptableObject src) {
             var copy = (ScriptableObject)Create(src.GetType());
-            CopyFields(src, copy, new Dictionary<Object, Object>(), true);
+            CopyFields(src, copy, new Dictionary<Object, Object>());
             copy.name = src.name + "(Clone)";
             return copy;
         }
@@ -95,12 +95,12 @@ namespace UnityEngine {
         /// fields, and every field of the engine's own components (their state). References to
         /// objects inside the copied tree point at the copies.
         /// </summary>
-        internal static void CopyFields(object src, object dst, Dictionary<Object, Object> map, bool skipTransformState) {
+        internal static void CopyFields(object src, object dst, Dictionary<Object, Object> map) {
             for (var t = src.GetType(); t != null && t != typeof(Object) && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType) {
                 bool engineType = t.Assembly == engineAssembly;
                 foreach (var f in t.GetFields(Fields)) {
                     if (!Serialized(f, engineType)) continue;
-                    f.SetValue(dst, Copy(f.GetValue(src), f.FieldType, map, 0));
+                    f.SetValue(dst, Copy(f.GetValue(src), map, 0));
                 }
             }
         }
@@ -111,29 +111,29 @@ namespace UnityEngine {
             return f.IsPublic || f.IsDefined(typeof(SerializeField));
         }
 
-        static object Copy(object v, Type declared, Dictionary<Object, Object> map, int depth) {
+        static object Copy(object v, Dictionary<Object, Object> map, int depth) {
             if (v == null) return null;
             if (v is Object o) return map.TryGetValue(o, out var m) ? m : o;
             var t = v.GetType();
             if (t.IsValueType || v is string || depth > 10) return v;
             if (v is Array arr) {
                 var copy = Array.CreateInstance(t.GetElementType(), arr.Length);
-                for (int i = 0; i < arr.Length; i++) copy.SetValue(Copy(arr.GetValue(i), t.GetElementType(), map, depth + 1), i);
+                for (int i = 0; i < arr.Length; i++) copy.SetValue(Copy(arr.GetValue(i), map, depth + 1), i);
                 return copy;
             }
             if (v is IList list && t.IsGenericType) {
                 var copy = (IList)Activator.CreateInstance(t);
-                foreach (var e in list) copy.Add(Copy(e, null, map, depth + 1));
+                foreach (var e in list) copy.Add(Copy(e, map, depth + 1));
                 return copy;
             }
             if (v is IDictionary dict && t.IsGenericType) {
                 var copy = (IDictionary)Activator.CreateInstance(t);
-                foreach (DictionaryEntry e in dict) copy[Copy(e.Key, null, map, depth + 1)] = Copy(e.Value, null, map, depth + 1);
+                foreach (DictionaryEntry e in dict) copy[Copy(e.Key, map, depth + 1)] = Copy(e.Value, map, depth + 1);
                 return copy;
             }
             if (t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t)) {
                 var copy = Create(t);
-                CopyFields(v, copy, map, false);
+                CopyFields(v, copy, map);
                 return copy;
             }
             return v;

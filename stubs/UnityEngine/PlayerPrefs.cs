@@ -7,16 +7,16 @@ using System.Text.Json;
 namespace UnityEngine {
     public static class PlayerPrefs {
         static Dictionary<string, JsonElement> values = new Dictionary<string, JsonElement>();
-        static string File_ => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
+        static string PrefsFile => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
 
         internal static void Load() {
-            values = File.Exists(File_)
-                ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(File_))
+            values = File.Exists(PrefsFile)
+                ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(PrefsFile))
                 : new Dictionary<string, JsonElement>();
         }
         public static void Save() {
             Directory.CreateDirectory(Application.persistentDataPath);
-            File.WriteAllText(File_, JsonSerializer.Serialize(values));
+            File.WriteAllText(PrefsFile, JsonSerializer.Serialize(values));
         }
 
         static void Set(string key, object v) => values[key] = JsonSerializer.SerializeToElement(v);
